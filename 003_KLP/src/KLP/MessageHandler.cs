@@ -1,0 +1,28 @@
+using bridetia.KLP.Protocol;
+
+
+namespace KLP
+{
+	public static class MessageHandler
+	{
+        public static void HandleMessage(IMessage message, KLPClient client)
+        {
+            if (message == null)
+            {
+                client.Logger.Debug("Null message received");
+                return;
+            }
+
+            if (AnswerMessageConverter.IsPrivateMessage(message))
+            {
+                PrivateMessageHandler.HandlePrivateMessage(message, client);
+                return;
+            }
+            KLPEvent messageEvent;
+            if (KLPEventFactory.MakeKLPEvent(KLPEventType.RecvMessage, message, out messageEvent))
+            {
+                client.PushEvent(messageEvent);
+            }
+        }
+	}
+}
