@@ -529,7 +529,7 @@ public class BaccaratHand : MonoBehaviour
 
 		// The pair effect appears only in states ordered after OnEnterDealCard. A restored hand
 		// jumps to the animation's last frame instead of playing the sound.
-		if(isPair && gameState > GameState.OnEnterDealCard)
+		if(isPair && gameState > GameState.GS_DEALCARD_START)
 		{
 			if(withEffect)
 			{

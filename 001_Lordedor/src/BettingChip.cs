@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 using UnityEngine;
-using PokerChipsCommon;
+using static PokerChipsCommon;
 using System;
 
 public class BettingChip : MonoBehaviour

@@ -7,5 +7,5 @@ public static class CasinoDefine
 		/// <summary>
 		/// This is read on every CasinoMyInfo money format call. It is not readonly.
 		/// </summary>
-		public static MoneyCurrency MONEY_CURRENCY = MoneyCurrency.Free;
+		public static MoneyCurrency MONEY_CURRENCY = MoneyCurrency.None;
 }

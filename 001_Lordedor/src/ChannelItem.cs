@@ -46,6 +46,7 @@ public class ChannelItem : KLPMessageMono
 	{
 		switch(gameType)
 		{
+		case ChannelCategory.kBaccarat:
 		case ChannelCategory.kTableGame:
 			// The cast yields null for any other data type, and SetTableGameItem then throws on
 			// its first read.
@@ -223,7 +224,7 @@ public class ChannelItem : KLPMessageMono
 
 				UserTracking.Instance.BeginGroupEventSSN( gameSsn, "포커칩 부족 금고 출금 알림 팝업" );
 
-				PopupCommonForm popup = PopupTools.CreateCommonYesNoPopup("포커칩 부족", string.Format("보유 포커칩이 {0}칩 이상일\n경우 입장 가능합니다.\n[f7b041]금고 출금 후 이용하세요.[-]", CommonTools.MoneyFormatKorean(minEntryMoney, 0, true)));
+				PopupCommonForm popup = PopupTools.CreateCommonYesNoPopup("포커칩 부족", string.Format("보유 포커칩이 {0}칩 이상일\n경우 입장 가능합니다.\n[f7b041]금고 출금 후 이용하세요.[-]", CommonTools.MoneyFormatKorean(minEntryMoney, 0, true)), null, null);
 
 				popup.SetLeftRightButton("확인",
 				                         "금고 출금",
@@ -249,7 +250,7 @@ public class ChannelItem : KLPMessageMono
 				PopupCommonForm popup = PopupTools.CreateCommonYesNoPopup("포커칩 부족",
 				                                                          CommonTools.GetWholeString("보유 포커칩이 [f7b041]", 
 				                                                                                     CommonTools.MoneyFormat(minEntryMoney, MoneyType.Normal, true), 
-				                                                                                     "칩 이상[-]일 경우\n입장 가능합니다."));
+				                                                                                     "칩 이상[-]일 경우\n입장 가능합니다."), null, null);
 
 				popup.SetLeftRightButton("확인",
 				                         "충전가이드",
@@ -294,7 +295,7 @@ public class ChannelItem : KLPMessageMono
 				PopupCommonForm popup = PopupTools.CreateCommonYesNoPopup("포커칩 부족",
 				                                                          CommonTools.GetWholeString("보유 포커칩이 [f7b041]", 
 				                                                                                     CommonTools.MoneyFormat(minEntryMoney, MoneyType.Normal, true), 
-				                                                                                     "칩 이상[-]일 경우\n입장 가능합니다."));
+				                                                                                     "칩 이상[-]일 경우\n입장 가능합니다."), null, null);
 
 				popup.SetLeftRightButton("확인",
 				                         "충전가이드",

@@ -6,7 +6,7 @@ using Lordedor.Protocol;
 /// </summary>
 public class GameChannelData
 {
-	public GALVELIOGameSSN gameSsn = GALVELIOGameSSN.NONE;
+	public GALVELIOGameSSN gameSsn = GALVELIOGameSSN.NGSSN_LOBBY;
 	public uint category = 0;
 	public int serial;
 	public string channelName;

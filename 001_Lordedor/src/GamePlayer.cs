@@ -252,13 +252,13 @@ public abstract class GamePlayer : GameWnd
     public bool IsPlaying()
     {
         // PLAY is tested as a bit flag, so any state containing that bit counts as playing.
-        return IsValid() && (pi.State & (int)PlayerState.PLAY) > 0;
+        return IsValid() && (pi.State & (int)PlayerState.PS_CK_GAMEPLAYER) > 0;
     }
 
     public bool IsGameJoiner()
     {
         // DEAL, by contrast, must match the state exactly.
-        return IsPlaying() || (IsValid() && (int)PlayerState.DEAL == pi.State);
+        return IsPlaying() || (IsValid() && (int)PlayerState.PS_DEALCARD_HIDDEN_FIRST == pi.State);
     }
 
     public bool IsExitRegist(int exitRegist)

@@ -112,7 +112,7 @@ public class LobbyMain : MonoBehaviour
             // Begin and End back to back record the popup as a single tracked event.
             UserTracking.Instance.BeginGroupEvent("중복 접속 알림 팝업");
             UserTracking.Instance.EndGroupEvent("중복 접속 알림 팝업");
-            PopupCommonForm popup = PopupTools.CreateCommonConfirmPopup("중복 접속 알림", "동일한 아이디로 다른 곳에서\n게임에 접속하여 현재 접속을 종료합니다.");
+            PopupCommonForm popup = PopupTools.CreateCommonConfirmPopup("중복 접속 알림", "동일한 아이디로 다른 곳에서\n게임에 접속하여 현재 접속을 종료합니다.", null);
             // Confirming clears the duplicate flag and logs out, skipping the intro and the login
             // wait.
             popup.SetCenterButton("확인", () =>

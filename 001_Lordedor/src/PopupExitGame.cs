@@ -83,17 +83,17 @@ public class PopupExitGame : PopupBase<PopupExitGame>
         string strUrl = url;
 
         ImageCache img;
-        img = new ImageCache();
+        img = new ImageCache(strUrl, false);
         using (img)
         {
-            if (!img.TryGetFromCache(strUrl))
+            if (!img.isDone)
             {
-                while (!img.IsLoaded)
+                while (!img.isDone)
                 {
                     yield return null;
                 }
 
-                MessageBox.DEBUG(" img.getTexture().ToString() ::  " + img.getTexture().ToString());
+                MessageBox.DEBUG(" img.getTexture().ToString() ::  " + img.texture.ToString());
             }
         }
         yield return null;

@@ -2,7 +2,7 @@ using DataPool;
 using KLP;
 using DrareVo.Common;
 using SelleDor.Unity;
-using SelleDor.Unity.Constants;
+using static SelleDor.Unity.Constants;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -357,7 +357,7 @@ public class PopupProfilePMCR : PopupBase<PopupProfilePMCR>
 
     void OnClickEditNickName()
     {
-        PPPlugController.Instance.OpenProfile(SelleDor.Unity.Constants.ProfileType.Nickname, new PPEventHandler(
+        PPPlugController.Instance.OpenProfile(SelleDor.Unity.Constants.ProfileType.nickname, new PPEventHandler(
         (string msg) =>
         {
             var req = (Dictionary<string, object>)MiniJSON.Json.Deserialize(msg);

@@ -70,7 +70,7 @@ public class PopupPurchaseConfirm : PopupBase<PopupPurchaseConfirm>
 			PPUtils.Log("Purchase succ: ", msg);
 
 			bool isRetry = false;
-			PopupPurchaseComplete c = PopupTools.CreatePopupPurchaseComplete(msg, isRetry);
+			PopupPurchaseComplete c = PopupTools.CreatePopupPurchaseComplete(msg, isRetry, null);
 
 			// PP에서 구매, 및 영수증 검증 완료후, 비션 로그 남기기
 			UserTracking.Instance.LogSaleEvent(productInfo.product_store_id, productInfo.product_price_disp.ToString(), "KRW", string.Empty);

@@ -1032,7 +1032,16 @@ public static partial class PopupTools
 
 	public static PopupPurchaseConfirm CreatePopupPurchaseConfirm(PopupLayer popupLayer = PopupLayer.Max)
 	{
-        return null;
+		if (!PopupBase<PopupPurchaseConfirm>.IsActive)
+		{
+			var prefab = "PopupPurchaseConfirm";
+			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Top));
+		}
+
+		var popup = PopupBase<PopupPurchaseConfirm>.Instance;
+		popup.Visible(true);
+		popup.Initialize();
+		return popup;
     }
 
 	public static PopupGameGuide CreatePopupGameGuide(GALVELIOGameSSN ssn, Action onCloseCallback, PopupLayer popupLayer = PopupLayer.Max)

@@ -1490,7 +1490,7 @@ public sealed class Sequence : KLPMessageMonoSingleton<Sequence>, INmCallback
     public void Logout()
     {
         #region FUNC_OTHER
-        PopupTools.ShowLoading();
+        PopupTools.ShowLoading(true);
         #endregion
 
         OnLogout(null);
@@ -1499,7 +1499,7 @@ public sealed class Sequence : KLPMessageMonoSingleton<Sequence>, INmCallback
     public void LogoutSelleDor()
     {
         #region FUNC_OTHER
-        PopupTools.ShowLoading();
+        PopupTools.ShowLoading(true);
         #endregion
 
         ClearAdlMessge();

@@ -84,7 +84,7 @@ public class ClientInfo : DrareVo.Common.NmSingleton< ClientInfo >
 	public long moneyExceededByLimitMoney = 0;
 	public bool IsSufficientConditionForReview = false;
 	public bool isMegaWinforReviewPopup = false;
-	public GALVELIOGameSSN lastGameSsn = GALVELIOGameSSN.NONE;
+	public GALVELIOGameSSN lastGameSsn = GALVELIOGameSSN.NGSSN_LOBBY;
 	
 	public bool receivedPMSInspectionAnnounce = false;
 	public string[] PMSInspectionContents = null;

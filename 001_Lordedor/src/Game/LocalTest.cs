@@ -57,16 +57,16 @@ namespace Game
             string url = string.Empty;
             switch (GalvelioEnvironment.Instance.Name)
             {
-                case EnvironmentValue.NameEnum.DEV:
+                case EnvironmentValue.NameEnum.Dev:
                     url = GalvelioEnvironment.Instance.Dev.ConfigURL;
                     break;
                 case EnvironmentValue.NameEnum.QA:
                     url = GalvelioEnvironment.Instance.QA.ConfigURL;
                     break;
-                case EnvironmentValue.NameEnum.REVIEW:
+                case EnvironmentValue.NameEnum.Review:
                     url = GalvelioEnvironment.Instance.Review.ConfigURL;
                     break;
-                case EnvironmentValue.NameEnum.REAL:
+                case EnvironmentValue.NameEnum.Real:
                     url = GalvelioEnvironment.Instance.Real.ConfigURL;
                     break;
             }

@@ -64,13 +64,21 @@ namespace Lordedor.Protocol.Baccarat
     ZONE_TIE = 2,
     ZONE_BANKER = 3,
     ZONE_BANKERPAIR = 4,
-    ZONE_MAX = 5
+    ZONE_MAX = 5,
+    PLAYER = 0,
+    PLAYER_PAIR = 1,
+    TIE = 2,
+    BANKER = 3,
+    BANKER_PAIR = 4,
+    MAX_COUNT = 5,
+    ZONE_ALL = 5
   }
 
   public enum BCR_HAND
   {
     PLAYERHAND = 0,
-    BANKERHAND = 1
+    BANKERHAND = 1,
+    TOTAL = 2
   }
 
   public enum BCR_RESULT

@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using Thrift;
+using Thrift.Collections;
+using Thrift.Protocol;
+using Thrift.Transport;
+
+namespace Lordedor.Protocol.Room
+{
+  /// <summary>
+  /// A user in the room without a seat.
+  /// </summary>
+  [Serializable]
+  public class ObserverInfo : TBase
+  {
+    private int _USN;
+    private string _nickName;
+
+    public ObserverInfo() {
+    }
+
+    public int USN
+    {
+      get
+      {
+        return _USN;
+      }
+      set
+      {
+        __isset.USN = true;
+        this._USN = value;
+      }
+    }
+
+    public string NickName
+    {
+      get
+      {
+        return _nickName;
+      }
+      set
+      {
+        __isset.nickName = true;
+        this._nickName = value;
+      }
+    }
+
+    public Isset __isset;
+    [Serializable]
+    public struct Isset {
+      public bool USN;
+      public bool nickName;
+    }
+
+    public void Read (TProtocol iprot)
+    {
+      TField field;
+      iprot.ReadStructBegin();
+      while (true)
+      {
+        field = iprot.ReadFieldBegin();
+        if (field.Type == TType.Stop) { 
+          break;
+        }
+        switch (field.ID)
+        {
+          case 1:
+            if (field.Type == TType.I32) {
+              USN = iprot.ReadI32();
+            } else { 
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          case 2:
+            if (field.Type == TType.String) {
+              NickName = iprot.ReadString();
+            } else { 
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          default: 
+            TProtocolUtil.Skip(iprot, field.Type);
+            break;
+        }
+        iprot.ReadFieldEnd();
+      }
+      iprot.ReadStructEnd();
+    }
+
+    public void Write(TProtocol oprot) {
+      TStruct struc = new TStruct("ObserverInfo");
+      oprot.WriteStructBegin(struc);
+      TField field = new TField();
+      if (__isset.USN) {
+        field.Name = "USN";
+        field.Type = TType.I32;
+        field.ID = 1;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteI32(USN);
+        oprot.WriteFieldEnd();
+      }
+      if (NickName != null && __isset.nickName) {
+        field.Name = "nickName";
+        field.Type = TType.String;
+        field.ID = 2;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteString(NickName);
+        oprot.WriteFieldEnd();
+      }
+      oprot.WriteFieldStop();
+      oprot.WriteStructEnd();
+    }
+
+    public override string ToString() {
+      StringBuilder __sb = new StringBuilder("ObserverInfo(");
+      __sb.Append("USN: ");
+      __sb.Append(USN);
+      __sb.Append(",NickName: ");
+      __sb.Append(NickName);
+      __sb.Append(")");
+      return __sb.ToString();
+    }
+
+  }
+
+}

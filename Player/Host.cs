@@ -1,0 +1,157 @@
+// The host's part that Unity plays for the game: resources, prefs, the Java-side stand-ins, the
+// scene table, the stand-in server, and the typed commands (wait, send, type, key, show, quit).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Player
+{
+    public class Host
+    {
+        public bool Ended { get; private set; }
+        public Action<string> Output = Console.WriteLine;
+
+        public Server.GameServer Server { get; private set; }
+
+        readonly HashSet<GameObject> shownPopups = new HashSet<GameObject>();
+
+        public void Start(bool withServer, int port, string prefsPath = null)
+        {
+            EngineHost.Reset();
+            EngineHost.Output = s => Output(s);
+            EngineHost.ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
+            EngineHost.PlayerPrefsPath = prefsPath ?? Path.Combine(Path.GetTempPath(), "lordedor-playerprefs.json");
+            EngineHost.SceneLoaded += name => Output("scene: " + name);
+            var signIn = System.Text.Json.JsonSerializer.Deserialize<Platform.SignInSettings>(
+                File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "SignIn.json")));
+            Platform.PlatformStubs.Register(signIn);
+            if (withServer)
+            {
+                Server = new Server.GameServer();
+                Server.Start(port);
+            }
+            Scenes.Register();
+            EngineHost.FrameEnded += ReportPopups;
+            if (SceneExists("intro"))
+                SceneManager.LoadScene("intro");
+        }
+
+        static bool SceneExists(string name)
+        {
+            return Scenes.Names.Contains(name);
+        }
+
+        public void Stop()
+        {
+            Ended = true;
+            if (Server != null)
+                Server.Stop();
+        }
+
+        /// <summary>Runs one typed command.</summary>
+        public void Command(string line)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#"))
+                return;
+            var parts = line.Split(' ', 2);
+            var rest = parts.Length > 1 ? parts[1] : "";
+            switch (parts[0])
+            {
+                case "wait":
+                    EngineHost.RunFor(float.Parse(rest, CultureInfo.InvariantCulture));
+                    break;
+                case "send":
+                {
+                    var a = rest.Split(' ', 3);
+                    var go = FindObject(a[0]);
+                    if (go == null) { Output("no object: " + a[0]); break; }
+                    if (a.Length > 2) go.SendMessage(a[1], a[2], SendMessageOptions.DontRequireReceiver);
+                    else go.SendMessage(a[1], SendMessageOptions.DontRequireReceiver);
+                    EngineHost.Frame();
+                    break;
+                }
+                case "type":
+                {
+                    var a = rest.Split(' ', 2);
+                    var go = FindObject(a[0]);
+                    var input = go != null ? go.GetComponent<UIInput>() : null;
+                    if (input == null) { Output("no input: " + a[0]); break; }
+                    input.Type(a.Length > 1 ? a[1] : "");
+                    EngineHost.Frame();
+                    break;
+                }
+                case "key":
+                    EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
+                    EngineHost.Frame();
+                    break;
+                case "show":
+                    Output(Show());
+                    break;
+                case "quit":
+                    Ended = true;
+                    break;
+                default:
+                    Output("unknown command: " + parts[0]);
+                    break;
+            }
+        }
+
+        /// <summary>Finds an active object by name, or by path from a root ("A/B/C").</summary>
+        public static GameObject FindObject(string nameOrPath)
+        {
+            var byPath = GameObject.Find(nameOrPath);
+            if (byPath != null)
+                return byPath;
+            return EngineHost.AllGameObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == nameOrPath)
+                ?? EngineHost.AllGameObjects().FirstOrDefault(g => g.name == nameOrPath);
+        }
+
+        public static string PathOf(Transform t)
+        {
+            return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+        }
+
+        /// <summary>What the screen shows: the scene, the open popups, every active label.</summary>
+        public string Show()
+        {
+            var sb = new StringBuilder();
+            sb.AppendLine("scene: " + SceneManager.GetActiveScene().name);
+            foreach (var p in OpenPopups())
+                sb.AppendLine("popup: " + p.name);
+            foreach (var label in EngineHost.AllGameObjects().Where(g => g.activeInHierarchy)
+                         .SelectMany(g => g.GetComponents<UILabel>()))
+            {
+                if (label.enabled && !string.IsNullOrEmpty(label.text))
+                    sb.AppendLine("  " + PathOf(label.transform) + ": " + label.text.Replace("\n", "\\n"));
+            }
+            return sb.ToString().TrimEnd();
+        }
+
+        /// <summary>The popups open now: the active children of the popup root that PopupTools fills.</summary>
+        public static IEnumerable<GameObject> OpenPopups()
+        {
+            return EngineHost.AllGameObjects().Where(g => g.activeInHierarchy && g.transform.parent != null
+                && g.transform.parent.name.StartsWith("PopupRoot"));
+        }
+
+        void ReportPopups()
+        {
+            var open = OpenPopups().ToList();
+            foreach (var p in open.Where(p => !shownPopups.Contains(p)))
+            {
+                var labels = p.GetComponentsInChildren<UILabel>()
+                    .Where(l => l.gameObject.activeInHierarchy && !string.IsNullOrEmpty(l.text))
+                    .Select(l => l.text.Replace("\n", "\\n"));
+                Output("popup: " + p.name + " | " + string.Join(" | ", labels));
+            }
+            shownPopups.Clear();
+            shownPopups.UnionWith(open);
+        }
+    }
+}

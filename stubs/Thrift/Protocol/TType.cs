@@ -1,0 +1,21 @@
+// Stands in for the old synchronous Apache Thrift C# runtime; written from its callers.
+namespace Thrift.Protocol
+{
+    /// <summary>Wire type codes, as the binary encoding writes them.</summary>
+    public enum TType : byte
+    {
+        Stop = 0,
+        Void = 1,
+        Bool = 2,
+        Byte = 3,
+        Double = 4,
+        I16 = 6,
+        I32 = 8,
+        I64 = 10,
+        String = 11,
+        Struct = 12,
+        Map = 13,
+        Set = 14,
+        List = 15
+    }
+}
