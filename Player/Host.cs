@@ -23,6 +23,8 @@ namespace Player
         public void Start(bool withServer, int port, string prefsPath = null)
         {
             EngineHost.Reset();
+            // The game reads code page 949 (the chat word list), which the runtime registers on request.
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             EngineHost.Output = s => Output(s);
             EngineHost.ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
             EngineHost.PlayerPrefsPath = prefsPath ?? Path.Combine(Path.GetTempPath(), "lordedor-playerprefs.json");
@@ -33,7 +35,16 @@ namespace Player
             if (withServer)
             {
                 Server = new Server.GameServer();
+                if (port == 0)
+                    global::Server.HttpServerExtensions.SetHttpPort(Server, 0);
                 Server.Start(port);
+                // The settings name the server's HTTP side, wherever it listens.
+                var settings = GalvelioEnvironment.Instance;
+                foreach (var value in new[] { settings.Real, settings.Dev, settings.QA, settings.Review, settings.LocalTest })
+                {
+                    value.ConfigURL = global::Server.HttpServerExtensions.ConfigUrl(Server);
+                    value.APIHost = global::Server.HttpServerExtensions.HttpBaseUrl(Server);
+                }
             }
             Scenes.Register();
             EngineHost.FrameEnded += ReportPopups;
@@ -64,7 +75,7 @@ namespace Player
             switch (parts[0])
             {
                 case "wait":
-                    EngineHost.RunFor(float.Parse(rest, CultureInfo.InvariantCulture));
+                    Wait(float.Parse(rest, CultureInfo.InvariantCulture));
                     break;
                 case "send":
                 {
@@ -99,6 +110,24 @@ namespace Player
                 default:
                     Output("unknown command: " + parts[0]);
                     break;
+            }
+        }
+
+        /// <summary>
+        /// Runs frames for that much game time: at 30 a second in real time, or, for tests, as fast
+        /// as the server's replies allow.
+        /// </summary>
+        public static void Wait(float seconds)
+        {
+            if (EngineHost.RealTime)
+            {
+                EngineHost.RunFor(seconds);
+                return;
+            }
+            for (float t = 0; t < seconds && !EngineHost.QuitRequested; t += EngineHost.FrameTime)
+            {
+                EngineHost.Frame();
+                System.Threading.Thread.Sleep(2);
             }
         }
 

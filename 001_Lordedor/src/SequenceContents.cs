@@ -280,7 +280,8 @@ public sealed class SequenceContents : KLPMessageMonoSingleton<SequenceContents>
 					return false;
 				}
 
-				this.apiHandler.Remove(api);
+				ApiHandler handler;
+				this.apiHandler.Remove(api, out handler);
 				
 				if(api == "/lobby" || api == "/channel_info")		// 24에러 발생하면 재배팅 없이 로비가 불러와 진다.
 				{
@@ -293,7 +294,6 @@ public sealed class SequenceContents : KLPMessageMonoSingleton<SequenceContents>
 					{
 						fcCount++;
 						this.apiRecvErrorMap[api] = fcCount;
-						ApiHandler handler = this.apiHandler[api];
 						APICall (api, handler);
 					}
 				}

@@ -5,7 +5,8 @@ using System.Threading;
 namespace Server
 {
     /// <summary>
-    /// Starts a GameServer on 127.0.0.1 (port 20001 unless --port says otherwise) and runs the
+    /// Starts a GameServer on 127.0.0.1 (port 20001 unless --port says otherwise, its HTTP side on
+    /// 20080 unless --http-port does) and runs the
     /// commands typed on standard input ("help" lists them; "quit" stops). With no input left it
     /// keeps serving until Ctrl+C.
     /// </summary>
@@ -16,6 +17,7 @@ namespace Server
         public static int Main(string[] args)
         {
             int port = DefaultPort;
+            int httpPort = HttpServer.DefaultPort;
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--port" && i + 1 < args.Length)
@@ -26,14 +28,23 @@ namespace Server
                         return 2;
                     }
                 }
+                else if (args[i] == "--http-port" && i + 1 < args.Length)
+                {
+                    if (!int.TryParse(args[++i], out httpPort) || httpPort < 0 || httpPort > 65535)
+                    {
+                        Console.Error.WriteLine("invalid port: " + args[i]);
+                        return 2;
+                    }
+                }
                 else
                 {
-                    Console.Error.WriteLine("usage: Server [--port N]");
+                    Console.Error.WriteLine("usage: Server [--port N] [--http-port N]");
                     return 2;
                 }
             }
 
             GameServer server = new GameServer();
+            server.SetHttpPort(httpPort);
             server.Start(port);
 
             ManualResetEvent stop = new ManualResetEvent(false);

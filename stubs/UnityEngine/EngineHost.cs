@@ -102,6 +102,20 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// A blank object as a scene or prefab holds it (asked for a component it lacks, it gets
+        /// one): under the parent, or, with no parent, a prefab as Resources.Load gives it.
+        /// </summary>
+        public static GameObject Placeholder(string name, Transform parent)
+        {
+            if (parent == null)
+                return Wiring.AssetPlaceholder(name);
+            GameObject go = new GameObject(name, parent, parent.gameObject.m_IsAsset);
+            go.m_IsPlaceholder = true;
+            go.m_PlaceholderDepth = 1;
+            return go;
+        }
+
         /// <summary>Every live object of the scene: each root, then its children in order, depth first.</summary>
         public static IEnumerable<GameObject> AllGameObjects()
         {

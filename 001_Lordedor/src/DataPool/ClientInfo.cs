@@ -420,11 +420,12 @@ public class ClientInfo : DrareVo.Common.NmSingleton< ClientInfo >
 					{
 						hosts[j] = hosts[lastmatch];
 						ports[j] = ports[lastmatch];
+						int timeout_j = timeouts[j];
 						timeouts[j] = timeouts[lastmatch];
 
 						hosts[lastmatch] = mi_name;
 						ports[lastmatch] = strport_i;
-						timeouts[lastmatch] = strtimeout_i;
+						timeouts[lastmatch] = timeout_j;
 
 						lastmatch++;
 						break;
