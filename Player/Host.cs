@@ -47,6 +47,7 @@ namespace Player
                 }
             }
             Scenes.Register();
+            PopupPrefabs.Build();
             EngineHost.FrameEnded += ReportPopups;
             if (SceneExists("intro"))
                 SceneManager.LoadScene("intro");
@@ -104,6 +105,18 @@ namespace Player
                 case "show":
                     Output(Show());
                     break;
+                case "web":
+                    // The web host's start: its page hands SequenceWeb the start-up JSON (here read
+                    // from the file named) through SendMessage.
+                    if (!File.Exists(rest)) { Output("no file: " + rest); break; }
+                    KLP.KLPMessageMonoSingleton<SequenceWeb>.Instance.SendMessage("Startup", File.ReadAllText(rest));
+                    EngineHost.Frame();
+                    break;
+                case "server":
+                    // A line for the in-process stand-in server's console (notice, kick, money, ...).
+                    if (Server == null || !Server.ExecuteCommand(rest, new LineWriter(Output)))
+                        Output("server: no such command: " + rest);
+                    break;
                 case "quit":
                     Ended = true;
                     break;
@@ -134,6 +147,14 @@ namespace Player
         /// <summary>Finds an active object by name, or by path from a root ("A/B/C").</summary>
         public static GameObject FindObject(string nameOrPath)
         {
+            // "NAME#N" is the Nth active object of that name (the rows of a list share one name).
+            int hash = nameOrPath.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(nameOrPath.Substring(hash + 1), out int nth))
+            {
+                string name = nameOrPath.Substring(0, hash);
+                return EngineHost.AllGameObjects().Where(g => g.activeInHierarchy && (g.name == name || PathOf(g.transform).EndsWith("/" + name)))
+                    .Skip(nth - 1).FirstOrDefault();
+            }
             var byPath = GameObject.Find(nameOrPath);
             if (byPath != null)
                 return byPath;
@@ -182,5 +203,13 @@ namespace Player
             shownPopups.Clear();
             shownPopups.UnionWith(open);
         }
+    }
+
+    /// <summary>Hands each line written to it on to the start's output.</summary>
+    class LineWriter : StringWriter
+    {
+        readonly Action<string> output;
+        public LineWriter(Action<string> output) { this.output = output; }
+        public override void WriteLine(string value) { output(value); }
     }
 }

@@ -29,25 +29,26 @@ namespace Player
         }
 
         /// <summary>
-        /// The lobby: LobbyMain swaps the lobby panel (the channel list and the tutorial inside it) and
-        /// the daily bonus panel.
+        /// The lobby: LobbyMain swaps the lobby panel and the daily bonus panel. The channel list and the
+        /// tutorial, which the panel names, are roots of the scene.
         /// </summary>
         static void Lobby()
         {
             UIRootWithCamera();
             Root("LobbyMain", typeof(LobbyMain));
-            var lobbyUI = Root("LobbyUI", typeof(LobbyUI)).GetComponent<LobbyUI>();
+            Root("LobbyUI", typeof(LobbyUI));
             var dailyBonus = Root("DailyBonus", typeof(DailyBonus)).GetComponent<DailyBonus>();
             Fill(dailyBonus, "dayCards", 7);
             Fill(dailyBonus, "dayRewardLabels", 7);
 
-            var channelUI = Child(lobbyUI.gameObject, "ChannelUI", typeof(ChannelUI)).GetComponent<ChannelUI>();
-            Set(lobbyUI, "channelUI", channelUI);
-            ChannelList(channelUI);
+            ChannelList(Root("ChannelUI", typeof(ChannelUI)).GetComponent<ChannelUI>());
 
-            var tutorial = Child(lobbyUI.gameObject, "LobbyTutorial", typeof(LobbyTutorial)).GetComponent<LobbyTutorial>();
-            Set(lobbyUI, "lobbyTutorial", tutorial);
+            var tutorial = Root("LobbyTutorial", typeof(LobbyTutorial)).GetComponent<LobbyTutorial>();
+            var steps = Child(tutorial.gameObject, "tutorial");
+            Set(tutorial, "tutorial", steps);
             Fill(tutorial, "stepArr", 5);
+            foreach (var step in (GameObject[])FindField(typeof(LobbyTutorial), "stepArr").GetValue(tutorial))
+                step.transform.parent = steps.transform;
         }
 
         /// <summary>
@@ -78,6 +79,12 @@ namespace Player
                 Part(checkboxes[i].gameObject, "Background", typeof(UISprite));
                 containers[i].parent = contents[i].transform;
             }
+        }
+
+        /// <summary>The popup prefabs that the scenes' popups are made from (PopupPrefabs; made once per load of the resources).</summary>
+        static void CommonFormPrefab()
+        {
+            PopupPrefabs.Build();
         }
 
         /// <summary>A Baccarat channel item: its title, minimum entry, tier stars ("On"/"Off" each) and "On"/"Off" faces.</summary>

@@ -288,6 +288,10 @@ public class BaccaratBettingZoneButton : MonoBehaviour
             }
         }
     }
+    // The timed hides go through Invoke, which calls only methods without parameters.
+    void HideBetErrorNotEnough() { HideBetErrorNotEnough(true); }
+    void HideBetErrorMax() { HideBetErrorMax(true); }
+
     public void HoverOver()
     {
         CommonTools.SetActive(goHover, true);

@@ -607,6 +607,9 @@ public class BaccaratMain : GameMain
         if (bettingChip == null)
             return;
 
+        if (GameDefine.IsPlayerMe == false)
+            return;
+
         BaccaratBettingZone baccaratBetting = obj.GetComponent<BaccaratBettingZone>();
 
         long sumBetted = CalcSumBetted(baccaratBetting.GetBettingZone(), betControl.m_Amount.BetAmount);
@@ -859,6 +862,7 @@ public class BaccaratMain : GameMain
     {
         if (GameDefine.IsPlayerMe == false)
             return;
+        OnClickExitGame(Lordedor.Protocol.Room.EXIT_TYPE.RESERVE_OBSERVE);
     }
     public void OnClickRandomSit()
     {
@@ -1140,7 +1144,11 @@ public class BaccaratMain : GameMain
     {
         if (groupID == GameAdlGroupID.GAGID_Baccarat_Multi)
         {
-            StartCoroutine(RcvGameMsg(tagID, stream));
+            // GameModule disposes the stream when this call returns, and a message queued behind
+            // a running one is read later: it reads its own copy.
+            MemoryStream copy = new MemoryStream(stream.ToArray());
+            copy.Position = stream.Position;
+            StartCoroutine(RcvGameMsg(tagID, copy));
         }
         else
         {
@@ -1819,12 +1827,32 @@ public class BaccaratMain : GameMain
 
     void OnRcvTableStuff(MemoryStream stream)
     {
+        Msg_BCR_TableStuff msg = new Msg_BCR_TableStuff();
+        bool ret = GameNetwork.Load(msg, stream);
 
+        // The stuffs offered to me after a win; an empty offer closes the choice.
+        BaccaratPlayer me = FindPlayer(GameDefine.MyUSN) as BaccaratPlayer;
+        if (me != null)
+        {
+            me.ShowTableStuffChoice(msg.Stuff ?? new List<BCR_TableStuffElem>());
+        }
+
+        NmSingletonMono<BaccaratCallback>.Instance.Callback.RaiseCallback("OnRcvTableStuff", msg);
     }
 
     void OnRcvTableStuffNtf(MemoryStream stream)
     {
+        Msg_BCR_TableStuffNtf msg = new Msg_BCR_TableStuffNtf();
+        bool ret = GameNetwork.Load(msg, stream);
 
+        // The stuff a player bought is thrown onto that player's place.
+        BaccaratPlayer player = FindPlayer(msg.USN) as BaccaratPlayer;
+        if (player != null)
+        {
+            player.ThrowTableStuff((BCR_TABLE_STUFF)msg.Stuff, player.GetTableStuffReceivePos());
+        }
+
+        NmSingletonMono<BaccaratCallback>.Instance.Callback.RaiseCallback("OnRcvTableStuffNtf", msg);
     }
 
     void OnRcvRoundCount(MemoryStream stream)

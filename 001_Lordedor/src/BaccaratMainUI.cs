@@ -500,6 +500,8 @@ public class BaccaratPlayButtonsRoot : MonoBehaviour
 
 	public void UpdatePlayButtons()
 	{
+		UpdateRandomSit();
+		UpdateBuyChipsButton();
 	}
 	
 	#endregion

@@ -27,7 +27,7 @@ public class GameChatFilter : NmSingletonMono<GameChatFilter>
         string timeStamp = DateTime.Now.ToString("yyyyMMddHHmmss");
         string keyString = timeStamp + "YOUR_FILTER_KEY_SALT";
         string md5Sum = Md5Sum(keyString);
-        string filterUrl = string.Format("http://chatfilter.example/filter_webgame?tStamp={0}&chk_key={1}", timeStamp, md5Sum);
+        string filterUrl = string.Format(GalvelioConfig.Instance.GetGameConfig("url.chat_filter") + "?tStamp={0}&chk_key={1}", timeStamp, md5Sum);
         var downCoroutine = this.StartCoroutine(ReadFilterFileFromBribevelUrl(filterUrl, 5.0f));
     }
 
@@ -382,6 +382,7 @@ public class GameChatFilter : NmSingletonMono<GameChatFilter>
             yield return null;
         }
         // 응답 시 읽기
+        if (!string.IsNullOrEmpty(www.error)) yield break;
         string readxml = n.GetString(Convert.FromBase64String(www.text));
         XmlDocument doc = new XmlDocument();
         // With no resolver, external entities and DTDs in the list are not fetched.

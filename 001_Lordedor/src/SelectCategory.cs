@@ -130,7 +130,9 @@ public class SelectCategory : MonoBehaviour
 		if (main != null)
 		{
 			var roomID = GameDataMan.Instance.GetRoomID();
-			roomID.Category = (int)GameDataMan.Instance.GetLastGCategory();
+			// The category checked: another one after a category button, else the room's own.
+			int selectedCategory = GetSelectedCategory();
+			roomID.Category = (selectedCategory > 0) ? selectedCategory : (int)GameDataMan.Instance.GetLastGCategory();
 			main.OnClickExitGame(Room.EXIT_TYPE.RESERVE_JOIN_OTHERROOM, roomID);
 		}
 	}

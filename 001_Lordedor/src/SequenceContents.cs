@@ -936,6 +936,7 @@ public sealed class SequenceContents : KLPMessageMonoSingleton<SequenceContents>
 		Dictionary<string, object> body = message as Dictionary<string, object>;
 
 		ParseBaccaratChannelData(body);
+		ParseSlotChannelData(body);
 		
 		Callback.RaiseCallback( "OnGetChannelInfo", message );
 	}
@@ -1215,6 +1216,31 @@ public sealed class SequenceContents : KLPMessageMonoSingleton<SequenceContents>
 				}
 				
 				NmSingleton<ContentsInfo>.Instance.baccaratChannelData.Add(d);
+			}
+		}
+	}
+
+	// The slot channels, each with the products sold for it (ContentsInfo.GetChannelSlotProductInfo).
+	private void ParseSlotChannelData(Dictionary<string, object> body)
+	{
+		if( body.ContainsKey( "channel_info_slot" ) )
+		{
+			List<object> channelInfos = body[ "channel_info_slot" ] as List<object>;
+			
+			NmSingleton<ContentsInfo>.Instance.slotChannelData = new List<SlotChannelData>(channelInfos.Count);
+			
+			for(int i = 0 ; i < channelInfos.Count ; ++i)
+			{
+				Dictionary<string, object> m = channelInfos[i] as Dictionary<string, object>;
+				
+				SlotChannelData d = new SlotChannelData();
+				d.gameSsn = (GALVELIOGameSSN)(long)m["ssn"];
+				d.category = (uint)(long)m["sc_srl"];
+				d.serial = (int)d.category;
+				d.channelName = (string)m["channel_name"];
+				ParseProductInfoData(ref d.productInfo, m);
+				
+				NmSingleton<ContentsInfo>.Instance.slotChannelData.Add(d);
 			}
 		}
 	}

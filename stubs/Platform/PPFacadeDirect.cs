@@ -291,6 +291,16 @@ namespace Platform
             advertiseNightTerm = adNightAgree;
         }
 
+        /// <summary>No notification was ever shown here, so none was clicked.</summary>
+        public string getPushClickInfo()
+        {
+            return string.Empty;
+        }
+
+        public void cancelNotification(string pushType)
+        {
+        }
+
         /// <summary>Sending a push to other members needs the push service: not available here.</summary>
         public void pushPublish(string key, string[] memberIds, string message)
         {

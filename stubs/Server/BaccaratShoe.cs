@@ -116,7 +116,8 @@ namespace Server
     /// <summary>
     /// Eight decks shuffled together, dealt from the front, with a cut card placed some cards
     /// before the end: when the dealing reaches it, it comes out and the coup in play is the
-    /// shoe's last. Cards set with Stack are dealt before the shoe's own.
+    /// shoe's last. Cards set with Stack (the client's "/deck" test command) take the place of the
+    /// next cards dealt.
     /// </summary>
     public class BaccaratShoe
     {
@@ -193,7 +194,7 @@ namespace Server
         }
 
         /// <summary>
-        /// These cards (0..51) are dealt next, in this order.
+        /// These cards (0..51) are dealt next, in this order, each in place of the shoe's next card.
         /// </summary>
         public void Stack(IEnumerable<int> stack)
         {

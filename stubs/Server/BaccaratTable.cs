@@ -309,6 +309,8 @@ namespace Server
                     StopBetting();
                     if (Room.Seated.All(s => s.Bets.Stakes.Total() == 0))
                     {
+                        // Nobody bet: the round is not played, and the next one keeps its number.
+                        round--;
                         Enter(GameState.GS_BETTING_ABORT, BaccaratTiming.AbortMs);
                     }
                     else
@@ -890,8 +892,8 @@ namespace Server
         }
 
         /// <summary>
-        /// One player's settlement: per zone staked, Collect (the stake lost) or Payoff (what
-        /// comes back, the stake included); the money is paid, the record kept (room and account).
+        /// One player's settlement: per zone staked, Collect (the stake lost) or Payoff (what it
+        /// won over the stake; a push has neither); the money is paid, the record kept (room and account).
         /// over is what went above the account's money limit.
         /// </summary>
         private BCR_PlayerResult Settle(RoomUser user, BCR_Outcome outcome, out long over)
@@ -916,7 +918,7 @@ namespace Server
                 BCR_BetSettlement entry = new BCR_BetSettlement();
                 entry.Zone = (int)zone;
                 entry.Collect = payoff == 0 ? stake : 0;
-                entry.Payoff = payoff;
+                entry.Payoff = payoff > stake ? payoff - stake : 0;
                 settlement.Settlements.Add(entry);
 
                 staked += stake;

@@ -407,7 +407,50 @@ namespace Server
             }
             JsonObject body = new JsonObject();
             body["channel_info_bacara"] = channels;
+            body["channel_info_slot"] = SlotChannels();
             return ContentsReply.Ok(body);
+        }
+
+        /// <summary>
+        /// The slot channels (no tables here) with the product sold for them, the slot unlock
+        /// pass, which the chip guide and the purchase popup offer. Buying it goes to the billing
+        /// stand-in, which answers unpaid.
+        /// </summary>
+        private static JsonArray SlotChannels()
+        {
+            JsonObject effect = new JsonObject();
+            effect["effect_id"] = 1L;
+            effect["effect_period"] = 7L;
+            effect["effect_count"] = 10L;
+            effect["effect_ref_value_1"] = 0L;
+            effect["effect_ref_value_2"] = string.Empty;
+            effect["effect_type"] = "slot";
+            effect["effect_name"] = "슬롯 잠금 해제권";
+            effect["effect_desc"] = "7일 동안 슬롯 10회 잠금 해제";
+
+            JsonObject product = new JsonObject();
+            product["product_id"] = 101L;
+            product["product_store_id"] = "slot_unlock_7d";
+            product["product_name"] = "슬롯 잠금 해제권";
+            product["product_effect"] = "7일 / 10회";
+            product["product_period"] = "7";
+            product["product_desc"] = "7일 동안 슬롯을 10회 잠금 해제합니다.";
+            product["product_price"] = 3300L;
+            product["product_label"] = string.Empty;
+            product["product_image"] = string.Empty;
+            product["member_type"] = "A";
+            product["store_type"] = "G";
+            product["store_code"] = "GOOGLE";
+            product["reg_date"] = "20240101000000";
+            product["product_price_disp"] = 3300L;
+            product["effects"] = new JsonArray(effect);
+
+            JsonObject channel = new JsonObject();
+            channel["ssn"] = 215L;
+            channel["sc_srl"] = 1L;
+            channel["channel_name"] = "슬롯";
+            channel["product_info"] = new JsonArray(product);
+            return new JsonArray(channel);
         }
 
         /// <summary>

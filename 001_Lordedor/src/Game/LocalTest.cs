@@ -32,12 +32,12 @@ namespace Game
         [SerializeField] private UIInput inputJoinOption = null;
 
         [SerializeField] private GameRoomJoinOption.Prority roomJoinOption = GameRoomJoinOption.Prority.ByPlayer;
-        [SerializeField] private string NCS_IP = "testserver.example";
-        [SerializeField] private string NRS_IP = "testserver.example";
+        [SerializeField] private string NCS_IP = "127.0.0.1";
+        [SerializeField] private string NRS_IP = "127.0.0.1";
         /// <summary>
         /// Drives IsLobby. Only the NGSSN_LOBBY value switches the screen to lobby mode.
         /// </summary>
-        private GALVELIOGameSSN gameSSN = GALVELIOGameSSN.NGSSN_BLACKJACK_MULTI;
+        private GALVELIOGameSSN gameSSN = GALVELIOGameSSN.NGSSN_BACCARAT;
         /// <summary>
         /// Category and Index are written by the validators and kept between clicks. CreateRoom and
         /// JoinRoom then send them.
@@ -51,6 +51,7 @@ namespace Game
             Match,
             Connect
         }
+        private ButtonAction connectAction = ButtonAction.None;
 
         private void InitializeGALVELIOConfigByConfigJson()
         {
@@ -156,6 +157,7 @@ namespace Game
             }
 
             RegisterCallbacks();
+            InitializeGALVELIOConfigByConfigJson();
         }
 
         void OnDestroy()
@@ -212,6 +214,8 @@ namespace Game
                     }
 
                     NmSingleton<DataPool.MyInfo>.Instance.USN = int.Parse(inputUSN.text);
+                    // A login without a sign-in token names the user by GSN, so the test user logs in as its USN.
+                    NmSingleton<DataPool.MyInfo>.Instance.GSN = NmSingleton<DataPool.MyInfo>.Instance.USN;
                     NmSingleton<DataPool.MyInfo>.Instance.UID = string.Format("Test{0:D3}@test.example", NmSingleton<DataPool.MyInfo>.Instance.USN);
                     NmSingleton<DataPool.MyInfo>.Instance.NickName = string.Format("Test{0:D3}", NmSingleton<DataPool.MyInfo>.Instance.USN);
                     NmSingleton<DataPool.MyInfo>.Instance.UserType = "S";
@@ -434,6 +438,9 @@ namespace Game
 
         private void MatchRoom(object message)
         {
+            SequenceGame.Instance.MatchedRoom((uint)roomID.SSN, (uint)roomID.Category);
+            Message("Match Room Req...");
+            ButtonsEnable(false);
         }
 
         private void OnMatchedRoom(object message)
@@ -456,10 +463,35 @@ namespace Game
 
         private void OnJoinLobby(object message)
         {
+            // The room is asked for once the session is in the lobby, as the lobby's own buttons do.
+            Sequence.Instance.RunIntro = false;
+            ButtonAction action = connectAction;
+            connectAction = ButtonAction.None;
+            if (action == ButtonAction.Create)
+                CreateRoom(message);
+            else if (action == ButtonAction.Join)
+                JoinRoom(message);
+            else if (action == ButtonAction.Match)
+                MatchRoom(message);
         }
 
         private bool ConnectServer(ButtonAction buttonAction)
         {
+            // A session up or on its way refuses another connect. config.json (read at Start) names the
+            // gateway's port; the typed NCS address is its host.
+            if (NmSingleton<KLPConnector>.Instance.IsConnected || Sequence.Instance.State == Sequence.ClientState.ConnectWait
+                || string.IsNullOrEmpty(GalvelioConfig.Instance.GetGameConfig("gameserver.host")))
+                return false;
+            NmSingleton<DataPool.ClientInfo>.Instance.ReadConnectionNSAP();
+            NmSingleton<DataPool.ClientInfo>.Instance.SetAppInfoNSAP();
+            DataPool.NSAPInfo.Instance.host = NCS_IP;
+            roomID.SSN = (int)gameSSN;
+            connectAction = buttonAction;
+            // Sequence logs in on connect and joins the lobby; only lobby connect goes on to load it.
+            Sequence.Instance.RunIntro = buttonAction != ButtonAction.Connect;
+            Sequence.Instance.State = Sequence.ClientState.ConnectWait;
+            NmSingleton<KLPConnector>.Instance.Connect();
+            Message("Connect Req...");
             return true;
         }
 
@@ -479,6 +511,8 @@ namespace Game
             SequenceGame.Instance.Callback.AddCallback("OnCreateRoom", OnCreateRoom);
             SequenceGame.Instance.Callback.AddCallback("OnJoinRoom", OnJoinRoom);
             SequenceGame.Instance.Callback.AddCallback("OnMatchedRoom", OnMatchedRoom);
+            SequenceLobby.Instance.Callback.AddCallback("OnJoinLobby", OnJoinLobby);
+            GameModule.Instance.onRcvRoomSnapshotOnJoin += OnRcvRoomInfoOnJoin;
 
             Sequence.Instance.Callback.AddCallback("OnServerShutdown", OnServerShutdown);
         }
@@ -488,6 +522,7 @@ namespace Game
             SequenceGame.Instance.Callback.RemoveCallback("OnCreateRoom", OnCreateRoom);
             SequenceGame.Instance.Callback.RemoveCallback("OnJoinRoom", OnJoinRoom);
             SequenceGame.Instance.Callback.RemoveCallback("OnMatchedRoom", OnMatchedRoom);
+            SequenceLobby.Instance.Callback.RemoveCallback("OnJoinLobby", OnJoinLobby);
 
             Sequence.Instance.Callback.RemoveCallback("OnServerShutdown", OnServerShutdown);
         }

@@ -151,6 +151,15 @@ public class LobbyUI : MonoBehaviour
 		PopupTools.CreateMessageLimitMoneyExceeded();
 	}
 
+	/// <summary>
+	/// The lobby's menu buttons (shop, safe, vip, mission, message, settings, profile): each opens
+	/// its popup as the internal link of the same name does.
+	/// </summary>
+	void OnClickMenu(string menu)
+	{
+		CommonTools.HandleInternalLink("internal://" + menu);
+	}
+
 	#region WebView
 	/// <summary>
 	/// Opens the page over the lobby, replacing a page already open.

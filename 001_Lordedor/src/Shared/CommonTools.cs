@@ -406,6 +406,8 @@ public static class CommonTools
 		if (ani == null || ani.clip == null)
 			return 0f;
 
+		// 재생하는 동안만 보이는 애니메이션(메시지, 컷 카드)은 꺼진 채로 있다가 여기서 켜진다.
+		SetActive(ani.gameObject, true);
 		ani.Stop();
 		ani.Play();
 		return ani.clip.length;
@@ -423,6 +425,7 @@ public static class CommonTools
 		if (state == null)
 			return 0f;
 
+		SetActive(ani.gameObject, true);
 		ani.Stop();
 		ani.Play(clipName);
 		return state.length;
