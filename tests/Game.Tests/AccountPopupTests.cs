@@ -26,7 +26,7 @@ namespace Game.Tests
 
         public AccountPopupTests()
         {
-            FreshProcess();
+            TestGame.FreshProcess();
         }
 
         public void Dispose()
@@ -40,33 +40,7 @@ namespace Game.Tests
                 game.Dispose();
             }
             EngineHost.Verbose = false;
-            FreshProcess();
-        }
-
-        /// <summary>
-        /// What a new process starts with: the game's singletons (also one that an earlier test's
-        /// teardown made again, outside any scene) and PopupTools' stack are made again (the tests
-        /// share one process).
-        /// </summary>
-        static void FreshProcess()
-        {
-            if (DrareVo.Common.NmSingleton<KLPConnector>.IsActive && KLPConnector.Instance.IsConnected)
-                KLPConnector.Instance.Close();
-            var singletons = new[] { typeof(DrareVo.Common.NmSingleton<>), typeof(DrareVo.Common.NmSingletonMono<>), typeof(PopupBase<>) };
-            foreach (var type in typeof(Sequence).Assembly.GetTypes())
-            {
-                for (var t = type.BaseType; t != null; t = t.BaseType)
-                {
-                    if (t.IsGenericType && !t.ContainsGenericParameters && singletons.Contains(t.GetGenericTypeDefinition()))
-                        t.GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-                }
-            }
-            Intro.logoutDone = false;
-            NGUITools.soundVolume = 1f;
-            var flags = BindingFlags.Static | BindingFlags.NonPublic;
-            ((LinkedList<PopupInfo>)typeof(PopupTools).GetField("popupLinkedList", flags).GetValue(null)).Clear();
-            foreach (var layer in (List<PopupInfo>[])typeof(PopupTools).GetField("popupLayerList", flags).GetValue(null))
-                layer.Clear();
+            TestGame.FreshProcess();
         }
 
         GameServer Server { get { return game.Host.Server; } }
@@ -122,7 +96,6 @@ namespace Game.Tests
         void StartToLobby()
         {
             game = new TestGame();
-            AccountPopupPrefabs.Build();
             Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "lobby"
                 && Sequence.Instance.State == Sequence.ClientState.LobbyIn && All<DailyBonus>().Length > 0);
         }
@@ -507,223 +480,6 @@ namespace Game.Tests
                 vip.GradeEndDay = "20270131";
                 Assert.True(canShow(550000));
             }
-        }
-    }
-}
-
-namespace Game.Tests
-{
-    /// <summary>
-    /// The popup prefabs of the account and content popups (C1 to C8) as their prefab files held
-    /// them, where the engine's blank prefab would not do: the popup's script, its arrays (one
-    /// blank child per entry), the sub-lists with their scripts and row templates (inactive), and
-    /// the badges the count labels sit on. Resources.Load keeps one prefab per path, so this fills
-    /// the prefabs that PopupTools instantiates; it adds nothing to a prefab that holds its script.
-    /// </summary>
-    public static class AccountPopupPrefabs
-    {
-        public static void Build()
-        {
-            Popup<PopupSettings>("PopupSettings", p =>
-            {
-                Fill(p, "enabledIcons", 3);
-                Fill(p, "disabledIcons", 3);
-                Fill(p, "allBGM", 2);
-                Fill(p, "allSoundEffect", 2);
-                Fill(p, "allPushNoti", 2);
-            });
-            Popup<PopupSafe>("PopupSafe", p => Move(Get<PopupSafeInterface>(p, "safeInterface"), "confirmBtn", "confirmBtnLabel"));
-            Popup<PopupProfilePMCR>("PopupProfilePMCR", p => Fill(p, "vipGrades", 3));
-            Popup<PopupVIPInfo>("PopupVIPInfo", p =>
-            {
-                Fill(p, "vipGradeColor", 4, Color.white, Color.yellow, Color.cyan, Color.magenta);
-                Fill(p, "dayRewards", 7);
-                foreach (string gauge in new[] { "percentGauge1", "percentGauge2" })
-                    Fill(Get(p, gauge), "gauges", 3, Get<GameObject>(Get(p, gauge), "obj").transform);
-                Fill(p, "vipBetPointInfos", 3);
-                Fill(p, "vipAttendanceRewardInfo", 3);
-                foreach (object info in (IEnumerable)Get(p, "vipAttendanceRewardInfo"))
-                    Fill(info, "days", 7, Get<UILabel>(info, "sum").transform.parent);
-            });
-            Popup<PopupVIPUpgrade>("PopupVIPUpgrade", p =>
-            {
-                foreach (string panel in new[] { "upgrade", "stayOrDown" })
-                    Fill(Get(p, panel), "vipGrade", 3, Get<GameObject>(Get(p, panel), "obj").transform);
-            });
-            Popup<PopupVIPCheerUp>("PopupVIPCheerUp", p =>
-            {
-                Fill(p, "vipIcons", 3);
-                Fill(p, "percentGauges", 3);
-            });
-            foreach (string name in new[] { "PopupPokerchipGuide", "PopupPokerchipGuide_free" })
-            {
-                Popup<PopupPokerchipGuide>(name, p =>
-                {
-                    Fill(p, "leftRefillCountText", 2);
-                    Fill(p, "refillOnOff", 2);
-                    Fill(p, "safeOnOff", 2);
-                });
-            }
-            Popup<PopupMessageCenterPMCR>("PopupMessageCenterPMCR", p =>
-            {
-                Badge(p, "noteItemCountLabel", "noteBadge");
-                Badge(p, "giftItemCountLabel", "giftBadge");
-                PopupNotePMCR notes = Get<GameObject>(p, "noteSet").AddComponent<PopupNotePMCR>();
-                PopupNoteItemPMCR note = Row<PopupNoteItemPMCR>(notes, "confirmedNoteIcon", "contentsSet");
-                Move(note, "contentsSet", "contentsLabel");
-                PopupGiftPMCR gifts = Get<GameObject>(p, "giftSet").AddComponent<PopupGiftPMCR>();
-                Row<PopupGiftItemPMCR>(gifts);
-            });
-            Popup<PopupQuestHandler>("PopupQuest", p =>
-            {
-                PopupMissionList missions = Part(p.gameObject, "missionList").AddComponent<PopupMissionList>();
-                Get<GameObject>(missions, "noMissionSet").SetActive(false);
-                Label(Get<GameObject>(missions, "noMissionSet"), "진행할 수 있는 미션이 없습니다.");
-                PopupQuestItem quest = Row<PopupQuestItem>(missions);
-                Move(quest, "normalSet", "title", "count", "icon", "rewardLabel", "progressBar", "getRewardButton");
-                Move(quest, "completedSet", "titleGray", "iconGray", "rewardGrayLabel");
-            });
-            Popup<PopupCommonForm>("PopupCommonForm", p =>
-            {
-                Fill(p, "arrayTextLineSet", 5);
-                int[] lines = { 1, 2, 3, 2, 3 };
-                object[] sets = ((IList)Get(p, "arrayTextLineSet")).Cast();
-                for (int i = 0; i < sets.Length; i++)
-                {
-                    Set(sets[i], "textLineStyle", (PopupCommonForm.TextLineFormFlag)i);
-                    Fill(sets[i], "textLabelArray", lines[i], Get<GameObject>(sets[i], "textLineSet").transform);
-                }
-                Move(p, "centerButtonSet", "centerButtonTextLabel", "centerButtonFrameSprite");
-                Move(p, "leftRightButtonSet", "leftButtonTextLabel", "leftButtonFrameSprite", "rightButtonTextLabel", "rightButtonFrameSprite");
-            });
-        }
-
-        static object[] Cast(this IList list)
-        {
-            object[] items = new object[list.Count];
-            list.CopyTo(items, 0);
-            return items;
-        }
-
-        /// <summary>The prefab with its script, built once per load of the resources.</summary>
-        static void Popup<T>(string prefab, Action<T> build) where T : Component
-        {
-            GameObject go = Resources.Load("Prefabs/Popup/" + prefab) as GameObject;
-            if (go == null || go.GetComponent(typeof(T).Name) != null)
-                return;
-            build(go.AddComponent<T>());
-        }
-
-        /// <summary>A blank part of the prefab under parent.</summary>
-        static GameObject Part(GameObject parent, string name)
-        {
-            return EngineHost.Placeholder(name, parent.transform);
-        }
-
-        /// <summary>The count label sits on its badge, which hides with a count of 0.</summary>
-        static void Badge(Component popup, string label, string badge)
-        {
-            Get<UILabel>(popup, label).transform.parent = Part(popup.gameObject, badge).transform;
-        }
-
-        /// <summary>The row template of a list (inactive, as AddItem shows each copy), with its parts off that start off.</summary>
-        static TItem Row<TItem>(Component list, params string[] offParts) where TItem : Component
-        {
-            GameObject template = Get<GameObject>(list, "itemPrefab");
-            template.name = typeof(TItem).Name;
-            TItem row = template.AddComponent<TItem>();
-            foreach (string part in offParts)
-                Get<GameObject>(row, part).SetActive(false);
-            template.SetActive(false);
-            return row;
-        }
-
-        /// <summary>Parts of a script's object that sit inside another of its parts (shown and hidden with it).</summary>
-        static void Move(Component owner, string into, params string[] parts)
-        {
-            Transform target = Get<GameObject>(owner, into).transform;
-            foreach (string part in parts)
-            {
-                object value = Get(owner, part);
-                Transform t = value is GameObject ? ((GameObject)value).transform : ((Component)value).transform;
-                t.parent = target;
-            }
-        }
-
-        /// <summary>The text a part of the prefab shows.</summary>
-        static void Label(GameObject part, string text)
-        {
-            Part(part, "label").GetComponent<UILabel>().text = text;
-        }
-
-        static void Fill(Component owner, string field, int n, params object[] values)
-        {
-            Fill((object)owner, field, n, owner.transform, values);
-        }
-
-        /// <summary>
-        /// An array field with n entries: the values given, or blank children named field0,
-        /// field1, ... (carrying the element's component), or, for a serializable class, new
-        /// entries whose references are blank children.
-        /// </summary>
-        static void Fill(object owner, string field, int n, Transform parent, params object[] values)
-        {
-            FieldInfo f = Field(owner.GetType(), field);
-            Type element = f.FieldType.GetElementType();
-            Array array = Array.CreateInstance(element, n);
-            for (int i = 0; i < n; i++)
-            {
-                if (values.Length > 0)
-                    array.SetValue(values[i % values.Length], i);
-                else if (element == typeof(GameObject))
-                    array.SetValue(Part(parent.gameObject, field + i), i);
-                else if (typeof(Component).IsAssignableFrom(element))
-                    array.SetValue(Part(parent.gameObject, field + i).GetComponent(element), i);
-                else
-                    array.SetValue(Entry(element, Part(parent.gameObject, field + i)), i);
-            }
-            f.SetValue(owner, array);
-        }
-
-        static object Entry(Type type, GameObject host)
-        {
-            object entry = Activator.CreateInstance(type);
-            foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-            {
-                if (f.FieldType == typeof(GameObject))
-                    f.SetValue(entry, Part(host, f.Name));
-                else if (typeof(Component).IsAssignableFrom(f.FieldType))
-                    f.SetValue(entry, Part(host, f.Name).GetComponent(f.FieldType));
-                else if (f.FieldType.IsArray)
-                    f.SetValue(entry, Array.CreateInstance(f.FieldType.GetElementType(), 0));
-            }
-            return entry;
-        }
-
-        static object Get(object owner, string field)
-        {
-            return Field(owner.GetType(), field).GetValue(owner);
-        }
-
-        static T Get<T>(object owner, string field)
-        {
-            return (T)Get(owner, field);
-        }
-
-        static void Set(object owner, string field, object value)
-        {
-            Field(owner.GetType(), field).SetValue(owner, value);
-        }
-
-        static FieldInfo Field(Type type, string name)
-        {
-            for (Type t = type; t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null)
-                    return f;
-            }
-            throw new MissingFieldException(type.Name, name);
         }
     }
 }

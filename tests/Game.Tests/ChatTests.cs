@@ -47,34 +47,10 @@ namespace Game.Tests
             return output.ToString();
         }
 
-        /// <summary>
-        /// The texts the chat and the profile show (the game has no language file of its own yet:
-        /// without one, Localize gives the keys back and the formats lose their values).
-        /// </summary>
-        static void ChatTexts()
-        {
-            var texts = new TextAsset(string.Join("\n",
-                "Game.Chat.Message = {0}: {1}",
-                "Game.Chat.Message.Me = (me) {0}: {1}",
-                "Game.Info.Message.Important = ! {0}",
-                "Game.Chat.Warning.DiableChatCondition = chat opens after a bet",
-                "Game.Chat.Warning.RepeatChat = too many messages",
-                "Game.Profile.PlayCountInRoom = {0} games",
-                "Game.Profile.TotalWinRate = {0}% won",
-                "Game.DealerPopup.Ante = ante {0}",
-                "Game.DealerPopup.BuyInMin = min {0}",
-                "Game.DealerPopup.BuyInMax = max {0}",
-                "Game.DealerPopup.Jackpot = jackpot {0}"));
-            texts.name = "ChatTexts";
-            Localization.instance.languages = new[] { texts };
-            Localization.instance.currentLanguage = "ChatTexts";
-        }
-
         /// <summary>From the start to a seat at the first channel's table.</summary>
         void StartToSeat(int seat)
         {
             game = new TestGame();
-            ChatTexts();
             Console("table speed 10");
             Until(() => Scene == "lobby" && EngineHost.AllGameObjects().Count(g => g.name == "BaccaratChannelItem(Clone)") == 3);
             EngineHost.AllGameObjects().First(g => g.name == "BaccaratChannelItem(Clone)").SendMessage("EnterGameRoom");
@@ -132,7 +108,7 @@ namespace Game.Tests
             int before = ChatLines.Count;
             Say("hello");
             Until(() => ChatLines.Count == before + 1, 5f);
-            Assert.Equal("! chat opens after a bet", ChatLines.Last());
+            Assert.Equal("[알림] 베팅을 한 뒤에 채팅을 할 수 있습니다.", ChatLines.Last());
 
             BetAndDeal();
             before = ChatLines.Count;
@@ -140,7 +116,7 @@ namespace Game.Tests
             Assert.Equal("", Find<UIInputEx>("pcInputUI").text);
             // Back from the server into the list and into my seat's bubble, the words masked.
             Until(() => ChatLines.Count == before + 1, 10f);
-            Assert.Equal("(me) Tester: 너 **  **** you", ChatLines.Last());
+            Assert.Equal("[나] Tester: 너 **  **** you", ChatLines.Last());
             Until(() => GameObject.Find("BaccaratPlayerUIRoot/playerUI2").GetComponentsInChildren<UILabel>(true).Any(l => l.text == "너 **  **** you"), 5f);
 
             // An empty message (after stripping) sends nothing.
@@ -157,7 +133,7 @@ namespace Game.Tests
             Until(() => ChatLines.Count == before + 3, 10f);
             Say("five");
             Until(() => ChatLines.Count == before + 4, 5f);
-            Assert.Equal("! too many messages", ChatLines.Last());
+            Assert.Equal("[알림] 채팅을 너무 자주 입력했습니다. 잠시 후 다시 입력해 주세요.", ChatLines.Last());
             game.Run("wait 0.5");
             Assert.Equal(before + 4, ChatLines.Count);
 
@@ -167,7 +143,7 @@ namespace Game.Tests
             EngineScope.SetField(filter, "lastRepeatTick", EngineScope.Field<long>(filter, "lastRepeatTick") - minute);
             Say("six");
             Until(() => ChatLines.Count == before + 5, 10f);
-            Assert.Equal("(me) Tester: six", ChatLines.Last());
+            Assert.Equal("[나] Tester: six", ChatLines.Last());
         }
 
         static bool Active(string name)
@@ -215,8 +191,8 @@ namespace Game.Tests
             // The dealer popup shows the table's rules on joining, for its time.
             var dealer = Find<GameDealerPopup>("GameDealerPopup");
             Assert.True(dealer.IsActive());
-            Assert.Equal("min 10K", dealer.transform.Find("buyInMin").GetComponent<UILabel>().text);
-            Assert.Equal("max 10M", dealer.transform.Find("buyInMax").GetComponent<UILabel>().text);
+            Assert.Equal("최소 10K", dealer.transform.Find("buyInMin").GetComponent<UILabel>().text);
+            Assert.Equal("최대 10M", dealer.transform.Find("buyInMax").GetComponent<UILabel>().text);
             Until(() => !dealer.IsActive(), 10f);
 
             // A round won on the banker: 4 5 (9) against 3 5 (8).
@@ -231,8 +207,8 @@ namespace Game.Tests
             var mine = Find<GameProfilePopup>("MyGameProfilePopup");
             Until(() => mine.IsVisible(), 5f);
             Assert.Equal("475", mine.transform.Find("recordInRoom").GetComponent<UILabel>().text);
-            Assert.Equal("1 games", mine.transform.Find("totalRecord").GetComponent<UILabel>().text);
-            Assert.Equal("100% won", mine.transform.Find("totalWinRate").GetComponent<UILabel>().text);
+            Assert.Equal("1판", mine.transform.Find("totalRecord").GetComponent<UILabel>().text);
+            Assert.Equal("승률 100%", mine.transform.Find("totalWinRate").GetComponent<UILabel>().text);
             Assert.False(Find<GameProfilePopup>("GameProfilePopup").IsVisible());
             // It closes by itself after 3 s; an empty seat shows nothing.
             Until(() => !mine.IsVisible(), 10f);

@@ -22,37 +22,14 @@ namespace Game.Tests
 
         public LocalTestAndWebTests()
         {
-            FreshSingletons();
+            TestGame.FreshProcess();
         }
 
         public void Dispose()
         {
             if (game != null)
                 game.Dispose();
-            FreshSingletons();
-        }
-
-        /// <summary>
-        /// The game's plain singletons (MyInfo, the config, the connector) and the statics kept between
-        /// scenes (loading stage, popup lists) as a new process has them: the tests share one process.
-        /// </summary>
-        static void FreshSingletons()
-        {
-            if (DrareVo.Common.NmSingleton<KLPConnector>.IsActive && KLPConnector.Instance.IsConnected)
-                KLPConnector.Instance.Close();
-            foreach (var type in typeof(Sequence).Assembly.GetTypes())
-            {
-                for (var t = type.BaseType; t != null; t = t.BaseType)
-                {
-                    if (t.IsGenericType && !t.ContainsGenericParameters && t.GetGenericTypeDefinition() == typeof(DrareVo.Common.NmSingleton<>))
-                        t.GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-                }
-            }
-            LoadingStage.IsLoading = false;
-            var flags = BindingFlags.Static | BindingFlags.NonPublic;
-            ((LinkedList<PopupInfo>)typeof(PopupTools).GetField("popupLinkedList", flags).GetValue(null)).Clear();
-            foreach (var layer in (List<PopupInfo>[])typeof(PopupTools).GetField("popupLayerList", flags).GetValue(null))
-                layer.Clear();
+            TestGame.FreshProcess();
         }
 
         void Until(Func<bool> condition)

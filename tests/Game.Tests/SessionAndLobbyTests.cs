@@ -24,55 +24,14 @@ namespace Game.Tests
 
         public SessionAndLobbyTests()
         {
-            FreshProcess();
+            TestGame.FreshProcess();
         }
 
         public void Dispose()
         {
             if (game != null)
                 game.Dispose();
-            FreshProcess();
-        }
-
-        /// <summary>
-        /// What a new process starts with (the tests share one process): the game's plain singletons
-        /// and every static reference to an engine object are dropped, so nothing made by an earlier
-        /// test (also what its teardown made again) is found, and the statics the chain keeps between
-        /// scenes start over.
-        /// </summary>
-        static void FreshProcess()
-        {
-            if (NmSingletonIsActive<KLPConnector>() && KLPConnector.Instance.IsConnected)
-                KLPConnector.Instance.Close();
-            var types = new HashSet<Type>();
-            foreach (var type in typeof(Sequence).Assembly.GetTypes())
-            {
-                for (var t = type; t != null; t = t.BaseType)
-                {
-                    if (!t.ContainsGenericParameters && t.Assembly == type.Assembly)
-                        types.Add(t);
-                }
-            }
-            foreach (var t in types)
-            {
-                bool plainSingleton = t.IsGenericType && t.GetGenericTypeDefinition() == typeof(DrareVo.Common.NmSingleton<>);
-                foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (!f.IsLiteral && !f.IsInitOnly && (plainSingleton && f.Name == "instance" || typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType)))
-                        f.SetValue(null, null);
-                }
-            }
-            Intro.logoutDone = false;
-            ChannelUI.lastTabIndex = 0;
-            var flags = BindingFlags.Static | BindingFlags.NonPublic;
-            ((LinkedList<PopupInfo>)typeof(PopupTools).GetField("popupLinkedList", flags).GetValue(null)).Clear();
-            foreach (var layer in (List<PopupInfo>[])typeof(PopupTools).GetField("popupLayerList", flags).GetValue(null))
-                layer.Clear();
-        }
-
-        static bool NmSingletonIsActive<T>() where T : DrareVo.Common.NmSingleton<T>
-        {
-            return DrareVo.Common.NmSingleton<T>.IsActive;
+            TestGame.FreshProcess();
         }
 
         GameServer Server { get { return game.Host.Server; } }
