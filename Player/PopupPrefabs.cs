@@ -211,13 +211,7 @@ namespace Player
 
         static FieldInfo Field(Type type, string name)
         {
-            for (Type t = type; t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null)
-                    return f;
-            }
-            throw new MissingFieldException(type.Name, name);
+            return Scenes.FindField(type, name);
         }
     }
 }

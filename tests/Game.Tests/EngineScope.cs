@@ -27,23 +27,12 @@ namespace Game.Tests
         /// <summary>Reads or writes a serialized field, as a scene file fills it.</summary>
         public static T Field<T>(object owner, string name)
         {
-            return (T)FindField(owner.GetType(), name).GetValue(owner);
+            return (T)Player.Scenes.FindField(owner.GetType(), name).GetValue(owner);
         }
 
         public static void SetField(object owner, string name, object value)
         {
-            FindField(owner.GetType(), name).SetValue(owner, value);
-        }
-
-        static FieldInfo FindField(Type type, string name)
-        {
-            for (Type t = type; t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null)
-                    return f;
-            }
-            throw new MissingFieldException(type.Name, name);
+            Player.Scenes.FindField(owner.GetType(), name).SetValue(owner, value);
         }
 
         public void Dispose()
