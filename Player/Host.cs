@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -83,7 +84,7 @@ namespace Player
                     var a = rest.Split(' ', 3);
                     var go = FindObject(a[0]);
                     if (go == null) { Output("no object: " + a[0]); break; }
-                    if (a.Length > 2) go.SendMessage(a[1], a[2], SendMessageOptions.DontRequireReceiver);
+                    if (a.Length > 2) go.SendMessage(a[1], Argument(go, a[1], a[2]), SendMessageOptions.DontRequireReceiver);
                     else go.SendMessage(a[1], SendMessageOptions.DontRequireReceiver);
                     EngineHost.Frame();
                     break;
@@ -142,6 +143,25 @@ namespace Player
                 EngineHost.Frame();
                 System.Threading.Thread.Sleep(2);
             }
+        }
+
+        /// <summary>The typed argument as the receiving method takes it (a bool, a number, an enum value or text).</summary>
+        static object Argument(GameObject go, string method, string text)
+        {
+            const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            foreach (var script in go.GetComponents<MonoBehaviour>())
+            {
+                var m = script.GetType().GetMethods(all).FirstOrDefault(x => x.Name == method && x.GetParameters().Length == 1);
+                if (m == null)
+                    continue;
+                var type = m.GetParameters()[0].ParameterType;
+                if (type.IsEnum)
+                    return Enum.Parse(type, text, true);
+                if (type.IsPrimitive)
+                    return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+                return text;
+            }
+            return text;
         }
 
         /// <summary>Finds an active object by name, or by path from a root ("A/B/C").</summary>
