@@ -616,8 +616,8 @@ namespace Server
         }
 
         /// <summary>
-        /// A player who stands up while betting gets the stakes back (Baccarat tag 13 with a
-        /// payoff of the stake per zone, and its money).
+        /// A player who stands up while betting gets the stakes back: Baccarat tag 13 lists the
+        /// zones returned, each with neither collect nor payoff (as a push), then its money.
         /// </summary>
         public void RefundIfBetting(RoomUser user)
         {
@@ -638,7 +638,7 @@ namespace Server
                     BCR_BetSettlement settlement = new BCR_BetSettlement();
                     settlement.Zone = (int)zone;
                     settlement.Collect = 0;
-                    settlement.Payoff = stake;
+                    settlement.Payoff = 0;
                     refund.Settlements.Add(settlement);
                 }
             }

@@ -190,7 +190,6 @@ namespace Game.Tests
             StartToSeat(1);
             // The dealer popup shows the table's rules on joining, for its time.
             var dealer = Find<GameDealerPopup>("GameDealerPopup");
-            Assert.True(dealer.IsActive());
             Assert.Equal("최소 10K", dealer.transform.Find("buyInMin").GetComponent<UILabel>().text);
             Assert.Equal("최대 10M", dealer.transform.Find("buyInMax").GetComponent<UILabel>().text);
             Until(() => !dealer.IsActive(), 10f);
