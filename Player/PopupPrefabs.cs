@@ -20,42 +20,42 @@ namespace Player
         {
             Popup<PopupSettings>("PopupSettings", p =>
             {
-                Fill(p, "enabledIcons", 3);
-                Fill(p, "disabledIcons", 3);
-                Fill(p, "allBGM", 2);
-                Fill(p, "allSoundEffect", 2);
-                Fill(p, "allPushNoti", 2);
+                Scenes.Fill(p, "enabledIcons", 3);
+                Scenes.Fill(p, "disabledIcons", 3);
+                Scenes.Fill(p, "allBGM", 2);
+                Scenes.Fill(p, "allSoundEffect", 2);
+                Scenes.Fill(p, "allPushNoti", 2);
             });
             Popup<PopupSafe>("PopupSafe", p => Move(Get<PopupSafeInterface>(p, "safeInterface"), "confirmBtn", "confirmBtnLabel"));
-            Popup<PopupProfilePMCR>("PopupProfilePMCR", p => Fill(p, "vipGrades", 3));
+            Popup<PopupProfilePMCR>("PopupProfilePMCR", p => Scenes.Fill(p, "vipGrades", 3));
             Popup<PopupVIPInfo>("PopupVIPInfo", p =>
             {
-                Fill(p, "vipGradeColor", 4, Color.white, Color.yellow, Color.cyan, Color.magenta);
-                Fill(p, "dayRewards", 7);
+                Scenes.Fill(p, "vipGradeColor", 4, Color.white, Color.yellow, Color.cyan, Color.magenta);
+                Scenes.Fill(p, "dayRewards", 7);
                 foreach (string gauge in new[] { "percentGauge1", "percentGauge2" })
-                    Fill(Get(p, gauge), "gauges", 3, Get<GameObject>(Get(p, gauge), "obj").transform);
-                Fill(p, "vipBetPointInfos", 3);
-                Fill(p, "vipAttendanceRewardInfo", 3);
+                    Scenes.Fill(Get(p, gauge), "gauges", 3, Get<GameObject>(Get(p, gauge), "obj").transform);
+                Scenes.Fill(p, "vipBetPointInfos", 3);
+                Scenes.Fill(p, "vipAttendanceRewardInfo", 3);
                 foreach (object info in (IEnumerable)Get(p, "vipAttendanceRewardInfo"))
-                    Fill(info, "days", 7, Get<UILabel>(info, "sum").transform.parent);
+                    Scenes.Fill(info, "days", 7, Get<UILabel>(info, "sum").transform.parent);
             });
             Popup<PopupVIPUpgrade>("PopupVIPUpgrade", p =>
             {
                 foreach (string panel in new[] { "upgrade", "stayOrDown" })
-                    Fill(Get(p, panel), "vipGrade", 3, Get<GameObject>(Get(p, panel), "obj").transform);
+                    Scenes.Fill(Get(p, panel), "vipGrade", 3, Get<GameObject>(Get(p, panel), "obj").transform);
             });
             Popup<PopupVIPCheerUp>("PopupVIPCheerUp", p =>
             {
-                Fill(p, "vipIcons", 3);
-                Fill(p, "percentGauges", 3);
+                Scenes.Fill(p, "vipIcons", 3);
+                Scenes.Fill(p, "percentGauges", 3);
             });
             foreach (string name in new[] { "PopupPokerchipGuide", "PopupPokerchipGuide_free" })
             {
                 Popup<PopupPokerchipGuide>(name, p =>
                 {
-                    Fill(p, "leftRefillCountText", 2);
-                    Fill(p, "refillOnOff", 2);
-                    Fill(p, "safeOnOff", 2);
+                    Scenes.Fill(p, "leftRefillCountText", 2);
+                    Scenes.Fill(p, "refillOnOff", 2);
+                    Scenes.Fill(p, "safeOnOff", 2);
                 });
             }
             Popup<PopupMessageCenterPMCR>("PopupMessageCenterPMCR", p =>
@@ -79,13 +79,13 @@ namespace Player
             });
             Popup<PopupCommonForm>("PopupCommonForm", p =>
             {
-                Fill(p, "arrayTextLineSet", 5);
+                Scenes.Fill(p, "arrayTextLineSet", 5);
                 int[] lines = { 1, 2, 3, 2, 3 };
                 object[] sets = ((IList)Get(p, "arrayTextLineSet")).Cast();
                 for (int i = 0; i < sets.Length; i++)
                 {
                     Set(sets[i], "textLineStyle", (PopupCommonForm.TextLineFormFlag)i);
-                    Fill(sets[i], "textLabelArray", lines[i], Get<GameObject>(sets[i], "textLineSet").transform);
+                    Scenes.Fill(sets[i], "textLabelArray", lines[i], Get<GameObject>(sets[i], "textLineSet").transform);
                 }
                 Move(p, "centerButtonSet", "centerButtonTextLabel", "centerButtonFrameSprite");
                 Move(p, "leftRightButtonSet", "leftButtonTextLabel", "leftButtonFrameSprite", "rightButtonTextLabel", "rightButtonFrameSprite");
@@ -148,50 +148,6 @@ namespace Player
         static void Label(GameObject part, string text)
         {
             Part(part, "label").GetComponent<UILabel>().text = text;
-        }
-
-        static void Fill(Component owner, string field, int n, params object[] values)
-        {
-            Fill((object)owner, field, n, owner.transform, values);
-        }
-
-        /// <summary>
-        /// An array field with n entries: the values given, or blank children named field0,
-        /// field1, ... (carrying the element's component), or, for a serializable class, new
-        /// entries whose references are blank children.
-        /// </summary>
-        static void Fill(object owner, string field, int n, Transform parent, params object[] values)
-        {
-            FieldInfo f = Field(owner.GetType(), field);
-            Type element = f.FieldType.GetElementType();
-            Array array = Array.CreateInstance(element, n);
-            for (int i = 0; i < n; i++)
-            {
-                if (values.Length > 0)
-                    array.SetValue(values[i % values.Length], i);
-                else if (element == typeof(GameObject))
-                    array.SetValue(Part(parent.gameObject, field + i), i);
-                else if (typeof(Component).IsAssignableFrom(element))
-                    array.SetValue(Part(parent.gameObject, field + i).GetComponent(element), i);
-                else
-                    array.SetValue(Entry(element, Part(parent.gameObject, field + i)), i);
-            }
-            f.SetValue(owner, array);
-        }
-
-        static object Entry(Type type, GameObject host)
-        {
-            object entry = Activator.CreateInstance(type);
-            foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-            {
-                if (f.FieldType == typeof(GameObject))
-                    f.SetValue(entry, Part(host, f.Name));
-                else if (typeof(Component).IsAssignableFrom(f.FieldType))
-                    f.SetValue(entry, Part(host, f.Name).GetComponent(f.FieldType));
-                else if (f.FieldType.IsArray)
-                    f.SetValue(entry, Array.CreateInstance(f.FieldType.GetElementType(), 0));
-            }
-            return entry;
         }
 
         static object Get(object owner, string field)
