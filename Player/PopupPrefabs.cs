@@ -70,7 +70,7 @@ namespace Player
             });
             Popup<PopupQuestHandler>("PopupQuest", p =>
             {
-                PopupMissionList missions = Part(p.gameObject, "missionList").AddComponent<PopupMissionList>();
+                PopupMissionList missions = Scenes.Part(p.gameObject, "missionList").AddComponent<PopupMissionList>();
                 Get<GameObject>(missions, "noMissionSet").SetActive(false);
                 Label(Get<GameObject>(missions, "noMissionSet"), "진행할 수 있는 미션이 없습니다.");
                 PopupQuestItem quest = Row<PopupQuestItem>(missions);
@@ -108,16 +108,10 @@ namespace Player
             build(go.AddComponent<T>());
         }
 
-        /// <summary>A blank part of the prefab under parent.</summary>
-        static GameObject Part(GameObject parent, string name)
-        {
-            return EngineHost.Placeholder(name, parent.transform);
-        }
-
         /// <summary>The count label sits on its badge, which hides with a count of 0.</summary>
         static void Badge(Component popup, string label, string badge)
         {
-            Get<UILabel>(popup, label).transform.parent = Part(popup.gameObject, badge).transform;
+            Get<UILabel>(popup, label).transform.parent = Scenes.Part(popup.gameObject, badge).transform;
         }
 
         /// <summary>The row template of a list (inactive, as AddItem shows each copy), with its parts off that start off.</summary>
@@ -147,7 +141,7 @@ namespace Player
         /// <summary>The text a part of the prefab shows.</summary>
         static void Label(GameObject part, string text)
         {
-            Part(part, "label").GetComponent<UILabel>().text = text;
+            Scenes.Part(part, "label").GetComponent<UILabel>().text = text;
         }
 
         static object Get(object owner, string field)

@@ -126,14 +126,5 @@ namespace Player
                 go.AddComponent(t);
             return go;
         }
-
-        /// <summary>A blank part of a placeholder or prefab (asked for a component, it gets one).</summary>
-        static GameObject Part(GameObject parent, string name, params Type[] scripts)
-        {
-            var go = EngineHost.Placeholder(name, parent.transform);
-            foreach (var t in scripts)
-                go.AddComponent(t);
-            return go;
-        }
     }
 }
