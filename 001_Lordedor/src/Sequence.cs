@@ -1494,6 +1494,8 @@ public sealed class Sequence : KLPMessageMonoSingleton<Sequence>, INmCallback
         #endregion
 
         OnLogout(null);
+        // A logout the user asked for, as in LogoutSelleDor: no disconnected popup for its close.
+        State = ClientState.PPLogOut;
     }
 
     public void LogoutSelleDor()

@@ -186,6 +186,7 @@ namespace Game.Tests
             game.Run("send PopupProfilePMCR(Clone) OnClickLogout");
             Until(() => game.Output.Substring(before).Contains("scene: intro") && !Server.Sessions.Contains(session));
             Assert.True(Intro.logoutDone);
+            SessionAndLobbyTests.UntilLoggedOutAtIntro(game, Until);
         }
 
         // C3

@@ -182,14 +182,38 @@ namespace Game.Tests
                 }
             };
 
-            // The profile's sign-out (the platform dashboard's logout).
-            Sequence.Instance.LogoutSelleDor();
+            // From the settings: intro waits for the login button, with no disconnected popup.
+            game.Run("send LobbyUI OnClickMenu settings", "send PopupSettings(Clone) OnClickLogOut");
 
             Until(() => moneyAtIntro >= 0);
             Assert.Equal(0, moneyAtIntro);
             Assert.False(connectedAtIntro);
-            Until(() => Server.Sessions.Count(s => s.IsLoggedIn) == 0 || Scene == "lobby");
+            UntilLoggedOutAtIntro();
+            game.Run("send Intro OnClickLogin");
+            Until(() => Scene == "lobby" && Sequence.Instance.State == Sequence.ClientState.LobbyIn);
+
+            // The profile's sign-out (the platform dashboard's logout).
+            Sequence.Instance.LogoutSelleDor();
+            Until(() => Scene == "intro");
+            UntilLoggedOutAtIntro();
+        }
+
+        /// <summary>
+        /// Intro shows its login button, and a while later nobody has logged in again and no
+        /// disconnected popup has opened.
+        /// </summary>
+        internal static void UntilLoggedOutAtIntro(TestGame game, Action<Func<bool>> until)
+        {
+            until(() => Host.FindObject("loginButton") != null && Host.FindObject("loginButton").activeInHierarchy);
+            game.Run("wait 5");
+            Assert.Equal("intro", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            Assert.DoesNotContain(game.Host.Server.Sessions, s => s.IsLoggedIn);
             Assert.DoesNotContain("popup: PopupDisconnected", game.Output);
+        }
+
+        void UntilLoggedOutAtIntro()
+        {
+            UntilLoggedOutAtIntro(game, Until);
         }
 
         // A4
@@ -248,6 +272,18 @@ namespace Game.Tests
 
             Until(() => Popup("PopupPMSNotice") != null && game.Show().Contains(": 오늘 밤 점검이 있습니다"));
             Assert.Contains(": 내일 아침에 끝납니다", game.Show());
+
+            // The inspection in a room: the lobby shows it, and the client stays out.
+            EngineHost.AllGameObjects().First(g => g.name == "BaccaratChannelItem(Clone)").SendMessage("EnterGameRoom");
+            Until(() => Scene != "lobby" || Popup("PopupGameGuide") != null);
+            if (Scene == "lobby")
+                game.Run("send PopupGameGuide_baccarat(Clone) OnClose");
+            Until(() => Scene == "Baccarat" && GameNetwork.isGameMsgEnable);
+            Console("notice 555 지금 점검합니다$곧 끝납니다");
+            Until(() => Scene == "lobby" && game.Show().Contains(": 지금 점검합니다") && !Server.Sessions.Any(s => s.IsLoggedIn));
+            game.Run("wait 10");
+            Assert.DoesNotContain("popup: PopupDisconnected", game.Output);
+            Assert.DoesNotContain(Server.Sessions, s => s.IsLoggedIn);
         }
 
         // A7

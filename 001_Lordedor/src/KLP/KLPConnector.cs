@@ -81,13 +81,21 @@ namespace KLP
 		}
 
 		/// <summary>
-		/// Closes at once; what is still queued to send is dropped. A Disconnected event follows.
+		/// Closes at once; what is still queued to send is dropped. A close the application asks for
+		/// calls the method set by DisconnectHandler now, in the state it closed in, as a close of a
+		/// connection already lost does; the Disconnected event that follows finds none.
 		/// </summary>
 		public void Close()
 		{
 			if (client != null)
 			{
 				client.Close(false);
+			}
+			if (disconnectCallback != null)
+			{
+				AdlMessage callback = disconnectCallback;
+				disconnectCallback = null;
+				callback.Invoke();
 			}
 		}
 

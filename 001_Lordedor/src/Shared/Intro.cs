@@ -44,9 +44,9 @@ public class Intro : MonoBehaviour
 		if (FindObjectOfType(typeof(SelleDorUtils)) == null)
 			gameObject.AddComponent<SelleDorUtils>();
 
-		// 로그아웃 뒤에는 로그인을 기다린다. MembershipManager 는 이 값이 켜져 있으면 config.json 을 받은 뒤
-		// 로그인 과정을 시작하지 않는다.
-		if (logoutDone)
+		// 로그아웃 뒤(프로필의 logoutDone, 설정 등의 수동 로그아웃 PPLogOut)에는 로그인을 기다린다.
+		// MembershipManager 는 이 값이 켜져 있으면 config.json 을 받은 뒤 로그인 과정을 시작하지 않는다.
+		if (logoutDone || sequence.State == Sequence.ClientState.PPLogOut)
 			ClientInfo.Instance.pass_IntroBI_and_WaitLogin = true;
 		waitLogin = ClientInfo.Instance.pass_IntroBI_and_WaitLogin;
 
