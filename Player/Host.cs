@@ -1,5 +1,5 @@
 // The host's part that Unity plays for the game: resources, prefs, the Java-side stand-ins, the
-// scene table, the stand-in server, and the typed commands (wait, send, type, key, show, quit).
+// scene table, the stand-in server, and the typed commands (wait, send, type, key, pause, show, quit).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -101,6 +101,11 @@ namespace Player
                 }
                 case "key":
                     EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
+                    EngineHost.Frame();
+                    break;
+                case "pause":
+                    // The app going to the background (true) and coming back (false).
+                    EngineHost.ApplicationPause(bool.Parse(rest));
                     EngineHost.Frame();
                     break;
                 case "show":

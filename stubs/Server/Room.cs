@@ -442,6 +442,11 @@ namespace Server
             switch ((RoomTag)request.Tag)
             {
                 case RoomTag._RoomInfo_Tag:
+                    // The client's rejoin after a resume (GameModule.LoadGame(true)) ends its pause.
+                    if (user.Paused)
+                    {
+                        Pause(user, false);
+                    }
                     SendRoomInfo(user);
                     break;
                 case RoomTag._RoomSnapshot_OnJoin_Tag:

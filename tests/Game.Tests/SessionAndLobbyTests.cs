@@ -105,6 +105,16 @@ namespace Game.Tests
             Until(() => Find<LobbyUI>() != null && Find<ChannelItem>() != null && !Host.OpenPopups().Any());
         }
 
+        /// <summary>From the lobby to the first channel's table, past a first entry's game guide.</summary>
+        void EnterTable()
+        {
+            EngineHost.AllGameObjects().First(g => g.name == "BaccaratChannelItem(Clone)").SendMessage("EnterGameRoom");
+            Until(() => Scene != "lobby" || Popup("PopupGameGuide") != null);
+            if (Scene == "lobby")
+                game.Run("send PopupGameGuide_baccarat(Clone) OnClose");
+            Until(() => Scene == "Baccarat" && GameNetwork.isGameMsgEnable);
+        }
+
         // A1
         [Fact]
         public void StartSignsInWithTheSettingsUserAndLoadsTheLobby()
@@ -254,12 +264,25 @@ namespace Game.Tests
             StartToLobbyPanel();
             var session = Server.Sessions.Single();
 
-            EngineHost.ApplicationPause(true);
+            game.Run("pause true");
             Until(() => session.IsPaused);
 
-            EngineHost.ApplicationPause(false);
+            game.Run("pause false");
             Until(() => !session.IsPaused);
             Assert.Equal(Sequence.ClientState.LobbyIn, Sequence.Instance.State);
+
+            // Seated: the room's rejoin after the resume ends the seat's pause, and its bets count.
+            Console("table speed 10");
+            EnterTable();
+            game.Run("send BaccaratSeatRoot/seat2 OnClick");
+            Until(() => GameDefine.IsPlayerMe);
+            game.Run("pause true");
+            Until(() => Console("table").Contains(" paused"));
+            game.Run("pause false");
+            Until(() => !Console("table").Contains(" paused") && GameNetwork.isGameMsgEnable
+                && GameModule.GameMain.CurrentGameState == GameState.GS_BETTING_0);
+            game.Run("send Chip2 OnClick", "send ZonePlayer OnClick");
+            Until(() => Console("table").Contains("bets P 1000"));
         }
 
         // A6
@@ -274,11 +297,7 @@ namespace Game.Tests
             Assert.Contains(": 내일 아침에 끝납니다", game.Show());
 
             // The inspection in a room: the lobby shows it, and the client stays out.
-            EngineHost.AllGameObjects().First(g => g.name == "BaccaratChannelItem(Clone)").SendMessage("EnterGameRoom");
-            Until(() => Scene != "lobby" || Popup("PopupGameGuide") != null);
-            if (Scene == "lobby")
-                game.Run("send PopupGameGuide_baccarat(Clone) OnClose");
-            Until(() => Scene == "Baccarat" && GameNetwork.isGameMsgEnable);
+            EnterTable();
             Console("notice 555 지금 점검합니다$곧 끝납니다");
             Until(() => Scene == "lobby" && game.Show().Contains(": 지금 점검합니다") && !Server.Sessions.Any(s => s.IsLoggedIn));
             game.Run("wait 10");
