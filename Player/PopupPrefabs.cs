@@ -25,6 +25,11 @@ namespace Player
                 Scenes.Fill(p, "allBGM", 2);
                 Scenes.Fill(p, "allSoundEffect", 2);
                 Scenes.Fill(p, "allPushNoti", 2);
+                Choice(Get<UICheckbox[]>(p, "allBGM"), "OnActiveBGM", "");
+                Choice(Get<UICheckbox[]>(p, "allSoundEffect"), "OnActivateSoundEffects", "");
+                Choice(Get<UICheckbox[]>(p, "allPushNoti"), "OnActivateNotification", "");
+                Choice(new[] { Get<UICheckbox>(p, "graphicFrameLow"), Get<UICheckbox>(p, "graphicFrameMid"), Get<UICheckbox>(p, "graphicFrameHigh") },
+                    "OnActivateGraphicsLow", "OnActivateGraphicsMid", "OnActivateGraphicsHigh");
             });
             Popup<PopupSafe>("PopupSafe", p => Move(Get<PopupSafeInterface>(p, "safeInterface"), "confirmBtn", "confirmBtnLabel"));
             Popup<PopupProfilePMCR>("PopupProfilePMCR", p => Scenes.Fill(p, "vipGrades", 3));
@@ -108,6 +113,21 @@ namespace Player
             build(go.AddComponent<T>());
         }
 
+        /// <summary>
+        /// The check boxes of one choice (a setting's "on" and "off" boxes, or the frame rates): each
+        /// sends its state to the popup's handler (an "off" box sends none), and they form a group
+        /// where one is always chosen.
+        /// </summary>
+        static void Choice(UICheckbox[] boxes, params string[] handlers)
+        {
+            for (int i = 0; i < boxes.Length; i++)
+            {
+                boxes[i].functionName = handlers[i];
+                boxes[i].optionCanBeNone = false;
+                boxes[i].gameObject.AddComponent<ChoiceBox>().group = boxes;
+            }
+        }
+
         /// <summary>The count label sits on its badge, which hides with a count of 0.</summary>
         static void Badge(Component popup, string label, string badge)
         {
@@ -162,6 +182,31 @@ namespace Player
         static FieldInfo Field(Type type, string name)
         {
             return Scenes.FindField(type, name);
+        }
+    }
+
+    /// <summary>
+    /// A check box of a choice in a popup prefab. NGUI's event receiver, which the prefab held, is
+    /// set by code in the stand-in and not copied with the prefab: the copy sets it when it starts
+    /// (the popup, its parent), as NGUI sends nothing before then. Checking it clears the other
+    /// boxes of its group, as NGUI's radio group does.
+    /// </summary>
+    public class ChoiceBox : MonoBehaviour
+    {
+        public UICheckbox[] group;
+
+        void Start()
+        {
+            UICheckbox box = GetComponent<UICheckbox>();
+            box.eventReceiver = transform.parent.gameObject;
+            box.onStateChange = on =>
+            {
+                foreach (UICheckbox other in group)
+                {
+                    if (on && other != box)
+                        other.isChecked = false;
+                }
+            };
         }
     }
 }

@@ -18,6 +18,8 @@ namespace Player
         static void Intro()
         {
             UIRootWithCamera();
+            // NGUI's Localization, kept across scenes: it starts in the language of the game's texts.
+            Root("Localization", typeof(Localization)).GetComponent<Localization>().startingLanguage = "Korean";
             Root("Intro", typeof(Intro), typeof(SelleDorUtils));
         }
 

@@ -178,14 +178,14 @@ namespace Server
         }
 
         /// <summary>
-        /// Exit-popup banners (type "E") and the lobby's recommended games (type "R", links to the
-        /// other games' packages).
+        /// Exit-popup banners (type "E") and the lobby's recommended games (type "R"); each links to
+        /// another game's package.
         /// </summary>
         public JsonArray EpilogueBanners(string web)
         {
             JsonArray list = new JsonArray();
-            list.Add(Epilogue("E", web + "/img/exit_attend.png", web + "/event/2001", "exit_attend", "exit_banner_1"));
-            list.Add(Epilogue("E", web + "/img/exit_vip.png", web + "/event/2002", "exit_vip", "exit_banner_2"));
+            list.Add(Epilogue("E", web + "/img/exit_attend.png", "com.evsavo.games.newmatgo", "exit_attend", "exit_banner_1"));
+            list.Add(Epilogue("E", web + "/img/exit_vip.png", "com.evsavo.games.poker", "exit_vip", "exit_banner_2"));
             list.Add(Epilogue("R", web + "/img/game_newmatgo.png", "com.evsavo.games.newmatgo", "lobby_recommend", "recommend_newmatgo"));
             list.Add(Epilogue("R", web + "/img/game_sudda.png", "com.evsavo.games.sudda", "lobby_recommend", "recommend_sudda"));
             list.Add(Epilogue("R", web + "/img/game_poker.png", "com.evsavo.games.poker", "lobby_recommend", "recommend_poker"));

@@ -100,18 +100,6 @@ namespace Game.Tests
                 && Sequence.Instance.State == Sequence.ClientState.LobbyIn && All<DailyBonus>().Length > 0);
         }
 
-        /// <summary>
-        /// The popup's check box sends its state to the popup, as the prefab wires it (the NGUI
-        /// stand-in sets receivers by code, so a prefab's copy does not carry them).
-        /// </summary>
-        static UICheckbox Wire(Component popup, string boxes, string function)
-        {
-            UICheckbox box = EngineScope.Field<UICheckbox[]>(popup, boxes)[0];
-            box.eventReceiver = popup.gameObject;
-            box.functionName = function;
-            return box;
-        }
-
         // C1
         [Fact]
         public void SettingsKeepTheSwitchesAndOpenTheSdkScreensAndTheCredits()
@@ -120,12 +108,11 @@ namespace Game.Tests
             EngineHost.Verbose = true;
             PopupSettings settings = PopupTools.CreateSettingsPopup();
             Assert.Equal(MyInfo.Instance.UID, Text("userID"));
-            Assert.True(Wire(settings, "allBGM", "OnActiveBGM").isChecked);
-            Wire(settings, "allSoundEffect", "OnActivateSoundEffects");
-            Wire(settings, "allPushNoti", "OnActivateNotification");
+            Assert.True(EngineScope.Field<UICheckbox[]>(settings, "allBGM")[0].isChecked);
 
-            game.Run("send allBGM0 OnClick", "send allSoundEffect0 OnClick", "send allPushNoti0 OnClick",
-                "send PopupSettings(Clone) OnClickGraphicFrameLow");
+            // The "off" box of each switch, and a frame rate.
+            game.Run("wait 0.1", "send allBGM1 OnClick", "send allSoundEffect1 OnClick", "send allPushNoti1 OnClick",
+                "send graphicFrameLow OnClick");
             Assert.Equal("False", PlayerPrefs.GetString("CasinoBGM"));
             Assert.Equal("False", PlayerPrefs.GetString("LobbyBGM"));
             Assert.Equal("False", PlayerPrefs.GetString("CasinoSound"));
@@ -141,6 +128,11 @@ namespace Game.Tests
             Assert.True(EngineScope.Field<UICheckbox[]>(settings, "allSoundEffect")[1].isChecked);
             Assert.False(EngineScope.Field<UICheckbox[]>(settings, "allPushNoti")[0].isChecked);
             Assert.True(EngineScope.Field<UICheckbox>(settings, "graphicFrameLow").isChecked);
+            game.Run("wait 0.1", "send allBGM0 OnClick", "send graphicFrameHigh OnClick");
+            Assert.Equal("True", PlayerPrefs.GetString("CasinoBGM"));
+            Assert.False(EngineScope.Field<UICheckbox[]>(settings, "allBGM")[1].isChecked);
+            Assert.Equal(GraphicFrameRate.HIGH, Application.targetFrameRate);
+            Assert.False(EngineScope.Field<UICheckbox>(settings, "graphicFrameLow").isChecked);
 
             game.Run("send PopupSettings(Clone) OnClickCustomerService", "send PopupSettings(Clone) OnClickTermsAndPolicy",
                 "send PopupSettings(Clone) OnClickEndingCredit");

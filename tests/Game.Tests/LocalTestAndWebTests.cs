@@ -84,6 +84,7 @@ namespace Game.Tests
             Assert.Equal("web-token-1001", MyInfo.Instance.AuthKey);
             Assert.Equal("live", ClientInfo.Instance.Environment);
             Assert.Equal("Korean", Localization.instance.currentLanguage);
+            Assert.Equal("서버와 연결이 종료되었습니다.", Localization.Localize("Popup.Disconnected.Message"));
             Assert.Equal("web-reward-1", PlayerPrefs.GetString("reward_id"));
             Assert.Equal("127.0.0.1", GalvelioConfig.Instance.GetGameConfig("gameserver.host"));
             Assert.Equal(20001, GalvelioConfig.Instance.GetGameConfig("gameserver.port", 0));

@@ -275,6 +275,9 @@ namespace Game.Tests
             var link = typeof(PopupExitGame).GetField("urlLink", BindingFlags.Instance | BindingFlags.NonPublic);
             Until(() => !string.IsNullOrEmpty((string)link.GetValue(exit)));
             Assert.Contains(ContentsInfo.Instance.epilogueBannerList, b => b.urlLink == (string)link.GetValue(exit));
+            // The banner's link is an app's package: without the app, its store page opens.
+            game.Run("send PopupExitGame(Clone) OnClickLinkUrl");
+            Assert.Matches(@"OpenURL market://details\?id=[a-z]+(\.[a-z]+)+&referrer=", game.Output);
 
             game.Run("send PopupExitGame(Clone) OnClickExit");
 
