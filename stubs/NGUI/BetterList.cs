@@ -54,8 +54,6 @@ public class UIGeometry
 	public BetterList<Color32> cols = new BetterList<Color32>();
 	public BetterList<int> indices = new BetterList<int>();
 
-	public bool hasVertices { get { return verts.size > 0; } }
-
 	/// <summary>
 	/// Clears the vertices, coordinates and colours. The indices are cleared too only when asked,
 	/// so a modifier that keeps its vertex count can reuse its triangles.

@@ -54,7 +54,6 @@ public class InvGameItem
 		Legendary,
 	}
 
-	int mBaseItemID;
 	InvBaseItem mBaseItem;
 
 	public Quality quality = Quality.Common;
@@ -62,11 +61,8 @@ public class InvGameItem
 
 	public InvGameItem (int id, InvBaseItem bi)
 	{
-		mBaseItemID = id;
 		mBaseItem = bi;
 	}
-
-	public int baseItemID { get { return mBaseItemID; } }
 
 	public InvBaseItem baseItem { get { return mBaseItem; } }
 

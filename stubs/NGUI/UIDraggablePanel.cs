@@ -387,9 +387,6 @@ public class UICenterOnChild : MonoBehaviour
 	public SpringPanel.OnFinished onFinished;
 
 	UIDraggablePanel mDrag;
-	GameObject mCenteredObject;
-
-	public GameObject centeredObject { get { return mCenteredObject; } }
 
 	protected void Start ()
 	{
@@ -438,7 +435,6 @@ public class UICenterOnChild : MonoBehaviour
 		}
 
 		if (closest == null) return;
-		mCenteredObject = closest.gameObject;
 
 		Vector3 offset = dt.InverseTransformPoint(closest.position) - dt.InverseTransformPoint(center);
 		if (mDrag.scale.x == 0f) offset.x = 0f;

@@ -53,16 +53,6 @@ public abstract class UITweener : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// Where the tween is, 0 to 1.
-	/// </summary>
-
-	public float tweenFactor
-	{
-		get { return mFactor; }
-		set { mFactor = Mathf.Clamp01(value); }
-	}
-
 	protected void Update ()
 	{
 		float delta = Time.deltaTime;

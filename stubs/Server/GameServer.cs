@@ -79,11 +79,6 @@ namespace Server
             get { return gateway != null ? gateway.Port : 0; }
         }
 
-        public bool IsRunning
-        {
-            get { return gateway != null; }
-        }
-
         /// <summary>
         /// Room contents from clients; null drops them.
         /// </summary>

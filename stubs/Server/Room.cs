@@ -226,16 +226,6 @@ namespace Server
         /// </summary>
         public int SeatedCount { get; private set; }
 
-        public IList<RoomUser> Users
-        {
-            get { return users.ToArray(); }
-        }
-
-        public RoomUser SeatAt(int seat)
-        {
-            return seat >= 0 && seat < SeatCount ? seats[seat] : null;
-        }
-
         public IEnumerable<RoomUser> Seated
         {
             get { return seats.Where(s => s != null).ToArray(); }

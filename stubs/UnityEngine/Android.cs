@@ -120,16 +120,6 @@ namespace UnityEngine
             SetMember(StaticTarget(m_ClassName), fieldName, val);
         }
 
-        public IntPtr GetRawObject()
-        {
-            return IntPtr.Zero;
-        }
-
-        public IntPtr GetRawClass()
-        {
-            return IntPtr.Zero;
-        }
-
         public void Dispose()
         {
         }
@@ -321,10 +311,5 @@ namespace UnityEngine
         {
             return 0;
         }
-    }
-
-    public static class AndroidJNIHelper
-    {
-        public static bool debug { get; set; }
     }
 }

@@ -27,7 +27,6 @@ namespace UnityEngine
     public sealed class AnimationClip : Object
     {
         public float length { get; set; }
-        public float frameRate { get; set; } = 60f;
         public WrapMode wrapMode { get; set; }
         public bool legacy { get; set; } = true;
     }
@@ -47,7 +46,6 @@ namespace UnityEngine
         public AnimationClip clip { get { return m_Clip; } }
         public float length { get { return m_Clip != null ? m_Clip.length : 0f; } }
         public float speed { get; set; } = 1f;
-        public float weight { get; set; } = 1f;
         public int layer { get; set; }
         public WrapMode wrapMode { get; set; }
 
@@ -120,7 +118,6 @@ namespace UnityEngine
 
         public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }
-        public bool animatePhysics { get; set; }
 
         public AnimationClip clip
         {
@@ -183,13 +180,6 @@ namespace UnityEngine
                 m_Clip = clip;
         }
 
-        public void RemoveClip(string clipName)
-        {
-            AnimationState s = Find(clipName, false);
-            if (s != null)
-                m_States.Remove(s);
-        }
-
         public AnimationClip GetClip(string name)
         {
             AnimationState s = Find(name, false);
@@ -244,12 +234,6 @@ namespace UnityEngine
             Play(animation);
         }
 
-        public AnimationState PlayQueued(string animation)
-        {
-            Play(animation);
-            return Find(animation, false);
-        }
-
         public bool IsPlaying(string name)
         {
             AnimationState s = Find(name, false);
@@ -292,26 +276,17 @@ namespace UnityEngine
         }
     }
 
-    public class RuntimeAnimatorController : Object
-    {
-    }
-
-    /// <summary>The Animator keeps the parameters and the state last played.</summary>
+    /// <summary>The Animator keeps the parameters.</summary>
     public class Animator : Behaviour
     {
         Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
-        string m_State;
 
         public float speed { get; set; } = 1f;
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
         public void SetInteger(string name, int value) { m_Parameters[name] = value; }
         public void SetBool(string name, bool value) { m_Parameters[name] = value; }
         public void SetFloat(string name, float value) { m_Parameters[name] = value; }
         public void SetTrigger(string name) { m_Parameters[name] = true; }
-        public void ResetTrigger(string name) { m_Parameters.Remove(name); }
-        public int GetInteger(string name) { object v; return m_Parameters.TryGetValue(name, out v) && v is int ? (int)v : 0; }
-        public bool GetBool(string name) { object v; return m_Parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
         public float GetFloat(string name) { object v; return m_Parameters.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
 
         public void Play(string stateName)
@@ -326,13 +301,6 @@ namespace UnityEngine
 
         public void Play(string stateName, int layer, float normalizedTime)
         {
-            m_State = stateName;
-        }
-
-        /// <summary>The state last given to Play (the stand-in's record of what would be shown).</summary>
-        public string playingState
-        {
-            get { return m_State; }
         }
     }
 
@@ -340,7 +308,6 @@ namespace UnityEngine
     {
         public float length { get; set; }
         public int samples { get; set; }
-        public int frequency { get; set; } = 44100;
         public int channels { get; set; } = 2;
     }
 
@@ -352,13 +319,8 @@ namespace UnityEngine
 
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
-        public float panStereo { get; set; }
-        public float spatialBlend { get; set; }
-        public bool ignoreListenerVolume { get; set; }
 
         public float time
         {
@@ -382,12 +344,6 @@ namespace UnityEngine
             Play();
         }
 
-        public void PlayDelayed(float delay)
-        {
-            m_Playing = true;
-            m_StartTime = Time.time + delay;
-        }
-
         public void PlayOneShot(AudioClip clip)
         {
         }
@@ -406,11 +362,6 @@ namespace UnityEngine
             m_Playing = false;
         }
 
-        public void UnPause()
-        {
-            m_Playing = true;
-        }
-
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
         {
         }
@@ -426,31 +377,13 @@ namespace UnityEngine
         public static bool pause { get; set; }
     }
 
-    public enum CameraClearFlags
-    {
-        Skybox = 1,
-        Color = 2,
-        SolidColor = 2,
-        Depth = 3,
-        Nothing = 4
-    }
-
     public class Camera : Behaviour
     {
         Rect m_Rect = new Rect(0f, 0f, 1f, 1f);
 
         public int cullingMask { get; set; } = -1;
-        public int eventMask { get; set; } = -1;
-        public bool orthographic { get; set; }
-        public float orthographicSize { get; set; } = 5f;
-        public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public float depth { get; set; }
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-        public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
         public RenderTexture targetTexture { get; set; }
-        public bool useOcclusionCulling { get; set; } = true;
 
         /// <summary>The enabled camera on an active object tagged "MainCamera", or null.</summary>
         public static Camera main
@@ -485,11 +418,6 @@ namespace UnityEngine
             }
         }
 
-        public static int allCamerasCount
-        {
-            get { return allCameras.Length; }
-        }
-
         public Rect rect
         {
             get { return m_Rect; }
@@ -512,9 +440,6 @@ namespace UnityEngine
             }
         }
 
-        public int pixelWidth { get { return (int)pixelRect.width; } }
-        public int pixelHeight { get { return (int)pixelRect.height; } }
-
         public float aspect
         {
             get
@@ -522,57 +447,6 @@ namespace UnityEngine
                 Rect r = pixelRect;
                 return r.height > 0f ? r.width / r.height : 1f;
             }
-        }
-
-        public void Render()
-        {
-        }
-
-        // Viewport (0..1, z = distance from the camera) to the camera's local space, and back.
-        Vector3 ViewportToLocal(Vector3 v)
-        {
-            float halfH = orthographic ? orthographicSize : v.z * (float)Math.Tan(fieldOfView * 0.5f * Math.PI / 180.0);
-            return new Vector3((v.x * 2f - 1f) * halfH * aspect, (v.y * 2f - 1f) * halfH, v.z);
-        }
-
-        Vector3 LocalToViewport(Vector3 l)
-        {
-            float halfH = orthographic ? orthographicSize : l.z * (float)Math.Tan(fieldOfView * 0.5f * Math.PI / 180.0);
-            if (halfH == 0f)
-                return new Vector3(0.5f, 0.5f, l.z);
-            return new Vector3((l.x / (halfH * aspect) + 1f) * 0.5f, (l.y / halfH + 1f) * 0.5f, l.z);
-        }
-
-        public Vector3 ViewportToWorldPoint(Vector3 position)
-        {
-            return transform.position + transform.rotation * ViewportToLocal(position);
-        }
-
-        public Vector3 WorldToViewportPoint(Vector3 position)
-        {
-            return LocalToViewport(Quaternion.Inverse(transform.rotation) * (position - transform.position));
-        }
-
-        public Vector3 ScreenToViewportPoint(Vector3 position)
-        {
-            Rect r = pixelRect;
-            return new Vector3((position.x - r.x) / r.width, (position.y - r.y) / r.height, position.z);
-        }
-
-        public Vector3 ViewportToScreenPoint(Vector3 position)
-        {
-            Rect r = pixelRect;
-            return new Vector3(r.x + position.x * r.width, r.y + position.y * r.height, position.z);
-        }
-
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            return ViewportToWorldPoint(ScreenToViewportPoint(position));
-        }
-
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            return ViewportToScreenPoint(WorldToViewportPoint(position));
         }
     }
 
@@ -609,29 +483,6 @@ namespace UnityEngine
                     m_Paths[0] = value;
             }
         }
-
-        public int pathCount
-        {
-            get { return m_Paths.Count; }
-            set
-            {
-                while (m_Paths.Count < value)
-                    m_Paths.Add(new Vector2[0]);
-                if (m_Paths.Count > value)
-                    m_Paths.RemoveRange(value, m_Paths.Count - value);
-            }
-        }
-
-        public Vector2[] GetPath(int index)
-        {
-            return m_Paths[index];
-        }
-
-        public void SetPath(int index, Vector2[] points)
-        {
-            pathCount = Math.Max(pathCount, index + 1);
-            m_Paths[index] = points;
-        }
     }
 
     public sealed class Mesh : Object
@@ -642,12 +493,6 @@ namespace UnityEngine
         public Color[] colors { get; set; } = new Color[0];
         public int[] triangles { get; set; } = new int[0];
         public Bounds bounds { get; set; }
-
-        public Color32[] colors32
-        {
-            get { return Array.ConvertAll(colors, c => (Color32)c); }
-            set { colors = Array.ConvertAll(value, c => (Color)c); }
-        }
 
         public int vertexCount
         {
@@ -661,26 +506,6 @@ namespace UnityEngine
             uv = new Vector2[0];
             colors = new Color[0];
             triangles = new int[0];
-        }
-
-        public void RecalculateBounds()
-        {
-            if (vertices.Length == 0)
-            {
-                bounds = new Bounds(Vector3.zero, Vector3.zero);
-                return;
-            }
-            Vector3 min = vertices[0], max = vertices[0];
-            foreach (Vector3 v in vertices)
-            {
-                min = Vector3.Min(min, v);
-                max = Vector3.Max(max, v);
-            }
-            bounds = new Bounds((min + max) * 0.5f, max - min);
-        }
-
-        public void RecalculateNormals()
-        {
         }
     }
 
@@ -735,11 +560,6 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
         public int renderQueue { get; set; } = 3000;
 
-        public bool HasProperty(string name) { return m_Properties.ContainsKey(name); }
-        public void SetTexture(string name, Texture value) { m_Properties[name] = value; }
-        public Texture GetTexture(string name) { object v; return m_Properties.TryGetValue(name, out v) ? v as Texture : null; }
-        public void SetColor(string name, Color value) { m_Properties[name] = value; }
-        public Color GetColor(string name) { object v; return m_Properties.TryGetValue(name, out v) && v is Color ? (Color)v : Color.clear; }
         public void SetFloat(string name, float value) { m_Properties[name] = value; }
         public float GetFloat(string name) { object v; return m_Properties.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
     }
@@ -748,8 +568,6 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public Material sharedMaterial { get; set; }
-        public int sortingOrder { get; set; }
-        public bool isVisible { get { return false; } }
 
         public Material material
         {
@@ -767,7 +585,6 @@ namespace UnityEngine
         bool m_Playing;
 
         public bool isPlaying { get { return m_Playing; } }
-        public bool isStopped { get { return !m_Playing; } }
 
         public void Play() { m_Playing = true; }
         public void Play(bool withChildren) { m_Playing = true; }
@@ -775,13 +592,6 @@ namespace UnityEngine
         public void Stop(bool withChildren) { m_Playing = false; }
         public void Pause() { m_Playing = false; }
         public void Clear() { }
-    }
-
-    public enum FilterMode
-    {
-        Point = 0,
-        Bilinear = 1,
-        Trilinear = 2
     }
 
     public enum TextureWrapMode
@@ -794,9 +604,7 @@ namespace UnityEngine
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
         public TextureWrapMode wrapMode { get; set; }
-        public int anisoLevel { get; set; } = 1;
     }
 
     /// <summary>
@@ -827,31 +635,6 @@ namespace UnityEngine
         public TextureFormat format
         {
             get { return m_Format; }
-        }
-
-        public int mipmapCount
-        {
-            get { return 1; }
-        }
-
-        public static Texture2D whiteTexture
-        {
-            get
-            {
-                Texture2D t = new Texture2D(4, 4);
-                t.SetPixels(Fill(16, Color.white));
-                return t;
-            }
-        }
-
-        public static Texture2D blackTexture
-        {
-            get
-            {
-                Texture2D t = new Texture2D(4, 4);
-                t.SetPixels(Fill(16, Color.black));
-                return t;
-            }
         }
 
         static Color[] Fill(int count, Color c)
@@ -974,11 +757,6 @@ namespace UnityEngine
             return (Color[])Pixels.Clone();
         }
 
-        public Color32[] GetPixels32()
-        {
-            return Array.ConvertAll(Pixels, c => (Color32)c);
-        }
-
         public void SetPixels(Color[] colors)
         {
             SetPixels(colors, 0);
@@ -989,11 +767,6 @@ namespace UnityEngine
             Color[] p = Pixels;
             Array.Copy(colors, p, Math.Min(colors.Length, p.Length));
             m_Image = null;
-        }
-
-        public void SetPixels32(Color32[] colors)
-        {
-            SetPixels(Array.ConvertAll(colors, c => (Color)c));
         }
 
         /// <summary>Reads the screen, which here shows nothing: the area reads as black.</summary>
@@ -1098,8 +871,6 @@ namespace UnityEngine
 
     public sealed class RenderTexture : Texture
     {
-        bool m_Created;
-
         public RenderTexture(int width, int height, int depth)
         {
             this.width = width;
@@ -1112,18 +883,11 @@ namespace UnityEngine
 
         public bool Create()
         {
-            m_Created = true;
             return true;
         }
 
         public void Release()
         {
-            m_Created = false;
-        }
-
-        public bool IsCreated()
-        {
-            return m_Created;
         }
     }
 
@@ -1163,11 +927,6 @@ namespace UnityEngine
             if (binary == null || binary.Length == 0)
                 return null;
             return new AssetBundle();
-        }
-
-        public Object LoadAsset(string name)
-        {
-            return null;
         }
 
         public void Unload(bool unloadAllLoadedObjects)

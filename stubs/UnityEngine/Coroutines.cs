@@ -60,8 +60,6 @@ namespace UnityEngine
             get { return m_IsDone ? 1f : 0f; }
         }
 
-        public bool allowSceneActivation { get; set; } = true;
-
         public int priority { get; set; }
 
         public event Action<AsyncOperation> completed;

@@ -64,11 +64,6 @@ namespace UnityEngine
             s_Scenes[name] = build;
         }
 
-        public static void ClearScenes()
-        {
-            s_Scenes.Clear();
-        }
-
         internal static bool HasScene(string name)
         {
             return name != null && s_Scenes.ContainsKey(name);
@@ -303,7 +298,6 @@ namespace UnityEngine
                     Lifecycle.DestroyNow(root);
             }
             SceneManager.SetActive(name);
-            Time.LevelLoaded();
             Action build = s_Scenes[name];
             Lifecycle.BeginBatch();
             try

@@ -48,11 +48,6 @@ namespace UnityEngine
             return copy;
         }
 
-        public int GetInstanceID()
-        {
-            return m_InstanceId;
-        }
-
         public override int GetHashCode()
         {
             return m_InstanceId;

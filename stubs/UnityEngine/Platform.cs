@@ -10,18 +10,11 @@ namespace UnityEngine
     /// <summary>Game time advances by a fixed step per frame (EngineHost.FrameTime), so runs are repeatable.</summary>
     public static class Time
     {
-        static float s_Time, s_UnscaledTime, s_DeltaTime, s_UnscaledDeltaTime, s_LevelLoadTime;
+        static float s_Time, s_UnscaledTime, s_DeltaTime;
         static int s_FrameCount;
 
         public static float time { get { return s_Time; } }
         public static float deltaTime { get { return s_DeltaTime; } }
-        public static float unscaledTime { get { return s_UnscaledTime; } }
-        public static float unscaledDeltaTime { get { return s_UnscaledDeltaTime; } }
-        public static float smoothDeltaTime { get { return s_DeltaTime; } }
-        public static float fixedTime { get { return s_Time; } }
-        public static float fixedDeltaTime { get; set; } = EngineHost.FrameTime;
-        public static float maximumDeltaTime { get; set; } = 1f / 3f;
-        public static float timeSinceLevelLoad { get { return s_Time - s_LevelLoadTime; } }
         /// <summary>Unscaled game time (not the wall clock), so that runs are repeatable.</summary>
         public static float realtimeSinceStartup { get { return s_UnscaledTime; } }
         public static int frameCount { get { return s_FrameCount; } }
@@ -30,20 +23,14 @@ namespace UnityEngine
         internal static void Advance(float step)
         {
             s_FrameCount++;
-            s_UnscaledDeltaTime = step;
             s_DeltaTime = step * timeScale;
             s_UnscaledTime += step;
             s_Time += s_DeltaTime;
         }
 
-        internal static void LevelLoaded()
-        {
-            s_LevelLoadTime = s_Time;
-        }
-
         internal static void Reset()
         {
-            s_Time = s_UnscaledTime = s_DeltaTime = s_UnscaledDeltaTime = s_LevelLoadTime = 0f;
+            s_Time = s_UnscaledTime = s_DeltaTime = 0f;
             s_FrameCount = 0;
             timeScale = 1f;
         }
@@ -55,15 +42,9 @@ namespace UnityEngine
 
         public static int targetFrameRate { get; set; } = -1;
         public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return true; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool runInBackground { get; set; }
         public static string unityVersion { get { return "5.6.7f1"; } }
         public static string version { get; set; } = "1.0.0";
-        public static string identifier { get; set; } = "com.standin.player";
-        public static string productName { get; set; } = "Player";
-        public static string companyName { get; set; } = "StandIn";
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
@@ -78,16 +59,6 @@ namespace UnityEngine
                 return s_PersistentDataPath;
             }
             set { s_PersistentDataPath = value; }
-        }
-
-        public static string temporaryCachePath
-        {
-            get { return Path.Combine(persistentDataPath, "cache"); }
-        }
-
-        public static string dataPath
-        {
-            get { return EngineHost.ResourcesPath; }
         }
 
         public static string streamingAssetsPath
@@ -113,37 +84,16 @@ namespace UnityEngine
         }
     }
 
-    public struct Resolution
-    {
-        public int width { get; set; }
-        public int height { get; set; }
-        public int refreshRate { get; set; }
-    }
-
     public static class Screen
     {
-        public static int width { get; private set; } = 1280;
-        public static int height { get; private set; } = 720;
-        public static float dpi { get { return 320f; } }
-        public static bool fullScreen { get; set; } = true;
+        public static int width { get; } = 1280;
+        public static int height { get; } = 720;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
         public static bool autorotateToPortrait { get; set; }
         public static bool autorotateToPortraitUpsideDown { get; set; }
         public static bool autorotateToLandscapeLeft { get; set; } = true;
         public static bool autorotateToLandscapeRight { get; set; } = true;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-
-        public static Resolution currentResolution
-        {
-            get { return new Resolution { width = width, height = height, refreshRate = 60 }; }
-        }
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            Screen.width = width;
-            Screen.height = height;
-            fullScreen = fullscreen;
-        }
     }
 
     /// <summary>Keys pressed by the host (EngineHost.PressKey): down in the next frame, up in the frame after. No touches, no mouse.</summary>
@@ -151,7 +101,6 @@ namespace UnityEngine
     {
         static readonly List<KeyCode> s_Queued = new List<KeyCode>();
         static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
-        static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_Up = new HashSet<KeyCode>();
 
         internal static void Press(KeyCode key)
@@ -165,14 +114,12 @@ namespace UnityEngine
             s_Up.Clear();
             foreach (KeyCode k in s_Down)
                 s_Up.Add(k);
-            s_Held.ExceptWith(s_Up);
             s_Down.Clear();
             lock (s_Queued)
             {
                 foreach (KeyCode k in s_Queued)
                 {
                     s_Down.Add(k);
-                    s_Held.Add(k);
                     s_Up.Remove(k);
                 }
                 s_Queued.Clear();
@@ -184,34 +131,13 @@ namespace UnityEngine
             lock (s_Queued)
                 s_Queued.Clear();
             s_Down.Clear();
-            s_Held.Clear();
             s_Up.Clear();
         }
 
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
-        public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
-        public static bool anyKey { get { return s_Held.Count > 0; } }
-        public static bool anyKeyDown { get { return s_Down.Count > 0; } }
         public static string inputString { get { return ""; } }
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
-        public static int touchCount { get { return 0; } }
-        public static bool multiTouchEnabled { get; set; }
-        public static float GetAxis(string axisName) { return 0f; }
         public static bool GetButton(string buttonName) { return false; }
-        public static bool GetButtonDown(string buttonName) { return false; }
-        public static bool GetButtonUp(string buttonName) { return false; }
-    }
-
-    public enum DeviceType
-    {
-        Unknown = 0,
-        Handheld = 1,
-        Console = 2,
-        Desktop = 3
     }
 
     public static class SystemInfo
@@ -235,15 +161,7 @@ namespace UnityEngine
             }
         }
 
-        public static string deviceModel { get { return "StandIn Phone"; } }
         public static string deviceName { get { return "standin"; } }
-        public static DeviceType deviceType { get { return DeviceType.Handheld; } }
-        public static string operatingSystem { get { return "Android OS 8.0.0 / API-26"; } }
-        public static int systemMemorySize { get { return 4096; } }
-        public static int processorCount { get { return Environment.ProcessorCount; } }
-        public static string processorType { get { return "ARM64"; } }
-        public static string graphicsDeviceName { get { return "None"; } }
-        public static int graphicsMemorySize { get { return 0; } }
     }
 
     /// <summary>The on-screen keyboard: none here (text is typed through the host).</summary>
@@ -256,7 +174,6 @@ namespace UnityEngine
         public string text { get; set; } = "";
         public bool active { get; set; }
         public bool done { get { return true; } }
-        public bool wasCanceled { get { return false; } }
 
         public static TouchScreenKeyboard Open(string text)
         {

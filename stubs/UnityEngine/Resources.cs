@@ -213,12 +213,5 @@ namespace UnityEngine
             s_ScriptableTypes[className] = found;
             return found;
         }
-
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            AsyncOperation op = new AsyncOperation();
-            op.Complete();
-            return op;
-        }
     }
 }

@@ -25,11 +25,6 @@ namespace UnityEngine.SceneManagement
             get { return m_Name ?? ""; }
         }
 
-        public int buildIndex
-        {
-            get { return m_Handle > 0 ? m_Handle - 1 : -1; }
-        }
-
         public bool isLoaded
         {
             get { return m_Handle > 0; }
@@ -38,17 +33,6 @@ namespace UnityEngine.SceneManagement
         public bool IsValid()
         {
             return m_Handle > 0;
-        }
-
-        public GameObject[] GetRootGameObjects()
-        {
-            List<GameObject> roots = new List<GameObject>();
-            foreach (GameObject go in EngineHost.s_Roots)
-            {
-                if (go)
-                    roots.Add(go);
-            }
-            return roots.ToArray();
         }
 
         public static bool operator ==(Scene a, Scene b)
@@ -76,11 +60,6 @@ namespace UnityEngine.SceneManagement
     {
         static Scene s_Active;
         static int s_Loads;
-
-        public static int sceneCount
-        {
-            get { return s_Active.IsValid() ? 1 : 0; }
-        }
 
         public static Scene GetActiveScene()
         {

@@ -204,11 +204,6 @@ namespace UnityEngine
             get { return m_Done ? 1f : 0f; }
         }
 
-        public float uploadProgress
-        {
-            get { return m_Done ? 1f : 0f; }
-        }
-
         public int bytesDownloaded
         {
             get { return m_Done ? m_Bytes.Length : 0; }
@@ -307,17 +302,8 @@ namespace UnityEngine
 
 namespace UnityEngine.Networking
 {
-    /// <summary>Only the URL escaping of Unity's web request class (the callers make requests through WWW).</summary>
+    /// <summary>Unity's web request class, empty: a caller names this namespace (using UnityEngine.Networking) but makes its requests through WWW.</summary>
     public static class UnityWebRequest
     {
-        public static string EscapeURL(string s)
-        {
-            return WWW.EscapeURL(s);
-        }
-
-        public static string UnEscapeURL(string s)
-        {
-            return WWW.UnEscapeURL(s);
-        }
     }
 }

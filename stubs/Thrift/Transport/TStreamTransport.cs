@@ -15,11 +15,6 @@ namespace Thrift.Transport
             this.outputStream = outputStream;
         }
 
-        public Stream InputStream
-        {
-            get { return inputStream; }
-        }
-
         public Stream OutputStream
         {
             get { return outputStream; }

@@ -235,25 +235,5 @@ namespace UnityEngine
                     return i;
             return -1;
         }
-
-        /// <summary>The name of a layer, or "" when it has none.</summary>
-        public static string LayerToName(int layer)
-        {
-            if (layer < 0 || layer >= layerNames.Length)
-                return "";
-            return layerNames[layer] ?? "";
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string name in layerNames)
-            {
-                int layer = NameToLayer(name);
-                if (layer != -1)
-                    mask |= 1 << layer;
-            }
-            return mask;
-        }
     }
 }

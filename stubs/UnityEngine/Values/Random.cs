@@ -8,13 +8,6 @@ namespace UnityEngine
         private static readonly object sync = new object();
         private static System.Random source = new System.Random();
 
-        /// <summary>Restarts the sequence from the given seed.</summary>
-        public static void InitState(int seed)
-        {
-            lock (sync)
-                source = new System.Random(seed);
-        }
-
         private static double Next01()
         {
             lock (sync)
@@ -43,32 +36,6 @@ namespace UnityEngine
             lock (sync)
                 pick = source.NextInt64(Math.Abs(span));
             return span > 0 ? (int)(min + pick) : (int)(min - pick);
-        }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                double angle = Next01() * Math.PI * 2.0;
-                double radius = Math.Sqrt(Next01());
-                return new Vector2((float)(Math.Cos(angle) * radius), (float)(Math.Sin(angle) * radius));
-            }
-        }
-
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                double z = Next01() * 2.0 - 1.0;
-                double angle = Next01() * Math.PI * 2.0;
-                double r = Math.Sqrt(1.0 - z * z);
-                return new Vector3((float)(r * Math.Cos(angle)), (float)(r * Math.Sin(angle)), (float)z);
-            }
-        }
-
-        public static Vector3 insideUnitSphere
-        {
-            get { return onUnitSphere * (float)Math.Pow(Next01(), 1.0 / 3.0); }
         }
 
         public static Quaternion rotation
