@@ -492,7 +492,6 @@ namespace UnityEngine
         public Vector2[] uv { get; set; } = new Vector2[0];
         public Color[] colors { get; set; } = new Color[0];
         public int[] triangles { get; set; } = new int[0];
-        public Bounds bounds { get; set; }
 
         public int vertexCount
         {
@@ -755,11 +754,6 @@ namespace UnityEngine
         public Color[] GetPixels(int miplevel)
         {
             return (Color[])Pixels.Clone();
-        }
-
-        public void SetPixels(Color[] colors)
-        {
-            SetPixels(colors, 0);
         }
 
         public void SetPixels(Color[] colors, int miplevel)

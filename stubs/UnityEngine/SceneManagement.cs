@@ -1,6 +1,4 @@
 // Part of the Unity engine stand-in: SceneManager and Scene (scenes are built from the table the host registers).
-using System.Collections.Generic;
-
 namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
@@ -28,11 +26,6 @@ namespace UnityEngine.SceneManagement
         public bool isLoaded
         {
             get { return m_Handle > 0; }
-        }
-
-        public bool IsValid()
-        {
-            return m_Handle > 0;
         }
 
         public static bool operator ==(Scene a, Scene b)
