@@ -50,8 +50,10 @@ namespace Player
             Root("GameJoinBuyInButton", typeof(GameJoinBuyInButton));
             Root("GameRefillBuyMoneyButton", typeof(GameRefillBuyMoneyButton));
             var buyMoney = Root("CasinoBuyMoney", typeof(CasinoBuyMoney)).GetComponent<CasinoBuyMoney>();
-            // The room's refill goes to the game server (Game tag 8).
+            // The room's refill goes to the game server (Game tag 8). Its buttons reach its handlers.
             Put(buyMoney, "doRefillByGRC", true);
+            Button(buyMoney, "refillObject", buyMoney.gameObject, "OnClickRefill");
+            Button(buyMoney, "buyChipsObject", buyMoney.gameObject, "OnClickBuyChips");
 
             BaccaratSeatsAndPlayers(main);
             BaccaratPlayButtons();
@@ -122,6 +124,8 @@ namespace Player
         {
             var buttons = Root("BaccaratPlayButtonsRoot", typeof(BaccaratPlayButtonsRoot)).GetComponent<BaccaratPlayButtonsRoot>();
             Clips(buttons);
+            // Chip buying is the room's (CasinoBuyMoney).
+            Button(buttons, "buychips", GameObject.Find("CasinoBuyMoney"), "OnClickBuyChips");
             var guide = Root("BaccaratPlayGuide", typeof(BaccaratPlayGuide)).GetComponent<BaccaratPlayGuide>();
             Fill(guide, "playGuide", 4);
         }
@@ -387,6 +391,14 @@ namespace Player
         /// A touch on the object: NGUI sends the named message to the target with the touched
         /// object, or, through the given binding, with the value the button's event carries.
         /// </summary>
+        /// <summary>The button held in the script's field, whose touch sends message to target.</summary>
+        static void Button(Component script, string field, GameObject target, string message)
+        {
+            var button = Part(script.gameObject, field);
+            Put(script, field, button);
+            Touch(button, target, message);
+        }
+
         static void Touch(GameObject button, GameObject target, string message, TouchBinding binding = null)
         {
             if (binding == null)

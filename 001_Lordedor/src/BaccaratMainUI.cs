@@ -26,6 +26,7 @@ public class BaccaratMainUI : GameMainUI
 
 	public void OnClickExitGame()
 	{
+		GameModule.GameMain.OnKeyUpEscape2();
 	}
 }
 #endregion

@@ -284,6 +284,9 @@ public class CasinoBuyMoney : MonoBehaviour
 	private void OnClickBuyChips()
 	{
 		if (buyButtonCanClick == false)			return;
+		// 로비로 나가서 구매 확인 팝업을 연다 (LobbyMain.CheckPlayerAlarm).
+		ClientInfo.Instance.exitToLobbyForBuyItem = true;
+		GameModule.GameMain.OnClickExitGame(Lordedor.Protocol.Room.EXIT_TYPE.RESERVE_EXIT);
 	}	
 	#endregion
 

@@ -46,6 +46,8 @@ public abstract class GameMain : GameWnd
 	protected GameJoinBuyInButton joinBuyInButton;
 	[SerializeField]
 	protected GameRefillBuyMoneyButton refillBuyMoneyButton;
+	[SerializeField]
+	protected CasinoBuyMoney casinoBuyMoney;
 
 	/// <summary>
 	/// USN of the player who leads the betting, from the sit-down and stand-up notices.
@@ -603,7 +605,11 @@ public abstract class GameMain : GameWnd
 		NmSingleton<ClientInfo>.Instance.moneyExceededByLimitMoney = (msg.USN == GameDefine.MyUSN) ? msg.ExtMoney : 0;
 
 		if (msg.USN == GameDefine.MyUSN)
+		{
+			// The lobby shows its limit popup for it (LobbyMain.CheckPlayerAlarm).
+			NmSingleton<ClientInfo>.Instance.hasLimitMoneyExceeded = true;
 			UpdateMainMenuBtnState(false);
+		}
 	}
 
 	/// <summary>
@@ -642,6 +648,8 @@ public abstract class GameMain : GameWnd
 	/// <summary>
 	/// An observer who can afford the table sees the join button, one who cannot sees refill and
 	/// chip buying; a player sees neither. dontShowObserveState hides both for an observer too.
+	/// Money that no longer covers the table, outside a game I take part in, gets the room's refill
+	/// or chip buying (CasinoBuyMoney); money that covers it again hides them.
 	/// </summary>
 	protected virtual void UpdateMainMenuBtnState(bool dontShowObserveState)
 	{
@@ -652,6 +660,10 @@ public abstract class GameMain : GameWnd
 			joinBuyInButton.SetActive(showObserve && canSit);
 		if (refillBuyMoneyButton != null)
 			refillBuyMoneyButton.SetActive(showObserve && !canSit);
+		if (casinoBuyMoney != null && canSit)
+			casinoBuyMoney.HideRefillAndBuyChips();
+		else if (casinoBuyMoney != null && IsEnableChangeMyMoneyByOutside())
+			casinoBuyMoney.ShowRefillOrBuyChips();
 
 		OnUpdateBuyInInfo();
 	}
