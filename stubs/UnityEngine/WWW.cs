@@ -299,11 +299,3 @@ namespace UnityEngine
         }
     }
 }
-
-namespace UnityEngine.Networking
-{
-    /// <summary>Unity's web request class, empty: a caller names this namespace (using UnityEngine.Networking) but makes its requests through WWW.</summary>
-    public static class UnityWebRequest
-    {
-    }
-}
