@@ -420,8 +420,8 @@ namespace Game.Tests
             game.Run("send SelectCategory/Category2/Submenu/CreateRoom OnClick");
             Until(() => RoomIndex != third && Table != null && GameNetwork.isGameMsgEnable);
 
-            // Leaving: the back key asks, and the lobby comes back.
-            game.Run("key Escape", "wait 0.1");
+            // Leaving: the exit button asks, and the lobby comes back.
+            game.Run("send BaccaratMainUI OnClickExitGame", "wait 0.1");
             Until(() => Host.OpenPopups().Any(x => x.name.StartsWith("PopupConfirm")));
             game.Run("send PopupConfirm(Clone) OnClickConfirm");
             Until(() => Scene == "lobby" && Sequence.Instance.State == Sequence.ClientState.LobbyIn);
@@ -456,14 +456,8 @@ namespace Game.Tests
             Assert.Equal(watchers, GameModule.Observers.Count);
             Assert.Contains("Guest님이 퇴장했습니다.", info.text);
 
-            // The server's error: a refill above the refill line.
-            Sit(0);
-            game.Run("send CasinoBuyMoney ShowRefillOrBuyChips", "send CasinoBuyMoney OnClickRefill");
-            Until(() => Host.OpenPopups().Any(x => x.name.StartsWith("PopupCommonForm")));
-            Printed("LOB_ERR_REFILLMONEY_PAID_FAIL");
-            game.Run("send PopupCommonForm(Clone) OnClose", "wait 0.1");
-
             // Money over the limit: the part above it is set aside, and a banner says so.
+            Sit(0);
             Stack(2, 5, 3, 11);
             UntilState(GameState.GS_BETTING_0);
             game.Run("send Chip2 OnClick", "send ZonePlayer OnClick");
@@ -480,6 +474,8 @@ namespace Game.Tests
             Printed("게임방에서 퇴장되었습니다.");
             game.Run("send PopupConfirm(Clone) OnClickConfirm");
             Until(() => Scene == "lobby");
+            // The lobby tells of the money set aside.
+            Until(() => Host.OpenPopups().Any(x => x.name.StartsWith("PopupMessageLimitMoneyExceeded")));
         }
 
         // D9
@@ -501,23 +497,38 @@ namespace Game.Tests
             game.Run("key Escape", "wait 0.1");
             Assert.False(Active("GameBuyInPopup"));
 
-            // The room's free refill, under the refill line: the money comes back from the server.
+            // A lost round leaves my money under the table's minimum: the room offers its refill.
+            lock (Me.Sync) Me.Money = 10500;
             Sit(6);
-            lock (Me.Sync) Me.Money = 5000;
-            game.Run("send CasinoBuyMoney ShowRefillOrBuyChips");
-            Until(() => Active("CasinoBuyMoney/refillObject"));
-            game.Run("send CasinoBuyMoney OnClickRefill");
-            Until(() => MePlayer.Money == 5000 + Account.RefillAmount);
-            lock (Me.Sync) Assert.Equal(5000 + Account.RefillAmount, Me.Money);
+            PlayRound(2, "ZonePlayer", 5, 2, 11, 3);
+            Until(() => Active("CasinoBuyMoney/refillObject") && MePlayer.Money == 9500);
+            // Over the refill line by the time it is touched, the server refuses it.
+            lock (Me.Sync) Me.Money = 20000;
+            game.Run("send CasinoBuyMoney/refillObject OnClick");
+            Until(() => Host.OpenPopups().Any(x => x.name.StartsWith("PopupCommonForm")));
+            Printed("LOB_ERR_REFILLMONEY_PAID_FAIL");
+            game.Run("send PopupCommonForm(Clone) OnClose", "wait 0.1");
+            // Offered again at the next state, it is paid through the room, and then hidden.
+            lock (Me.Sync) Me.Money = 9500;
+            var state = State;
+            Until(() => State != state);
+            game.Run("send CasinoBuyMoney/refillObject OnClick");
+            Until(() => MePlayer.Money == 9500 + Account.RefillAmount);
+            lock (Me.Sync) Assert.Equal(9500 + Account.RefillAmount, Me.Money);
+            Until(() => !Active("CasinoBuyMoney/refillObject"));
 
-            // A watcher without the table's money: chip buying and refill instead of joining.
+            // Under the table's minimum again, I watch: chip buying and refill instead of joining.
+            Stack(5, 2, 11, 3);
+            UntilState(GameState.GS_BETTING_0);
+            game.Run(Enumerable.Repeat("send ZonePlayer OnClick", 6).Prepend("send Chip3 OnClick").Append("send BaccaratPlayButtonsRoot OnClickDeal").ToArray());
+            Until(() => MePlayer.Money == 9500);
             game.Run("send BaccaratMain OnClickStandUp");
             Until(() => !GameDefine.IsPlayerMe);
-            lock (Me.Sync) Me.Money = 3000;
-            GameDefine.MyMoney = 3000;
-            Table.UpdateMainMenuBtnState();
             Until(() => Active("GameRefillBuyMoneyButton") && Active("BaccaratPlayButtonsRoot/buychips"));
             Assert.False(Active("BaccaratPlayButtonsRoot/randomsit"));
+            // Buying chips: the lobby, with the purchase to confirm.
+            game.Run("send BaccaratPlayButtonsRoot/buychips OnClick");
+            Until(() => Scene == "lobby" && Host.OpenPopups().Any(x => x.name.StartsWith("PopupPurchaseConfirm")));
         }
 
         // The settlement sums: what is already on a zone, and what a result gives each player.
