@@ -316,6 +316,7 @@ public class LobbyMain : MonoBehaviour
     private void DisplaySafeBoxExpirePopup(Action _action = null)
     {
         PopupMessagePokerShop popup = PopupTools.CreateSafeGuidePopup(true);
+        popup.onClose += _action;
     }
 
     /// <summary>

@@ -16,7 +16,8 @@ namespace Server
     /// <summary>
     /// Console commands: notice (the operator notice to every session), kick (a logout as when
     /// the same user logs in elsewhere), money (sets a user's chips and tells the client),
-    /// missions (clears or gives again a user's missions of the day) and account (prints one).
+    /// missions (clears or gives again a user's missions of the day), account (prints one) and
+    /// safeend (ends a user's safe period).
     /// USER is a user key as "sessions" lists it, or "#" and a session number.
     /// </summary>
     public class Operator : IServerModule
@@ -31,6 +32,7 @@ namespace Server
             server.RegisterCommand("money", "USER N: sets the user's chips in hand", Money);
             server.RegisterCommand("missions", "USER clear|reset: takes away or gives again the user's missions of the day", Missions);
             server.RegisterCommand("account", "USER: prints the user's account", PrintAccount);
+            server.RegisterCommand("safeend", "USER: ends the user's safe period, and the class bought with it, now", SafeEnd);
         }
 
         public void Stop()
@@ -164,6 +166,25 @@ namespace Server
                 account.ResetMissions();
             }
             output.WriteLine("  " + account.UserKey + " missions today: " + account.TodayMissions().Count);
+        }
+
+        public void SafeEnd(string[] args, TextWriter output)
+        {
+            if (args.Length < 1)
+            {
+                output.WriteLine("  usage: safeend USER");
+                return;
+            }
+            Account account = AccountOf(args[0], output);
+            if (account == null)
+            {
+                return;
+            }
+            lock (account.Sync)
+            {
+                account.SafeEndDate = DateTime.Now;
+            }
+            output.WriteLine("  " + account.UserKey + " safe period ended");
         }
 
         public void PrintAccount(string[] args, TextWriter output)

@@ -1,7 +1,7 @@
 // Part of the stand-in game server: stands in for the game server's lobby of rooms and its room
 // server. Joins (RandomJoinRoom, JoinRoom, CreateAndJoinRoom) and leaves rooms for the gateway's
 // lobby messages, hands the room contents to the user's room, runs the tables' clocks, and the
-// "table" console command.
+// "table" and "forceexit" console commands.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -44,6 +44,7 @@ namespace Server
             server.RoomHandler = OnRoomContents;
             server.RegisterForward(P.MessageCategory.kClientToLobby, OnLobby);
             server.SessionClosed += OnSessionClosed;
+            server.RegisterCommand("forceexit", "USER: puts the user out of its room with the room's force exit", ForceExit);
             server.RegisterCommand("table", "table [speed N | deck ROOM CARD.. | cut ROOM N] - the rooms and seats; speed N runs the table states N times faster; deck stacks the next cards (0..51), cut moves the cut card", Command);
 
             running = true;
@@ -310,6 +311,26 @@ namespace Server
             {
                 Forget(room);
             }
+        }
+
+        /// <summary>
+        /// The room's force exit (Room tag 24) to the user's sessions that are in a room, which
+        /// then leave it.
+        /// </summary>
+        private void ForceExit(string[] args, TextWriter output)
+        {
+            if (args.Length < 1)
+            {
+                output.WriteLine("  usage: forceexit USER");
+                return;
+            }
+            List<Session> sessions = GameServer.Sessions.Where(s => UserOf(s) != null && (s.UserKey == args[0] || "#" + s.Id == args[0])).ToList();
+            foreach (Session session in sessions)
+            {
+                session.SendRoomContents(RoomContents.Make(Lordedor.Protocol.GameAdlGroupID.GAGID_Room, (int)R.TAGID._ForceExit_Tag));
+                Leave(session);
+            }
+            output.WriteLine("  put " + sessions.Count + " session(s) of " + args[0] + " out of their room");
         }
 
         private void OnSessionClosed(Session session)

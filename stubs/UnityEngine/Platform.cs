@@ -164,10 +164,13 @@ namespace UnityEngine
         public static string deviceName { get { return "standin"; } }
     }
 
-    /// <summary>The on-screen keyboard: none here (text is typed through the host).</summary>
+    /// <summary>
+    /// The on-screen keyboard of the Android player: supported, as on the device, though none is
+    /// drawn (text is typed through the host).
+    /// </summary>
     public class TouchScreenKeyboard
     {
-        public static bool isSupported { get { return false; } }
+        public static bool isSupported { get { return true; } }
         public static bool hideInput { get; set; }
         public static bool visible { get { return false; } }
 

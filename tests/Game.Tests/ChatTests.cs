@@ -77,7 +77,7 @@ namespace Game.Tests
         /// <summary>Types the text into the table's chat field and presses its send button.</summary>
         void Say(string text)
         {
-            game.Run("type pcInputUI " + text, "send GameChat OnClickSendButton");
+            game.Run("type mobileInputUI " + text, "send GameChat OnClickSendButton");
         }
 
         /// <summary>Bets at the table and deals: the bet control's first round is done, chat opens.</summary>
@@ -100,9 +100,9 @@ namespace Game.Tests
             // The word list from the server (Base64 of code page 949 XML).
             Until(() => words.ContainsKey("바보") && words.ContainsKey("fuck"), 20f);
 
-            // The chat panel opens from its notification button.
+            // The chat panel opens from its notification button, on its info view (a touch device).
             game.Run("send GameChatNotification OnClick");
-            Assert.True(GameChat.IsActive() && GameChat.IsChatMode());
+            Assert.True(GameChat.IsActive() && !GameChat.IsChatMode());
 
             // Seated but no bet yet: refused with a warning, nothing sent.
             int before = ChatLines.Count;
@@ -113,7 +113,7 @@ namespace Game.Tests
             BetAndDeal();
             before = ChatLines.Count;
             Say("[ff0000]너 바보[-]  fuck you");
-            Assert.Equal("", Find<UIInputEx>("pcInputUI").text);
+            Assert.Equal("", Find<UIInputEx>("mobileInputUI").text);
             // Back from the server into the list and into my seat's bubble, the words masked.
             Until(() => ChatLines.Count == before + 1, 10f);
             Assert.Equal("[나] Tester: 너 **  **** you", ChatLines.Last());
@@ -127,7 +127,7 @@ namespace Game.Tests
 
             // The Return key after a submit sends as the button does (a fresh burst counts here:
             // 1 so far, under 2 s apart: the 2nd, 3rd and 4th pass, the 5th is refused).
-            game.Run("type pcInputUI two", "key Return", "wait 0.1");
+            game.Run("type mobileInputUI two", "key Return", "wait 0.1");
             Say("three");
             Say("four");
             Until(() => ChatLines.Count == before + 3, 10f);

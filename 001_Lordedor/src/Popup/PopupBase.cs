@@ -17,6 +17,11 @@ public class PopupBase<T> : MonoBehaviour where T : PopupBase<T>
 	bool closed = false;
 
 	/// <summary>
+	/// Called once, when OnClose closes the popup.
+	/// </summary>
+	public System.Action onClose;
+
+	/// <summary>
 	/// True while the popup exists, shown or hidden. A destroyed popup counts as gone.
 	/// </summary>
 	public static bool IsActive
@@ -126,6 +131,8 @@ public class PopupBase<T> : MonoBehaviour where T : PopupBase<T>
 			return;
 
 		closed = true;
+		if (onClose != null)
+			onClose();
 
 		if (instance == this)
 			instance = null;
