@@ -468,14 +468,18 @@ namespace Game.Tests
             Assert.Equal(1900L, ClientInfo.Instance.moneyExceededByLimitMoney);
             Until(() => MePlayer.Money == Me.LimitMoney);
 
-            // Put out of the room: the notice, then the lobby.
-            Notice(GameAdlGroupID.GAGID_Room, (int)Lordedor.Protocol.Room.TAGID._ForceExit_Tag);
+            // The safe period over, put out of the room: the notice, then the lobby, where the end
+            // of the class is told first; then the chip guide and the money set aside.
+            Console("safeend " + Me.UserKey);
+            Console("forceexit " + Me.UserKey);
             Until(() => Host.OpenPopups().Any(x => x.name.StartsWith("PopupConfirm")));
             Printed("게임방에서 퇴장되었습니다.");
             game.Run("send PopupConfirm(Clone) OnClickConfirm");
-            Until(() => Scene == "lobby");
-            // The lobby tells of the money set aside.
-            Until(() => Host.OpenPopups().Any(x => x.name.StartsWith("PopupMessageLimitMoneyExceeded")));
+            Until(() => Scene == "lobby" && Host.OpenPopups().Any(x => x.name.StartsWith("PopupSafeGuide")));
+            Assert.DoesNotContain(Host.OpenPopups(), x => x.name.StartsWith("PopupPokerchipGuide"));
+            game.Run("send PopupSafeGuide(Clone) OnClose");
+            Until(() => Host.OpenPopups().Any(x => x.name.StartsWith("PopupPokerchipGuide"))
+                && Host.OpenPopups().Any(x => x.name.StartsWith("PopupMessageLimitMoneyExceeded")));
         }
 
         // D9

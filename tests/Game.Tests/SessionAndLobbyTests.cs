@@ -345,14 +345,20 @@ namespace Game.Tests
         {
             StartToLobby();
             Until(() => Find<DailyBonus>() != null);
-            ClientInfo.Instance.hasLimitMoneyExceeded = true;
+            // The class bought with the safe ends while I play.
+            Console("safeend " + Account().UserKey);
 
             game.Run("send DailyBonus OnClickClaim");
 
-            Until(() => Popup("PopupMessageLimitMoneyExceeded") != null);
-            Assert.NotNull(Find<LobbyUI>());
-            Assert.Null(Find<DailyBonus>());
+            Until(() => Find<LobbyUI>() != null && Find<DailyBonus>() == null);
             Assert.Contains("LobbyUI/pokerMoneyLabel: " + CommonTools.MoneyFormatPMCR(Account().Money) + " 칩", game.Show());
+            Assert.Null(Popup("PopupSafeGuide"));
+
+            // Signed in again, the lobby tells that it has ended.
+            game.Run("send LobbyUI OnClickMenu settings", "send PopupSettings(Clone) OnClickLogOut");
+            Until(() => Scene == "intro" && Host.FindObject("loginButton") != null && Host.FindObject("loginButton").activeInHierarchy);
+            game.Run("send Intro OnClickLogin");
+            Until(() => Scene == "lobby" && Popup("PopupSafeGuide") != null);
         }
 
         // B2
