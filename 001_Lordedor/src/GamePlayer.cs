@@ -154,6 +154,9 @@ public abstract class GamePlayer : GameWnd
             // Null is ignored, so StandUp is the way to empty a seat.
             if (value == null)
                 return;
+            // My mega wins rising in the room make the lobby's review popup due.
+            if (IsMe() && value.GameUserInfo.MegaWinCnt > pi.GameUserInfo.MegaWinCnt)
+                NmSingleton<ClientInfo>.Instance.IsSufficientConditionForReview = true;
 
             // Keeps a clone, so later edits to the caller's object don't reach this seat. pi must
             // be assigned before Money, because the Money setter uses the new USN to decide

@@ -90,6 +90,8 @@ namespace Server
         public long Streak;
         public long BestStreak;
         public long MaxWin;
+        /// <summary>Rounds that paid ten times the stake or more.</summary>
+        public long MegaWins;
     }
 
     /// <summary>

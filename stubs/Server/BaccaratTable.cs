@@ -946,6 +946,10 @@ namespace Server
                 over = user.Account.AddMoney(paid);
                 user.Account.RecordBaccaratRound(staked, Math.Max(0L, net), net > 0, tieHit, pairHit,
                     outcome.IsPlayerPair, outcome.IsBankerPair, outcome.Winner == (int)BCR_RESULT.TIE);
+                if (paid >= staked * 10)
+                {
+                    user.Account.Baccarat.MegaWins++;
+                }
             }
             if (net >= Room.Channel.BetMin * 100)
             {

@@ -126,6 +126,7 @@ namespace Server
                 info.RefillPerMoney = Account.RefillAmount;
                 info.RefillMinMoney = Account.RefillLine;
                 info.VipInfo = Vip(Account, adjustVip);
+                info.MegaWinCnt = (int)Account.Baccarat.MegaWins;
             }
             info.ChangeGamePlayMoney = ChangeMoney;
             info.FPlayTotalCnt = (int)BasePlays;

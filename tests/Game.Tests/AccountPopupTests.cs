@@ -366,8 +366,24 @@ namespace Game.Tests
         {
             StartToLobby();
             EngineHost.Verbose = true;
-            ClientInfo.Instance.IsSufficientConditionForReview = true;
             game.Run("send DailyBonus OnClickClaim");
+            Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "lobby" && All<ChannelItem>().Length == 3);
+
+            // A mega win at the table: a pair bet paid 11 to 1 (the player's two 8s against the
+            // banker's 7), then back to the lobby.
+            Console("table speed 10");
+            All<ChannelItem>()[0].SendMessage("EnterGameRoom");
+            Until(() => Popup("PopupGameGuide") != null);
+            game.Run("send PopupGameGuide_baccarat(Clone) OnClose");
+            Until(() => GameModule.GameMain != null && GameNetwork.isGameMsgEnable);
+            game.Run("send BaccaratSeatRoot/seat2 OnClick");
+            Until(() => GameDefine.IsPlayerMe);
+            Console("table deck " + GameDataMan.Instance.GetRoomID().Index + " 6 5 19 11");
+            Until(() => GameModule.GameMain.CurrentGameState == GameState.GS_BETTING_0);
+            game.Run("send Chip0 OnClick", "send ZonePlayerPair OnClick", "send BaccaratPlayButtonsRoot OnClickDeal");
+            Until(() => GameModule.GameMain.CurrentGameState == GameState.GS_RESULT);
+            Assert.Null(Popup("PopupReview"));
+            game.Run("send BaccaratMainUI OnClickExitGame", "send PopupConfirm(Clone) OnClickConfirm");
             Until(() => Popup("PopupReview") != null);
             Assert.True(Object("selectPage").activeSelf);
             game.Run("send PopupReview(Clone) OnClickGoFeedbackPage");

@@ -471,6 +471,9 @@ namespace Game.Tests
             // The safe period over, put out of the room: the notice, then the lobby, where the end
             // of the class is told first; then the chip guide and the money set aside.
             Console("safeend " + Me.UserKey);
+            // The lobby's own /lobby answer tells the client before the lobby starts, as from the start.
+            SequenceContents.Instance.GetLobbyInfo();
+            Until(() => MyInfo.Instance.classInfo == 0);
             Console("forceexit " + Me.UserKey);
             Until(() => Host.OpenPopups().Any(x => x.name.StartsWith("PopupConfirm")));
             Printed("게임방에서 퇴장되었습니다.");

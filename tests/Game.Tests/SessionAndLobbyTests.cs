@@ -451,9 +451,14 @@ namespace Game.Tests
         [Fact]
         public void EventBannersOpenTheirScreenOrAskForAHashAndOpenThePage()
         {
-            StartToLobbyPanel();
-            // What the lobby opens while an event runs (LobbyUI.CheckLobbyContinuousPopup).
-            PopupTools.CreateEventsPopup();
+            StartToLobby();
+            Until(() => Find<DailyBonus>() != null);
+            // The lobby panel shows first, and the day's bonus hides it before the entry popups come
+            // (after the tutorial's /play_info): the claim shows it again, and the entry popups with
+            // it, among them what the lobby opens while an event runs.
+            Until(() => !PendingCall("/play_info"));
+            Assert.Null(Popup("PopupEvents"));
+            game.Run("send DailyBonus OnClickClaim");
             Until(() => Popup("PopupEvents") != null && ContentsInfo.Instance.eventBannerList != null && EngineHost.AllGameObjects().Count(g => g.activeInHierarchy && g.GetComponents<EventBannerItem>().Length > 0) == ContentsInfo.Instance.eventBannerList.Count);
             var banners = EngineHost.AllGameObjects().Where(g => g.activeInHierarchy && g.GetComponents<EventBannerItem>().Length > 0).ToList();
             var web = banners.First(g => !CommonTools.IsInternalLink(g.GetComponents<UrlTextureItem>()[0].link));

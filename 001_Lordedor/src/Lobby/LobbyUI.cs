@@ -25,6 +25,11 @@ public class LobbyUI : MonoBehaviour
 	/// The entry popups (tutorial, then CheckLobbyContinuousPopup) run once per lobby.
 	/// </summary>
 	private bool entryPopupsStarted = false;
+
+	/// <summary>
+	/// CheckLobbyContinuousPopup came while the panel was hidden: it runs at the next showing.
+	/// </summary>
+	private bool continuousPopupPending = false;
 	#endregion
 
 	/// <summary>
@@ -81,7 +86,8 @@ public class LobbyUI : MonoBehaviour
 	#endregion
 
 	/// <summary>
-	/// Shows or hides the panel. The first showing starts the lobby's entry popups.
+	/// Shows or hides the panel. The first showing starts the lobby's entry popups; the popups
+	/// skipped while it was hidden run at the next.
 	/// </summary>
 	public void SetActive(bool active)
 	{
@@ -92,6 +98,11 @@ public class LobbyUI : MonoBehaviour
 		{
 			entryPopupsStarted = true;
 			lobbyTutorial.Show(CheckLobbyContinuousPopup);
+		}
+		else if (active && continuousPopupPending)
+		{
+			continuousPopupPending = false;
+			CheckLobbyContinuousPopup();
 		}
 	}
 
@@ -122,7 +133,10 @@ public class LobbyUI : MonoBehaviour
 	public void CheckLobbyContinuousPopup()
 	{
 		if (!gameObject.activeInHierarchy)
+		{
+			continuousPopupPending = true;
 			return;
+		}
 
 		if (!ContentsInfo.Instance.EventInProgress || PopupEvents.IsActive)
 			return;
