@@ -372,10 +372,7 @@ namespace Game.Tests
             // A mega win at the table: a pair bet paid 11 to 1 (the player's two 8s against the
             // banker's 7), then back to the lobby.
             Console("table speed 10");
-            All<ChannelItem>()[0].SendMessage("EnterGameRoom");
-            Until(() => Popup("PopupGameGuide") != null);
-            game.Run("send PopupGameGuide_baccarat(Clone) OnClose");
-            Until(() => GameModule.GameMain != null && GameNetwork.isGameMsgEnable);
+            SessionAndLobbyTests.EnterTable(game, Until);
             game.Run("send BaccaratSeatRoot/seat2 OnClick");
             Until(() => GameDefine.IsPlayerMe);
             Console("table deck " + GameDataMan.Instance.GetRoomID().Index + " 6 5 19 11");

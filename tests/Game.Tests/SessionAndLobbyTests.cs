@@ -106,13 +106,19 @@ namespace Game.Tests
         }
 
         /// <summary>From the lobby to the first channel's table, past a first entry's game guide.</summary>
+        internal static void EnterTable(TestGame game, Action<Func<bool>> until)
+        {
+            Func<string> scene = () => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+            EngineHost.AllGameObjects().First(g => g.name == "BaccaratChannelItem(Clone)").SendMessage("EnterGameRoom");
+            until(() => scene() != "lobby" || Popup("PopupGameGuide") != null);
+            if (scene() == "lobby")
+                game.Run("send PopupGameGuide_baccarat(Clone) OnClose");
+            until(() => scene() == "Baccarat" && GameNetwork.isGameMsgEnable);
+        }
+
         void EnterTable()
         {
-            EngineHost.AllGameObjects().First(g => g.name == "BaccaratChannelItem(Clone)").SendMessage("EnterGameRoom");
-            Until(() => Scene != "lobby" || Popup("PopupGameGuide") != null);
-            if (Scene == "lobby")
-                game.Run("send PopupGameGuide_baccarat(Clone) OnClose");
-            Until(() => Scene == "Baccarat" && GameNetwork.isGameMsgEnable);
+            EnterTable(game, Until);
         }
 
         // A1
@@ -356,7 +362,7 @@ namespace Game.Tests
 
             // Signed in again, the lobby tells that it has ended.
             game.Run("send LobbyUI OnClickMenu settings", "send PopupSettings(Clone) OnClickLogOut");
-            Until(() => Scene == "intro" && Host.FindObject("loginButton") != null && Host.FindObject("loginButton").activeInHierarchy);
+            UntilLoggedOutAtIntro();
             game.Run("send Intro OnClickLogin");
             Until(() => Scene == "lobby" && Popup("PopupSafeGuide") != null);
         }
