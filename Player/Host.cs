@@ -124,6 +124,8 @@ namespace Player
                         Output("server: no such command: " + rest);
                     break;
                 case "quit":
+                    // Quits as the game does (Application.Quit): OnApplicationQuit closes the connection.
+                    Application.Quit();
                     Ended = true;
                     break;
                 default:

@@ -387,10 +387,6 @@ namespace Player
             }
         }
 
-        /// <summary>
-        /// A touch on the object: NGUI sends the named message to the target with the touched
-        /// object, or, through the given binding, with the value the button's event carries.
-        /// </summary>
         /// <summary>The button held in the script's field, whose touch sends message to target.</summary>
         static void Button(Component script, string field, GameObject target, string message)
         {
@@ -399,6 +395,10 @@ namespace Player
             Touch(button, target, message);
         }
 
+        /// <summary>
+        /// A touch on the object: NGUI sends the named message to the target with the touched
+        /// object, or, through the given binding, with the value the button's event carries.
+        /// </summary>
         static void Touch(GameObject button, GameObject target, string message, TouchBinding binding = null)
         {
             if (binding == null)

@@ -18,8 +18,7 @@ namespace Player
         static void Intro()
         {
             UIRootWithCamera();
-            // NGUI's Localization, kept across scenes: it starts in the language of the game's texts.
-            Root("Localization", typeof(Localization)).GetComponent<Localization>().startingLanguage = "Korean";
+            LocalizationRoot();
             Root("Intro", typeof(Intro), typeof(SelleDorUtils));
         }
 

@@ -20,6 +20,7 @@ namespace Player
         static void LocalTestScene()
         {
             UIRootWithCamera();
+            LocalizationRoot();
             var screen = Root("LocalTest", typeof(Game.LocalTest));
             UnityEngine.Object.DontDestroyOnLoad(screen);
         }

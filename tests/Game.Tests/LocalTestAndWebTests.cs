@@ -64,6 +64,11 @@ namespace Game.Tests
             Assert.Equal(123, PlayerPrefs.GetInt("LocalTest.USN", 0));
             Assert.Equal("127.0.0.1", PlayerPrefs.GetString("LocalTest.NCS_IP", ""));
             Assert.True(KLPConnector.Instance.IsConnected);
+            Assert.Equal("Korean", Localization.instance.currentLanguage);
+
+            game.Run("quit");
+            Assert.True(EngineHost.QuitRequested);
+            Assert.False(KLPConnector.Instance.IsConnected);
         }
 
         // F2
