@@ -421,6 +421,8 @@ namespace Server
             string path;
             ContentsHandler handler = server.FindContents(request.Url, out path);
             string reply = string.Empty;
+            RoomUser inRoom = RoomServer.UserOf(session);
+            long moneyBefore = inRoom != null ? inRoom.Money : 0;
             if (handler == null)
             {
                 Report("#" + session.Id + " no contents handler for " + request.Url);
@@ -441,6 +443,11 @@ namespace Server
             answer.Url = request.Url;
             answer.Business_contents_message = reply != null ? reply : string.Empty;
             session.Send(P.MessageCategory.kWebGatewayToClient, (short)P.web_gateway_to_client.MessageType.kAnsBribevelBusinessContents, answer);
+            // Money the call changed reaches the room the user is in as well.
+            if (inRoom != null && inRoom.Money != moneyBefore)
+            {
+                RoomServer.SendMoney(session);
+            }
         }
     }
 }

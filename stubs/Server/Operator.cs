@@ -111,7 +111,7 @@ namespace Server
 
         /// <summary>
         /// Sets the chips in hand and pushes them to the user's sessions (the "RefreshMoney"
-        /// contents notification, which SequenceLobby applies).
+        /// contents notification, which SequenceLobby applies), and to the room a session is in.
         /// </summary>
         public void Money(string[] args, TextWriter output)
         {
@@ -141,6 +141,7 @@ namespace Server
             foreach (Session session in SessionsOf(account.UserKey))
             {
                 session.SendContentsNtf(ContentsReply.Json(ntf));
+                RoomServer.SendMoney(session);
             }
             output.WriteLine("  " + account.UserKey + " money = " + now);
         }

@@ -97,6 +97,27 @@ namespace Server
             return session.Items.TryGetValue(UserItem, out user) ? (RoomUser)user : null;
         }
 
+        /// <summary>
+        /// Room tag 27 (the user's money now) to the room the session is in, if any: for money
+        /// changed outside the room (the console, the web contents).
+        /// </summary>
+        public static void SendMoney(Session session)
+        {
+            RoomUser user = UserOf(session);
+            Room room = user != null ? user.Room : null;
+            if (room == null)
+            {
+                return;
+            }
+            lock (room.Sync)
+            {
+                if (user.Room == room)
+                {
+                    room.SendMoney(user);
+                }
+            }
+        }
+
         private void Clock()
         {
             while (running)

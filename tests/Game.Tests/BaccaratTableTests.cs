@@ -538,6 +538,21 @@ namespace Game.Tests
             Until(() => Scene == "lobby" && Host.OpenPopups().Any(x => x.name.StartsWith("PopupPurchaseConfirm")));
         }
 
+        // Money changed outside the room: the console's, then the chip guide's refill (web contents).
+        [Fact]
+        public void MoneyChangedOutsideTheRoomReachesTheRoom()
+        {
+            StartToTable();
+            Sit(2);
+            Console("money local-token-1001 1500");
+            Until(() => MePlayer.Money == 1500 && Active("CasinoBuyMoney/refillObject"));
+            // A lost round leaves 500: stood up, with the chip guide.
+            PlayRound(2, "ZonePlayer", 5, 2, 11, 3);
+            Until(() => !GameDefine.IsPlayerMe && Host.OpenPopups().Any(x => x.name.StartsWith("PopupPokerchipGuide")));
+            game.Run("send PopupPokerchipGuide_free(Clone) OnClickRefill");
+            Until(() => Label("CasinoBuyMoney/myInfo/gameMoney") == "30,500" && !Active("CasinoBuyMoney/refillObject"));
+        }
+
         // The settlement sums: what is already on a zone, and what a result gives each player.
         [Fact]
         public void SettlementSumsOfTheZonesAndTheResult()
