@@ -14,7 +14,6 @@ namespace Player
 {
     public class Host
     {
-        public bool Ended { get; private set; }
         public Action<string> Output = Console.WriteLine;
 
         public Server.GameServer Server { get; private set; }
@@ -61,7 +60,6 @@ namespace Player
 
         public void Stop()
         {
-            Ended = true;
             if (Server != null)
                 Server.Stop();
         }
@@ -126,7 +124,6 @@ namespace Player
                 case "quit":
                     // Quits as the game does (Application.Quit): OnApplicationQuit closes the connection.
                     Application.Quit();
-                    Ended = true;
                     break;
                 default:
                     Output("unknown command: " + parts[0]);

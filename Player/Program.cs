@@ -44,7 +44,7 @@ namespace Player
             }) { IsBackground = true };
             reader.Start();
 
-            while (!EngineHost.QuitRequested && !host.Ended)
+            while (!EngineHost.QuitRequested)
             {
                 if (lines.TryTake(out var line))
                     host.Command(line);
