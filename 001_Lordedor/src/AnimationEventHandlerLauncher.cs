@@ -12,7 +12,9 @@ public class AnimationEventHandlerLauncher : MonoBehaviour
 		AnimationEventHandler[] handlerList = this.GetComponents<AnimationEventHandler>();
 		foreach (AnimationEventHandler handler in handlerList)
 		{
+			// SendMessage already reaches every component on this GameObject, so one call is enough.
 			handler.SendMessage("_Event", key);
+			break;
 		}
 	}
 }
