@@ -103,6 +103,8 @@ public class AnimationSequence : MonoBehaviour
 
 	private Coroutine sequenceCoroutine;
 
+	private Coroutine sequenceListCoroutine;
+
 	private int sequenceIndex;
 
 	/// <summary>
@@ -154,21 +156,29 @@ public class AnimationSequence : MonoBehaviour
 			return;
 		}
 
-		Coroutine sequenceListCoroutine = this.StartCoroutine(this.PlaySequenceList());
+		this.sequenceListCoroutine = this.StartCoroutine(this.PlaySequenceList());
 	}
 
 	private void OnDisable()
 	{
+		if (this.sequenceListCoroutine != null)
+		{
+			this.StopCoroutine(this.sequenceListCoroutine);
+		}
+
+		this.sequenceListCoroutine = null;
+
+		if (this.sequenceCoroutine != null)
+		{
+			this.StopCoroutine(this.sequenceCoroutine);
+		}
+
+		this.sequenceCoroutine = null;
+
 		// Without resetOnDisable the step index and loop state persist, so the next enable resumes
 		// from the same step.
 		if (this.resetOnDisable)
 		{
-			if (this.sequenceCoroutine != null)
-			{
-				this.StopCoroutine(this.sequenceCoroutine);
-			}
-
-			this.sequenceCoroutine = null;
 			this.sequenceIndex = 0;
 
 			this.currentLoopIndex = -1;
