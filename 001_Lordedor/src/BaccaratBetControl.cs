@@ -545,7 +545,7 @@ public class BaccaratBetControl
     if (!betError.IsClear())
     {
       NotifyError(betError );
-      if (betError.m_Error != BCR_BETERROR.BETERROR_MONEY_NOTENOUGH && betError.m_Error != BCR_BETERROR.BETERROR_NONE)
+      if (betError.m_Error != BCR_BETERROR.BETERROR_NONE)
       {
         return;
       }

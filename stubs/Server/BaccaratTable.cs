@@ -496,9 +496,8 @@ namespace Server
         }
 
         /// <summary>
-        /// Baccarat tag 4. The control checks the zone, the round and the limits; the server
-        /// refuses first what the player's money cannot pay (the control would let the money go
-        /// below zero, as the client's copy only shows the error).
+        /// Baccarat tag 4. The control checks the zone, the round, the money and the limits; the
+        /// server refuses first what the player's money cannot pay, under the account's lock.
         /// </summary>
         private void BetChip(RoomUser user, Msg_BCR_BetChip message)
         {

@@ -62,6 +62,13 @@ namespace Game.Tests
             b.Press(BCR_BETBUTTON.BETBUTTON_RESET_PLAYER);
             Assert.Equal(9900, b.Money);
             Assert.True(b.States.GetZone(BCR_ZONE.ZONE_BANKER));
+
+            // A chip above the money left is refused, and nothing is taken or staked.
+            b.Money = 800;
+            b.Bet(BCR_ZONE.ZONE_PLAYER, 1000);
+            Assert.Equal("BETERROR_MONEY_NOTENOUGH 0", b.LastError);
+            Assert.Equal(800, b.Money);
+            Assert.Equal("0/0/100/0/0", Amount(b.Curr1));
         }
 
         [Fact]
