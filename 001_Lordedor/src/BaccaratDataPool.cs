@@ -47,7 +47,7 @@ public partial class BaccaratDataPool : NmSingletonMono< BaccaratDataPool >
             // The previous dictionary is emptied before it is replaced, so any reference taken
             // from an earlier get now sees no entries. The new one is stored by reference, so
             // later edits by the caller show up here without events.
-            _playerBetting.Clear();
+            if ( _playerBetting != value ) _playerBetting.Clear();
             _playerBetting = value;
           
             if ( onAssignPlayerBetting != null ) onAssignPlayerBetting( _playerBetting );
