@@ -1038,7 +1038,7 @@ public class BaccaratMain : GameMain
                             {
                                 if (!player.IsValid())
                                 {
-                                    bool result = GameNetwork.Send(GameAdlGroupID.GAGID_Room, (uint)RoomTagID.couJoinPlayer);
+                                    bool result = GameNetwork.Send(GameAdlGroupID.GAGID_Room, (uint)RoomTagID.couJoinPlayer, i);
                                     break;
                                 }
                             }
@@ -2049,7 +2049,7 @@ public class BaccaratMain : GameMain
 
     void OnEnterBetting1RTT()
     {
-		NmSingletonMono<BaccaratCallback>.Instance.Callback.RaiseCallback("OnEnterBetting0RTT", null);
+		NmSingletonMono<BaccaratCallback>.Instance.Callback.RaiseCallback("OnEnterBetting1RTT", null);
     }
 
     void OnEnterBettingAbort()
