@@ -41,6 +41,7 @@ internal partial class CallbackContext : MonoBehaviour
 
     void Prepare(GameObject container)
     {
+        DontDestroyOnLoad(container);
         mCallers = new Dictionary<string, Pair<AndroidJavaObject, CachedWWW>>();
     }
 
