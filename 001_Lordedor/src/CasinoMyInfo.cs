@@ -125,7 +125,7 @@ public class CasinoMyInfo : MonoBehaviour {
 		{
 			// Zero shows as "+". The sign is added by hand and the absolute value is formatted.
 			string ch = this.bettingResultMoney < 0L ? "-" : "+";
-			this.resultMoney.text = ch + CommonTools.MoneyFormat((long)Mathf.Abs(this.bettingResultMoney), CasinoDefine.MONEY_CURRENCY, MoneyType.FullMoney, true, false, true, true);
+			this.resultMoney.text = ch + CommonTools.MoneyFormat(System.Math.Abs(this.bettingResultMoney), CasinoDefine.MONEY_CURRENCY, MoneyType.FullMoney, true, false, true, true);
 			this.ResizeBackground();
 		}
 	}
