@@ -364,7 +364,8 @@ public class ClientInfo : DrareVo.Common.NmSingleton< ClientInfo >
 		// Must run after the lists are built. AdjustHostPort only reorders existing entries and
 		// never adds any.
 		AdjustHostPort("success_gameserver_hostport", ref connection_hosts, ref connection_ports, ref connection_timeout);
-		AdjustHostPort("success_policy_hostport", ref connection_policy_hosts, ref connection_policy_ports, ref connection_timeout);
+		int[] policy_timeouts = new int[connection_policy_ports.Length];
+		AdjustHostPort("success_policy_hostport", ref connection_policy_hosts, ref connection_policy_ports, ref policy_timeouts);
 	}
 	
 	/// <summary>
@@ -467,7 +468,8 @@ public class ClientInfo : DrareVo.Common.NmSingleton< ClientInfo >
 			timeout = DEFAULT_CONNECTION_TIMEOUT;
 		}
 
-		AdjustHostPort("success_policy_hostport", ref connection_policy_hosts, ref connection_policy_ports, ref connection_timeout);
+		int[] policy_timeouts = (null != connection_policy_ports) ? new int[connection_policy_ports.Length] : null;
+		AdjustHostPort("success_policy_hostport", ref connection_policy_hosts, ref connection_policy_ports, ref policy_timeouts);
 		policy_ports = connection_policy_ports;
 	}
 
