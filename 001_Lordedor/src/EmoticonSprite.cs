@@ -41,4 +41,13 @@ public class EmoticonSprite : MonoBehaviour
 			randerCamera.transform.localPosition = new Vector3(positionIndex * Screen.width, 0.0f, 0.0f);
         }
     }
+
+	void OnDestroy ()
+	{
+		if (renderTexture != null)
+		{
+			renderTexture.Release();
+			Destroy(renderTexture);
+		}
+	}
 }
