@@ -106,6 +106,10 @@ public partial class GalvelioConfig : NmSingleton<GalvelioConfig>
                     callback(true);
                 }
             }
+            else if (callback != null)
+            {
+                callback(false);
+            }
         }
         else
         {
@@ -416,7 +420,7 @@ public partial class GalvelioConfig : NmSingleton<GalvelioConfig>
         GameConfig gameConfig = null;
         if (!configGame.TryGetValue(ssn, out gameConfig))
         {
-            return string.Empty;
+            return defaultValue;
         }
 
         string value = string.Empty;
