@@ -34,8 +34,7 @@ public class GameBuyInPopup : GameWnd
         var myMoney = GameDefine.MyMoney;
         var ruleTableMin = GameDataMan.Instance.Rule_TableMin();
         var ruleTableMax = GameDataMan.Instance.Rule_TableMax();
-        // Only one bound is applied per opening, checked in this order: table minimum, table
-        // maximum, then balance.
+        // The table minimum or maximum is applied first, then the balance caps the result.
         if (buyInMoney < ruleTableMin)
         {
             buyInMoney = ruleTableMin;
@@ -44,7 +43,7 @@ public class GameBuyInPopup : GameWnd
         {
             buyInMoney = ruleTableMax;
         }
-        else if (buyInMoney > myMoney)
+        if (buyInMoney > myMoney)
         {
             buyInMoney = myMoney;
         }
