@@ -66,7 +66,7 @@ public class GameChatFilter : NmSingletonMono<GameChatFilter>
         {
             if (lineCount >= GameChatFilter.warringLineCount)
             {
-                if (lineCount == GameChatFilter.warringLineCount)
+                if (lastRepeatTick == 0L)
                 {
                     lastRepeatTick = curr;
                 }
@@ -88,6 +88,10 @@ public class GameChatFilter : NmSingletonMono<GameChatFilter>
                     lastRepeatTick = 0L;
                     lineCount = 0;
                 }
+            }
+            else if (lineCount > GameChatFilter.warringLineCount)
+            {
+                lastRepeatTick = curr;
             }
         }
 
