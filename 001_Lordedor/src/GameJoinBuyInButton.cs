@@ -37,6 +37,8 @@ public class GameJoinBuyInButton : GameWnd
 	private int screenWidth = 0;
 	private int screenHeight = 0;
 
+	private Coroutine hideRoutine = null;
+
     /// <summary>
     /// With an Animation, only actual state changes act: open activates before playing, close
     /// animates first. Without one, base handles it.
@@ -45,11 +47,16 @@ public class GameJoinBuyInButton : GameWnd
     {
         if (GetComponent<Animation>() != null)
         {
-            bool bChanged = (gameObject.activeSelf != value);
+            bool bChanged = (gameObject.activeSelf != value) || (value && hideRoutine != null);
             if (bChanged)
             {
                 if (value)
                 {
+                    if (hideRoutine != null)
+                    {
+                        StopCoroutine(hideRoutine);
+                        hideRoutine = null;
+                    }
                     CommonTools.SetActive(gameObject, true);
                     GetComponent<Animation>().Play("betbtnopen");
                 }
@@ -57,7 +64,10 @@ public class GameJoinBuyInButton : GameWnd
                 {
                     // A change to false means the object is still active, which StartCoroutine
                     // requires.
-                    StartCoroutine(Hide());
+                    if (hideRoutine == null)
+                    {
+                        hideRoutine = StartCoroutine(Hide());
+                    }
                 }
             }
         }
@@ -81,11 +91,13 @@ public class GameJoinBuyInButton : GameWnd
         {
             yield return new WaitForSeconds(waitforsecond);
         }
+        hideRoutine = null;
         CommonTools.SetActive(gameObject, false);
     }
 
 	private void OnEnable()
 	{
+		hideRoutine = null;
 		OnUpdateBuyInInfo();
 		CommonTools.SetActive(joinButton, true);
 	}
