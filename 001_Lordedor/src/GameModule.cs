@@ -204,7 +204,7 @@ public class GameModule : KLPMessageMonoSingleton<GameModule>
 				sceneName = string.Format("MACHINE-C00{0:D2}", category - 1);
 				break;
 			case GALVELIOGameSSN.NGSSN_SLOTMACHINE_D00:
-				sceneName = string.Format("MACHINE.D00{0:D2}", category - 1);
+				sceneName = string.Format("MACHINE-D00{0:D2}", category - 1);
 				break;
 		}
 
