@@ -163,8 +163,11 @@ public abstract class GamePlayer : GameWnd
             // whether to update the local player's money.
             pi = value.Clone();
             Money = value.GameUserInfo.Money;
-            NmSingleton<MyInfo>.Instance.limitMoney = value.GameUserInfo.MaxSubMoney;
-            NmSingleton<MyInfo>.Instance.safeMoney = value.GameUserInfo.SafeMoney;
+            if (IsMe())
+            {
+                NmSingleton<MyInfo>.Instance.limitMoney = value.GameUserInfo.MaxSubMoney;
+                NmSingleton<MyInfo>.Instance.safeMoney = value.GameUserInfo.SafeMoney;
+            }
             if (onUpdatePlayerInfo != null)
                 onUpdatePlayerInfo(pi);
         }

@@ -147,6 +147,21 @@ namespace Game.Tests
             Assert.Contains("seat 2: Tester", Console("table"));
             Assert.DoesNotContain("seat 4:", Console("table"));
 
+            // Another player sitting down leaves my limit and safe money as they are.
+            long limit = MyInfo.Instance.limitMoney, safe = MyInfo.Instance.safeMoney;
+            var other = MePlayer.PI.Clone();
+            other.GameUserInfo.USN = 2002;
+            other.GameUserInfo.NickName = "Guest";
+            other.GameUserInfo.MaxSubMoney = limit + 1;
+            other.GameUserInfo.SafeMoney = safe + 1;
+            other.Seat = 5;
+            var sat = new Lordedor.Protocol.Room.Msg_PlayerInfo_OnSitDown();
+            sat.PlayerInfo = other;
+            Notice(GameAdlGroupID.GAGID_Room, (int)Lordedor.Protocol.Room.TAGID._PlayerInfo_OnSitDown_Tag, sat);
+            Until(() => Label("BaccaratPlayerUIRoot/playerUI5/nickNameLabel") == "Guest");
+            Assert.Equal(limit, MyInfo.Instance.limitMoney);
+            Assert.Equal(safe, MyInfo.Instance.safeMoney);
+
             // Standing up: the room's stand-up request, answered by the stand-up notice.
             game.Run("send BaccaratMain OnClickStandUp");
             Until(() => !GameDefine.IsPlayerMe && Active("BaccaratSeatRoot/seat2"));
