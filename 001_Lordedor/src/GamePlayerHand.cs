@@ -148,7 +148,7 @@ public abstract class GamePlayerHand : GameWnd
         {
             for (int j = i + 1; j < slotLength; ++j)
             {
-                if (cards[i] == constEmptySlot || cards[i] > cards[j])
+                if (cards[j] != constEmptySlot && (cards[i] == constEmptySlot || cards[i] > cards[j]))
                 {
                     tmp = cards[i];
                     cards[i] = cards[j];
