@@ -89,7 +89,7 @@ public class LobbyPage : MonoBehaviour
             }
 
             //페이지의 끝부분이 윈도우에 포함되는지
-            if (windowLeft <= right && right < windowLeft + width)
+            if (windowLeft < right && right <= windowLeft + width)
             {
                 rtn.Add((PageName)i);
             }
