@@ -155,6 +155,11 @@ public class MembershipManager : KLP.KLPMessageMonoSingleton<MembershipManager>,
 				form.AddField("acc_token", WWW.EscapeURL(MembershipInfo.AccessToken));
 
 				break;
+			case MembershipInfo.MemberType.Seastar:
+				form.AddField("route", "S");
+				form.AddField("acc_token", WWW.EscapeURL(MembershipInfo.AccessToken));
+
+				break;
 			// With no stored token type, failure is reported through the normal handler without a
 			// request.
 			case MembershipInfo.MemberType.Invalid:
@@ -896,6 +901,7 @@ public class MembershipManager : KLP.KLPMessageMonoSingleton<MembershipManager>,
             CheckPPPermissions();
         },(error)=>
         {
+            CheckPPPermissions();
         }));
 	}
 
