@@ -152,6 +152,7 @@ public class PopupAssetBundleDownloader : PopupBase<PopupAssetBundleDownloader>
 	void OnError (string msg)
 	{
 		// 실패해도 닫아준다
+		this.onDownloadComplete = null;
 		base.OnClose ();
 	}
 }
