@@ -75,6 +75,7 @@ public class PopupNoteItemPMCR : PopupItemBasePMCR
         // Fractions are cut off, so 90.7 minutes left becomes 90.
         cashedRemainTime = (long)ServerDate.GetLeftTime(_enddate).TotalMinutes;
         SetRemainTime(cashedRemainTime);
+        CancelInvoke("CountRemainTime");
         InvokeRepeating("CountRemainTime", 60 - DateTime.Today.Second, 60);
     }
 
@@ -91,6 +92,7 @@ public class PopupNoteItemPMCR : PopupItemBasePMCR
         dateLabel.text = CommonTools.ConverDateFormat(startDate, "yyyyMMddHHmmss", "yyyy.MM.dd HH:mm");
         cashedRemainTime = (long)ServerDate.GetLeftTime(endDate).TotalMinutes;
         SetRemainTime(cashedRemainTime);
+        CancelInvoke("CountRemainTime");
         InvokeRepeating("CountRemainTime", 60 - DateTime.Today.Second, 60);
     }
 
