@@ -198,10 +198,15 @@ public class PopupNotePMCR : PopupItemListBasePMCR<PopupNoteItemPMCR>
 
             // Turns the item key back into the notice number, for example -42 to 42.
             long request_notice_no = -1 * _itemKeyInfo.itemKey;
+            NoticeInfo prior = NoticeInfoList.Find(item => item.notice_no.Equals(request_notice_no));
+            bool wasRead = null != prior && prior.state == CommonTools.CheckState.read.ToString();
             SaveNoticeState(request_notice_no, CommonTools.CheckState.read.ToString());
 
             // 쪽지 미확인 한 건 지우기
-            DrareVo.Common.NmSingleton<ContentsInfo>.Instance.NoticeCount--;
+            if (false == wasRead)
+            {
+                DrareVo.Common.NmSingleton<ContentsInfo>.Instance.NoticeCount--;
+            }
         }
         else // 일반 쪽지일 경우
         {
