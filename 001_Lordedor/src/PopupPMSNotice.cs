@@ -65,15 +65,17 @@ public class PopupPMSNotice : PopupBase<PopupPMSNotice>
 
     private Queue<PMSNoticeMessage> pmsMessageQueue = new Queue<PMSNoticeMessage>();
     private PMSNoticeMessage currentMessage = null;
+    private Coroutine queueRoutine = null;
 
     protected override void OnEnable() {
         // The queue loop runs only while this popup is enabled.
-        Coroutine routine = StartCoroutine(MessageQueueing());
+        queueRoutine = StartCoroutine(MessageQueueing());
         base.OnEnable();
     }
 
     protected override void OnDisable() {
-        StopCoroutine(MessageQueueing());
+        if (null != queueRoutine) StopCoroutine(queueRoutine);
+        queueRoutine = null;
         base.OnDisable();
     }
 
