@@ -100,9 +100,9 @@ public class UICustomGrid : UIGrid
         	startIndex = Mathf.FloorToInt( (headPos - headerSpace) / clipSize );
 
             if (startIndex < 0) startIndex = 0;
-			// A line index past the child count means the list shrank. The scroll and culling
+			// A line whose first item is past the child count means the list shrank. The scroll and culling
 			// state go back to the top.
-			if( startIndex >= this.transform.childCount )
+			if( startIndex * maxPerLine >= this.transform.childCount )
 			{
 				startIndex = 0;
 				isResetPosition = true;
@@ -152,8 +152,8 @@ public class UICustomGrid : UIGrid
 
 		SetHeadAndTail();
 
-		previousIndex = 0;
-		Culling(0);
+		previousIndex = startIndex;
+		Culling(startIndex);
 	}
 	
 	/// <summary>
