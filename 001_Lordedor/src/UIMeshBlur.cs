@@ -112,6 +112,7 @@ public class UIMeshBlur : UIMeshModifier
 		else
 		{
 			blured = false;
+			lastPosition = transform.position;
 			return;
 		}
 
