@@ -98,12 +98,13 @@ public class UIRatioAnimation : MonoBehaviour
 		{
 			// Clips are compared by name, so two clips with the same name never replace each
 			// other.
-			if( target.clip.name != animClip.name )
+			if( animClip != null &&
+			    ( target.clip == null || target.clip.name != animClip.name ) )
 			{
 				// Carries the playback time over, so the new clip continues from the same point.
 				// Stop and Play restart it at 0. For example, 0.4s into the 16:9 clip resumes at
 				// 0.4s in the 4:3 clip.
-				if( target.isPlaying )
+				if( target.isPlaying && target.clip != null )
 				{
 					AnimationState state = target[ target.clip.name ];
 					float time = state.time;
