@@ -51,6 +51,8 @@ public class UITimeSlider : MonoBehaviour
 
     private float minSliderTime = 0.1f;
 
+    private bool isCountingDown;    // 카운트다운 진행 여부
+
     /// <summary>
     /// Toggling only acts on a real change. Turning it on during a countdown starts the tick at
     /// once, and turning it off stops it.
@@ -63,7 +65,7 @@ public class UITimeSlider : MonoBehaviour
             if (useTimerSound != value)
             {
                 useTimerSound = value;
-                if (useTimerSound)
+                if (useTimerSound && isCountingDown)
                     PlaySound();
                 else
                     StopSound();
@@ -92,6 +94,7 @@ public class UITimeSlider : MonoBehaviour
     {
         // Deactivating the GameObject also ends the countdown coroutine, so no timeout is reported
         // for that run.
+        isCountingDown = false;
         StopSound();
     }
 
@@ -176,7 +179,10 @@ public class UITimeSlider : MonoBehaviour
     {
         // 비활성화될 때 슬라이더 코루틴 중지
         if (!value)
+        {
             StopCoroutine("StartSlider");
+            isCountingDown = false;
+        }
 
         CommonTools.SetActive(slider, value);
 
@@ -198,6 +204,8 @@ public class UITimeSlider : MonoBehaviour
     // 슬라이더 동작
     IEnumerator StartSlider(float pastTime = 0f)
     {
+        isCountingDown = true;
+
         // Wall-clock time is used, so progress ignores Time.timeScale and catches up after a
         // stall.
         DateTime oldtime = DateTime.Now;
@@ -254,6 +262,7 @@ public class UITimeSlider : MonoBehaviour
         }
 
         // Both the SendMessage handler and the onTimeOut delegate fire, in that order.
+        isCountingDown = false;
         StopSound();
 
         // 타임아웃 핸들러 처리
