@@ -178,7 +178,9 @@ namespace KLP
 
         public void Send(WebSocket socketObject, byte[] buffer, Int32 messageLength)
         {
-            socketObject.Send(buffer);
+            byte[] data = new byte[messageLength];
+            Array.Copy(buffer, data, messageLength);
+            socketObject.Send(data);
         }
     }
 }
