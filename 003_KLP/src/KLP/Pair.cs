@@ -61,7 +61,11 @@ public class Pair<FirstType, SecondType>
 
     public override int GetHashCode()
     {
-        return base.GetHashCode();
+        unchecked
+        {
+            int hash = ( first == null ) ? 0 : first.GetHashCode();
+            return hash * 31 + ( ( second == null ) ? 0 : second.GetHashCode() );
+        }
     }
 }
 
