@@ -8,7 +8,7 @@ using UnityEngine;
 namespace Player
 {
     /// <summary>
-    /// The popup prefabs of the account and content popups (C1 to C8) as their prefab files held
+    /// The popup prefabs of the account and content popups as their prefab files held
     /// them, where the engine's blank prefab would not do: the popup's script, its arrays (one
     /// blank child per entry), the sub-lists with their scripts and row templates (inactive), and
     /// the badges the count labels sit on. Resources.Load keeps one prefab per path, so this fills

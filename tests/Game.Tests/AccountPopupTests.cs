@@ -15,7 +15,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The account and content popups (C1 to C8 of shared/JOBS.md), each opened as the lobby opens
+    /// The account and content popups, each opened as the lobby opens
     /// it (PopupTools.Create*, or the lobby's own alarms) from the start's scenes against the
     /// stand-in server in the same process, and driven with the Player's send; then the safe pad
     /// and the VIP cheer-up rule on their own.
@@ -100,7 +100,6 @@ namespace Game.Tests
                 && Sequence.Instance.State == Sequence.ClientState.LobbyIn && All<DailyBonus>().Length > 0);
         }
 
-        // C1
         [Fact]
         public void SettingsKeepTheSwitchesAndOpenTheSdkScreensAndTheCredits()
         {
@@ -141,7 +140,6 @@ namespace Game.Tests
             Until(() => Popup("PopupEndingCredit") != null);
         }
 
-        // C2
         [Fact]
         public void ProfileShowsTheAccountAndItsButtonsOpenTheirPopupsAndLogOut()
         {
@@ -181,7 +179,6 @@ namespace Game.Tests
             SessionAndLobbyTests.UntilLoggedOutAtIntro(game, Until);
         }
 
-        // C3
         [Fact]
         public void VipCheerUpShowsABandOnceAndTheClaimShowsTheUpgrade()
         {
@@ -216,7 +213,6 @@ namespace Game.Tests
             Assert.Equal("SVIP", Text("vipGradeText"));
         }
 
-        // C4
         [Fact]
         public void SafeDepositsAndWithdrawsThroughThePadWithinItsCaps()
         {
@@ -254,7 +250,6 @@ namespace Game.Tests
             Assert.Equal(234000, account.SafeMoney);
         }
 
-        // C5
         [Fact]
         public void ChipGuideRefillsOnlyUnderTheLineAndThePurchaseEndsUnpaid()
         {
@@ -288,7 +283,6 @@ namespace Game.Tests
             Assert.Null(Popup("PopupPurchaseComplete"));
         }
 
-        // C6
         [Fact]
         public void MessageCentreReceivesGiftsRefusesOneOverTheLimitAndReadsAndDeletesNotes()
         {
@@ -333,7 +327,6 @@ namespace Game.Tests
             Until(() => !account.Messages.Contains(unread) && All<PopupNoteItemPMCR>().Length == 4);
         }
 
-        // C7
         [Fact]
         public void MissionsListTheDayPayARewardAndShowAnEmptyDay()
         {
@@ -360,7 +353,6 @@ namespace Game.Tests
             Assert.Empty(All<PopupQuestItem>());
         }
 
-        // C8
         [Fact]
         public void ReviewOpensFromTheLobbyOnceADayAndLeadsToTheStoreOrTheCustomerCentre()
         {

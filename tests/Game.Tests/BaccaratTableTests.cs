@@ -14,7 +14,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The Baccarat table's jobs (D1 to D9 of shared/JOBS.md), each from the start: the lobby, a
+    /// The Baccarat table's jobs, each from the start: the lobby, a
     /// channel, the table scene of the start's scene table, against the stand-in server in the same
     /// process with its table states sped up; then the settlement sums.
     /// </summary>
@@ -129,7 +129,6 @@ namespace Game.Tests
 
         static BaccaratPlayer MePlayer { get { return Table.FindPlayer(GameDefine.MyUSN) as BaccaratPlayer; } }
 
-        // D1
         [Fact]
         public void SeatDownStandUpAndTheRejects()
         {
@@ -176,7 +175,6 @@ namespace Game.Tests
             Assert.False(GameDefine.IsPlayerMe);
         }
 
-        // D2
         [Fact]
         public void BetsWithChipsAndButtonsAndTheirChecks()
         {
@@ -225,7 +223,7 @@ namespace Game.Tests
             Assert.Contains("bets P 0 PP 0 T 0 B 0 BP 0", Console("table"));
         }
 
-        // D2, the double table: a second betting round doubles the first round's zones.
+        // The double table: a second betting round doubles the first round's zones.
         [Fact]
         public void SecondBettingRoundOfTheDoubleTableDoublesTheStakes()
         {
@@ -245,7 +243,6 @@ namespace Game.Tests
             UntilState(GameState.GS_RESULT);
         }
 
-        // D3
         [Fact]
         public void RoundDealsShowsTheResultAndPaysByTheRules()
         {
@@ -306,7 +303,6 @@ namespace Game.Tests
             UntilState(GameState.GS_RESULT);
         }
 
-        // D4
         [Fact]
         public void ScoreboardsAddTheOutcomesAndTheBackKeyClosesThemFirst()
         {
@@ -356,7 +352,6 @@ namespace Game.Tests
             Until(() => Label("BCR_RoundCount/countLabel") == "Round 1");
         }
 
-        // D5
         [Fact]
         public void DealerTalksAtTheOpeningTheResultTheCutCardAndWhenTouched()
         {
@@ -384,7 +379,6 @@ namespace Game.Tests
             Until(() => listen() || said.Contains("컷 카드가 나왔습니다. 이번 슈의 마지막 판입니다."));
         }
 
-        // D6
         [Fact]
         public void WinnerIsOfferedTableStuffAndTheOneBoughtIsThrown()
         {
@@ -409,7 +403,6 @@ namespace Game.Tests
             Until(() => MePlayer.Money == before - price);
         }
 
-        // D7
         [Fact]
         public void LeavesOrChangesTheRoomThroughTheCategoryButtons()
         {
@@ -450,7 +443,6 @@ namespace Game.Tests
             GameModule.Instance.OnRcvGameMsg(answer);
         }
 
-        // D8
         [Fact]
         public void RoomNoticesShowTheirPopupsAndChanges()
         {
@@ -500,7 +492,6 @@ namespace Game.Tests
                 && Host.OpenPopups().Any(x => x.name.StartsWith("PopupMessageLimitMoneyExceeded")));
         }
 
-        // D9
         [Fact]
         public void BuyInPopupAndTheRoomsRefill()
         {

@@ -12,7 +12,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Chat, emoticons and profiles at the Baccarat table (E1 to E3 of shared/JOBS.md), each from the
+    /// Chat, emoticons and profiles at the Baccarat table, each from the
     /// start against the stand-in server; then GameChatFilter's masking and repeat rules.
     /// </summary>
     public class ChatTests : IDisposable
@@ -90,7 +90,6 @@ namespace Game.Tests
             Console("table speed 0.2");
         }
 
-        // E1
         [Fact]
         public void TableChatIsMaskedRelayedRateLimitedAndNeedsABet()
         {
@@ -157,7 +156,6 @@ namespace Game.Tests
             return ui.Emoticons[index];
         }
 
-        // E2
         [Fact]
         public void EmoticonsAreRelayedAndShownOnTheSendersSeat()
         {
@@ -183,7 +181,6 @@ namespace Game.Tests
             Assert.False(Emoticon(3, (int)GameDefine.Emoticon.Happy).activeSelf);
         }
 
-        // E3
         [Fact]
         public void ProfilePopupShowsTheRecordAndTheDealerPopupTheRules()
         {

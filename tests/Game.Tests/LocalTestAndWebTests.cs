@@ -13,8 +13,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// F1 (the local test screen) and F2 (the web host's start) of shared/JOBS.md, from the start's
-    /// scene table and commands.
+    /// The local test screen and the web host's start, from the start's scene table and commands.
     /// </summary>
     public class LocalTestAndWebTests : IDisposable
     {
@@ -43,7 +42,6 @@ namespace Game.Tests
             return label != null ? label.GetComponent<UILabel>().text : null;
         }
 
-        // F1
         [Fact]
         public void LocalTestRefusesBadFieldsThenLogsInAndReachesTheLobby()
         {
@@ -71,7 +69,6 @@ namespace Game.Tests
             Assert.False(KLPConnector.Instance.IsConnected);
         }
 
-        // F2
         [Fact]
         public void WebStartupFillsTheAccountAndTheConfig()
         {

@@ -15,7 +15,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The session and lobby jobs (A1 to A8, B1 to B6 of shared/JOBS.md), each from the start's
+    /// The session and lobby jobs, each from the start's
     /// scene table against the stand-in server in the same process.
     /// </summary>
     public class SessionAndLobbyTests : IDisposable
@@ -121,7 +121,6 @@ namespace Game.Tests
             EnterTable(game, Until);
         }
 
-        // A1
         [Fact]
         public void StartSignsInWithTheSettingsUserAndLoadsTheLobby()
         {
@@ -135,7 +134,7 @@ namespace Game.Tests
             Assert.Equal(Server.HttpBaseUrl() + "/contents", GalvelioConfig.Instance.GetGameConfig("url.contents_server"));
         }
 
-        // A1, its check: config.json cannot be read three times.
+        // The start's check: config.json cannot be read three times.
         [Fact]
         public void ConfigThatCannotBeReadEndsInTheTerminationPopup()
         {
@@ -151,7 +150,6 @@ namespace Game.Tests
             Assert.Equal("intro", Scene);
         }
 
-        // A2
         [Fact]
         public void LoginOpensTheSessionAndFetchesTheLobbyContents()
         {
@@ -164,7 +162,7 @@ namespace Game.Tests
             Assert.Equal(3, ContentsInfo.Instance.baccaratChannelData.Count);
         }
 
-        // A2, its check: an error answer to /channel_info is asked again (at most twice) with the same handler.
+        // The lobby's check: an error answer to /channel_info is asked again (at most twice) with the same handler.
         [Fact]
         public void ChannelInfoErrorIsAskedAgainWithTheSameHandler()
         {
@@ -181,7 +179,6 @@ namespace Game.Tests
             Until(() => answered == 1);
         }
 
-        // A3
         [Fact]
         public void LogoutZeroesTheMoneyClosesTheConnectionAndLoadsIntro()
         {
@@ -232,7 +229,6 @@ namespace Game.Tests
             UntilLoggedOutAtIntro(game, Until);
         }
 
-        // A4
         [Fact]
         public void StoppedServerOpensTheDisconnectedPopupAndReconnectLogsInAgain()
         {
@@ -251,7 +247,7 @@ namespace Game.Tests
                 && Server.Sessions.Any(s => s.IsLoggedIn));
         }
 
-        // A4, the duplicate login from elsewhere: the notice, then the logout.
+        // The duplicate login from elsewhere: the notice, then the logout.
         [Fact]
         public void LoginFromElsewhereShowsTheNoticeAndLogsOut()
         {
@@ -263,7 +259,6 @@ namespace Game.Tests
             Until(() => Scene == "intro");
         }
 
-        // A5
         [Fact]
         public void PauseAndResumeReachTheGateway()
         {
@@ -291,7 +286,6 @@ namespace Game.Tests
             Until(() => Console("table").Contains("bets P 1000"));
         }
 
-        // A6
         [Fact]
         public void OperatorNoticeOpensTheNoticePopup()
         {
@@ -311,7 +305,6 @@ namespace Game.Tests
             Assert.DoesNotContain(Server.Sessions, s => s.IsLoggedIn);
         }
 
-        // A7
         [Fact]
         public void BackKeyClosesTheTopPopupOrOpensTheExitPopup()
         {
@@ -325,7 +318,6 @@ namespace Game.Tests
             Assert.Equal("lobby", Scene);
         }
 
-        // A8
         [Fact]
         public void ExitPopupShowsAnEpilogueBannerAndExits()
         {
@@ -345,7 +337,6 @@ namespace Game.Tests
             Until(() => EngineHost.QuitRequested);
         }
 
-        // B1
         [Fact]
         public void LobbyEntryShowsTheLobbyPanelAndItsPendingAlarm()
         {
@@ -367,7 +358,6 @@ namespace Game.Tests
             Until(() => Scene == "lobby" && Popup("PopupSafeGuide") != null);
         }
 
-        // B2
         [Fact]
         public void DailyBonusShowsTheDaysBonusAndClaimReturnsToTheLobby()
         {
@@ -384,7 +374,6 @@ namespace Game.Tests
             Until(() => Find<LobbyUI>() != null && Find<DailyBonus>() == null);
         }
 
-        // B3
         [Fact]
         public void ChannelsListTheirLimitsAndTooFewChipsOpenTheShortagePopup()
         {
@@ -406,7 +395,6 @@ namespace Game.Tests
             Assert.Contains("보유 포커칩이 [f7b041]" + CommonTools.MoneyFormat(1000000, MoneyType.Normal, true) + "칩 이상[-]일 경우", screen);
         }
 
-        // B4
         [Fact]
         public void RecommendedTabListsTheGamesAndOpensTheirLink()
         {
@@ -425,7 +413,6 @@ namespace Game.Tests
             Assert.Contains(ContentsInfo.Instance.recommendedGameList[0].urlLink, game.Output);
         }
 
-        // B5
         [Fact]
         public void TutorialShowsItsFiveStepsToAPlayerWhoHasPlayed()
         {
@@ -453,7 +440,6 @@ namespace Game.Tests
             Assert.Equal("false", global::PlayerPrefs.GetString(CommonTools.GetStringConcatUSN("ShowLobbyTutorialBaccarat")));
         }
 
-        // B6
         [Fact]
         public void EventBannersOpenTheirScreenOrAskForAHashAndOpenThePage()
         {
