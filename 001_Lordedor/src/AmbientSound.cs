@@ -45,7 +45,7 @@ public class AmbientSound : MonoBehaviour
 
 		while (true)
 		{
-			AudioSource element = SoundSystem.Instance.PlaySound(this.ambientSound);
+			SoundSystem.Instance.PlaySound(this.ambientSound);
 			// Waits for the clip to finish plus a random gap, so plays never overlap; e.g. a 3 s
 			// clip with interval 1 to 2 gives 4 to 5 s.
 			yield return new WaitForSeconds(this.ambientSound.length + Random.Range(this.intervalMin, this.intervalMax));

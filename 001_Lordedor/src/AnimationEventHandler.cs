@@ -119,7 +119,7 @@ public class AnimationEventHandler : MonoBehaviour
 
 		if (actionInfo.AnimationComponent != null)
 		{
-			bool playres = actionInfo.AnimationComponent.Play(actionInfo.animationName);
+			actionInfo.AnimationComponent.Play(actionInfo.animationName);
 		}
 
 		// If both components are set, both receive the same clip name.

@@ -257,7 +257,7 @@ public class AnimationSequence : MonoBehaviour
 			// An index past the clip list skips playback, but the step still advances.
 			if (anim < this.animationList.Length)
 			{
-				bool playRes = this.animationComponent.Play(this.animationList[anim].name);
+				this.animationComponent.Play(this.animationList[anim].name);
 
 				yield return new WaitForSeconds(this.animationList[anim].length);
 			}

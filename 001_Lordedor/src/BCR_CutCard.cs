@@ -6,14 +6,14 @@ public class BCR_CutCard : MonoBehaviour
 	// "preDraw" animation에서 호출
 	public void OnDrawnCutCard()
 	{
-		AudioSource src = SoundSystem.Instance.PlaySound(BaccaratSound.CutCard);
+		SoundSystem.Instance.PlaySound(BaccaratSound.CutCard);
 		BaccaratCallback.Instance.Callback.RaiseCallback("OnDrawnCutCard", null);
 	}
 
 	// "preDraw" animation에서 호출
 	public void OnDiscardCutCard()
 	{
-		AudioSource src = SoundSystem.Instance.PlaySound(BaccaratSound.CardDeal);
+		SoundSystem.Instance.PlaySound(BaccaratSound.CardDeal);
 	}
 	#endregion BCR_CutCardAnimation(preDraw), BCR_CutCard(draw)
 }

@@ -81,7 +81,7 @@ public class BCR_ScoreBoardContainer : MonoBehaviour {
             if (animator != null)
                 animator.SetBool("isOpen", true);
 
-            AudioSource sd = SoundSystem.Instance.PlaySound(openSound);
+            SoundSystem.Instance.PlaySound(openSound);
 
             NmSingletonMono<UserTracking>.Instance.BeginGroupEvent("바카라 게임 출목표 팝업");
         }
@@ -90,7 +90,7 @@ public class BCR_ScoreBoardContainer : MonoBehaviour {
             if (animator != null)
                 animator.SetBool("isOpen", false);
 
-            AudioSource sd = SoundSystem.Instance.PlaySound(closeSound);
+            SoundSystem.Instance.PlaySound(closeSound);
 
             NmSingletonMono<UserTracking>.Instance.EndGroupEvent("바카라 게임 출목표 팝업", false);
         }

@@ -137,7 +137,7 @@ public class BaccaratBettingZoneButton : MonoBehaviour
                 return;
         }
 
-        var jobRoutine = Manager.Instance.StartJob(CommonTools.PlayAnimationAndReturnAni(goClickEffectRoot, strClickEffectAni, false));
+        Manager.Instance.StartJob(CommonTools.PlayAnimationAndReturnAni(goClickEffectRoot, strClickEffectAni, false));
     }
 
     public void PlayIndicate()
@@ -146,7 +146,7 @@ public class BaccaratBettingZoneButton : MonoBehaviour
         {
             if (goIndicate != null)
             {
-                var jobRoutine = Manager.Instance.StartJob(CommonTools.PlayAnimationAndReturnAni(goIndicate, aniIndicate.name, true));
+                Manager.Instance.StartJob(CommonTools.PlayAnimationAndReturnAni(goIndicate, aniIndicate.name, true));
             }
         }
     }
@@ -208,7 +208,7 @@ public class BaccaratBettingZoneButton : MonoBehaviour
     public void ShowBetErrorMin(long money)
     {
         CommonTools.SetActive(betErrorMin, true);
-        var jobRoutine = Manager.Instance.StartJob(CommonTools.PlayAnimationAndReturnAni(this.betErrorMin, aniErrorShow.name, false));
+        Manager.Instance.StartJob(CommonTools.PlayAnimationAndReturnAni(this.betErrorMin, aniErrorShow.name, false));
 
         // strBetErrorMin is a format string. Its {0} receives the formatted amount.
         betErrorMinLabel.text = string.Format(strBetErrorMin, CommonTools.MoneyFormat(money, GameDefine.GameMoneyCurrency, MoneyType.Normal, true, false, true, true));
@@ -220,7 +220,7 @@ public class BaccaratBettingZoneButton : MonoBehaviour
         // clip replays.
         CommonTools.SetActive(betErrorMax, false);
         CommonTools.SetActive(betErrorMax, true);
-        var jobRoutine = Manager.Instance.StartJob(CommonTools.PlayAnimationAndReturnAni(this.betErrorMax, aniErrorShow.name, false));
+        Manager.Instance.StartJob(CommonTools.PlayAnimationAndReturnAni(this.betErrorMax, aniErrorShow.name, false));
 
         betErrorMaxLabel.text = string.Format(strBetErrorMax, CommonTools.MoneyFormat(money, GameDefine.GameMoneyCurrency, MoneyType.Normal, true, false, true, true));
     }
@@ -228,7 +228,7 @@ public class BaccaratBettingZoneButton : MonoBehaviour
     public void ShowBetErrorNotEnough()
     {
         CommonTools.SetActive(betErrorNotEnough, true);
-        var jobRoutine = Manager.Instance.StartJob(CommonTools.PlayAnimationAndReturnAni(this.betErrorNotEnough, aniErrorShow.name, false));
+        Manager.Instance.StartJob(CommonTools.PlayAnimationAndReturnAni(this.betErrorNotEnough, aniErrorShow.name, false));
 
         // The not-enough text is fixed here rather than taken from an inspector string.
         betErrorNotEnoughLabel.text = "금액이 충분하지 않습니다.";
@@ -250,7 +250,7 @@ public class BaccaratBettingZoneButton : MonoBehaviour
         {
             if (betErrorMin.activeSelf)
             {
-                var jobRoutine = Manager.Instance.StartJob(CommonTools.PlayAnimationAndReturnAni(this.betErrorMin, aniErrorHide.name, false));
+                Manager.Instance.StartJob(CommonTools.PlayAnimationAndReturnAni(this.betErrorMin, aniErrorHide.name, false));
             }
         }
     }
@@ -267,7 +267,7 @@ public class BaccaratBettingZoneButton : MonoBehaviour
         {
             if (betErrorMax.activeSelf)
             {
-                var jobRoutine = Manager.Instance.StartJob(CommonTools.PlayAnimationAndReturnAni(this.betErrorMax, aniErrorHide.name, false));
+                Manager.Instance.StartJob(CommonTools.PlayAnimationAndReturnAni(this.betErrorMax, aniErrorHide.name, false));
             }
         }
     }
@@ -284,7 +284,7 @@ public class BaccaratBettingZoneButton : MonoBehaviour
         {
             if (betErrorNotEnough.activeSelf)
             {
-                var jobRoutine = Manager.Instance.StartJob(CommonTools.PlayAnimationAndReturnAni(this.betErrorNotEnough, aniErrorHide.name, false));
+                Manager.Instance.StartJob(CommonTools.PlayAnimationAndReturnAni(this.betErrorNotEnough, aniErrorHide.name, false));
             }
         }
     }
@@ -348,7 +348,7 @@ public class BaccaratBettingZoneButton : MonoBehaviour
         {
             CommonTools.SetActive(goMultiplyRound1, false);
             CommonTools.SetActive(goMultiplyRound2, true);
-            var jobRoutine = Manager.Instance.StartJob(CommonTools.PlayAnimationAndReturnAni(goMultiplyRound2, strMultiplyAniRound2, false));
+            Manager.Instance.StartJob(CommonTools.PlayAnimationAndReturnAni(goMultiplyRound2, strMultiplyAniRound2, false));
         }
     }
 

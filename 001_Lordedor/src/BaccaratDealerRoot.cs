@@ -203,7 +203,7 @@ public partial class BaccaratDealerRoot : MonoBehaviour
             // The int overload of Random.Range excludes the max. With JOKE 20 and JOKE_MAX 25 the
             // index is 21 to 24.
             int index = UnityEngine.Random.Range( msgJoke + 1, msgJokeMax );
-            int count = AddMsg( index, TALKER_NONE );
+            AddMsg( index, TALKER_NONE );
 
             removeMsgCoroutine = JOB.Manager.Instance.StartJob( RemoveMsg( flottingTime ) );
         }
@@ -229,12 +229,12 @@ public partial class BaccaratDealerRoot : MonoBehaviour
         // Clearing first makes the opening message the only one queued.
         ClearMsg();
 
-        int count = AddMsg( msgOpenning, TALKER_NONE );
+        AddMsg( msgOpenning, TALKER_NONE );
         removeMsgCoroutine = JOB.Manager.Instance.StartJob( RemoveMsg( flottingTime ) );
 
-        AudioSource sound = SoundSystem.Instance.PlaySound( BaccaratSound.MsgOpenning, 0.0f, false, false, _BetPercent: 1.0f );
+        SoundSystem.Instance.PlaySound( BaccaratSound.MsgOpenning, 0.0f, false, false, _BetPercent: 1.0f );
 
-        float length = CommonTools.PlayAnimation( msgOpeningAni );
+        CommonTools.PlayAnimation( msgOpeningAni );
     }
 
 
@@ -242,7 +242,7 @@ public partial class BaccaratDealerRoot : MonoBehaviour
     {
         ClearMsg();
 
-        int count = AddMsg( msgLastRound, TALKER_NONE );
+        AddMsg( msgLastRound, TALKER_NONE );
         removeMsgCoroutine = JOB.Manager.Instance.StartJob( RemoveMsg( flottingTime ) );
 
         SoundSystem.Instance.PlaySound( BaccaratSound.MsgLastRound, 0.0f, false, false, _BetPercent: 1.0f );
@@ -284,7 +284,7 @@ public partial class BaccaratDealerRoot : MonoBehaviour
         if( dealStateTime > rttTime )
         {
             int index = UnityEngine.Random.Range( msgRTT + 1, msgRTTMax );
-            int count = AddMsg( index, TALKER_NONE );
+            AddMsg( index, TALKER_NONE );
 
             removeMsgCoroutine = JOB.Manager.Instance.StartJob( RemoveMsg( flottingTime ) );
         }
@@ -296,7 +296,7 @@ public partial class BaccaratDealerRoot : MonoBehaviour
         if( dealStateTime > rttTime )
         {
             int index = UnityEngine.Random.Range( msgRTT + 1, msgRTTMax );
-            int count = AddMsg( index, TALKER_NONE );
+            AddMsg( index, TALKER_NONE );
 
             removeMsgCoroutine = JOB.Manager.Instance.StartJob( RemoveMsg( flottingTime ) );
         }
@@ -314,9 +314,9 @@ public partial class BaccaratDealerRoot : MonoBehaviour
 
     public void OnEnterBettingAbort( object param )
     {
-        AudioSource sound = SoundSystem.Instance.PlaySound( BaccaratSound.MsgBettingAbort, 0.0f, false, false, _BetPercent: 1.0f );
+        SoundSystem.Instance.PlaySound( BaccaratSound.MsgBettingAbort, 0.0f, false, false, _BetPercent: 1.0f );
 
-        float length = CommonTools.PlayAnimation( msgBettingAbortAni );
+        CommonTools.PlayAnimation( msgBettingAbortAni );
     }
 
     public void OnRcvDealerAction( object param )
@@ -327,7 +327,7 @@ public partial class BaccaratDealerRoot : MonoBehaviour
         ClearMsg();
         // The server's DealerAction is used directly as the message index, and Winner picks the
         // talk side.
-        int count = AddMsg( msg.DealerAction, msg.Winner );
+        AddMsg( msg.DealerAction, msg.Winner );
         // The pending removal job is stopped first, so a timer started for an earlier message
         // can't remove this one early.
         JOB.Manager.Instance.StopJob( ref removeMsgCoroutine );
@@ -364,7 +364,7 @@ public partial class BaccaratDealerRoot : MonoBehaviour
         // An index of -1 means no message for this remaining time.
         if ( index != -1 )
         {
-            int count = AddMsg( index, TALKER_NONE );
+            AddMsg( index, TALKER_NONE );
 
             removeMsgCoroutine = JOB.Manager.Instance.StartJob( RemoveMsg( flottingTime ) );
         }

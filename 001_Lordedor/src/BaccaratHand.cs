@@ -533,7 +533,7 @@ public class BaccaratHand : MonoBehaviour
 		{
 			if(withEffect)
 			{
-				AudioSource source = SoundSystem.Instance.PlaySound(BaccaratSound.WinPair);
+				SoundSystem.Instance.PlaySound(BaccaratSound.WinPair);
 			}
 			else
 			{
@@ -546,7 +546,7 @@ public class BaccaratHand : MonoBehaviour
 		{
 			if(withEffect)
 			{
-				AudioSource source = SoundSystem.Instance.PlaySound(BaccaratSound.Natural, 0.5f);
+				SoundSystem.Instance.PlaySound(BaccaratSound.Natural, 0.5f);
 			}
 
 			CommonTools.SetActive(natualEffect.gameObject, true);

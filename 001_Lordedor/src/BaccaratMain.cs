@@ -376,7 +376,7 @@ public class BaccaratMain : GameMain
         // The sit sound is skipped when seats are restored on join.
         if (!isOnJoin)
         {
-            AudioSource aSource = SoundSystem.Instance.PlaySound(BaccaratSound.PlayerSit, 0, false);
+            SoundSystem.Instance.PlaySound(BaccaratSound.PlayerSit, 0, false);
         }
 
         // A live sit-down starts the first round fresh during GS_BETTING_0 and clears bet control
@@ -651,7 +651,7 @@ public class BaccaratMain : GameMain
 
         // The chip is sent to the server first and then mirrored into bet control, so local totals
         // change before the server confirms.
-        bool result = GameNetwork.Send(GameAdlGroupID.GAGID_Baccarat_Multi, (uint)BCR_TagID.couPLAYER_BETTING, msgBetting);
+        GameNetwork.Send(GameAdlGroupID.GAGID_Baccarat_Multi, (uint)BCR_TagID.couPLAYER_BETTING, msgBetting);
 
         if (useBetControl)
             if (GameDefine.isPlayerMe)
@@ -675,7 +675,7 @@ public class BaccaratMain : GameMain
         Msg_BCR_BetButton msgButton = new Msg_BCR_BetButton();
         msgButton.Button = (int)BCR_BETBUTTON.BETBUTTON_MIN;
 
-        bool result = GameNetwork.Send(GameAdlGroupID.GAGID_Baccarat_Multi, (uint)BCR_TagID.couPLAYER_BETBUTTON, msgButton);
+        GameNetwork.Send(GameAdlGroupID.GAGID_Baccarat_Multi, (uint)BCR_TagID.couPLAYER_BETBUTTON, msgButton);
 
         if (useBetControl)
             if (GameDefine.isPlayerMe)
@@ -699,7 +699,7 @@ public class BaccaratMain : GameMain
         Msg_BCR_BetButton msgButton = new Msg_BCR_BetButton();
         msgButton.Button = (int)BCR_BETBUTTON.BETBUTTON_RESET;
 
-        bool result = GameNetwork.Send(GameAdlGroupID.GAGID_Baccarat_Multi, (uint)BCR_TagID.couPLAYER_BETBUTTON, msgButton);
+        GameNetwork.Send(GameAdlGroupID.GAGID_Baccarat_Multi, (uint)BCR_TagID.couPLAYER_BETBUTTON, msgButton);
 
         if (useBetControl)
             if (GameDefine.isPlayerMe)
@@ -723,7 +723,7 @@ public class BaccaratMain : GameMain
         Msg_BCR_BetButton msgButton = new Msg_BCR_BetButton();
         msgButton.Button = (int)BCR_BETBUTTON.BETBUTTON_DEAL;
 
-        bool result = GameNetwork.Send(GameAdlGroupID.GAGID_Baccarat_Multi, (uint)BCR_TagID.couPLAYER_BETBUTTON, msgButton);
+        GameNetwork.Send(GameAdlGroupID.GAGID_Baccarat_Multi, (uint)BCR_TagID.couPLAYER_BETBUTTON, msgButton);
 
         if (useBetControl)
             if (GameDefine.isPlayerMe)
@@ -746,7 +746,7 @@ public class BaccaratMain : GameMain
         Msg_BCR_BetButton msgButton = new Msg_BCR_BetButton();
         msgButton.Button = (int)BCR_BETBUTTON.BETBUTTON_REBET;
 
-        bool result = GameNetwork.Send(GameAdlGroupID.GAGID_Baccarat_Multi, (uint)BCR_TagID.couPLAYER_BETBUTTON, msgButton);
+        GameNetwork.Send(GameAdlGroupID.GAGID_Baccarat_Multi, (uint)BCR_TagID.couPLAYER_BETBUTTON, msgButton);
 
         if (useBetControl)
             if (GameDefine.isPlayerMe)
@@ -777,7 +777,7 @@ public class BaccaratMain : GameMain
         Msg_BCR_BetButton msgButton = new Msg_BCR_BetButton();
         msgButton.Button = (int)BCR_BETBUTTON.BETBUTTON_X2;
 
-        bool result = GameNetwork.Send(GameAdlGroupID.GAGID_Baccarat_Multi, (uint)BCR_TagID.couPLAYER_BETBUTTON, msgButton);
+        GameNetwork.Send(GameAdlGroupID.GAGID_Baccarat_Multi, (uint)BCR_TagID.couPLAYER_BETBUTTON, msgButton);
 
         if (useBetControl)
             if (GameDefine.isPlayerMe)
@@ -798,7 +798,7 @@ public class BaccaratMain : GameMain
         Msg_BCR_BetButton msgButton = new Msg_BCR_BetButton();
         msgButton.Button = (int)BCR_BETBUTTON.BETBUTTON_DOUBLE;
 
-        bool result = GameNetwork.Send(GameAdlGroupID.GAGID_Baccarat_Multi, (uint)BCR_TagID.couPLAYER_BETBUTTON, msgButton);
+        GameNetwork.Send(GameAdlGroupID.GAGID_Baccarat_Multi, (uint)BCR_TagID.couPLAYER_BETBUTTON, msgButton);
 
         if (useBetControl)
             if (GameDefine.isPlayerMe)
@@ -848,7 +848,7 @@ public class BaccaratMain : GameMain
         }
 
         {
-            bool isSuccess = GameNetwork.Send(GameAdlGroupID.GAGID_Room, (uint)RoomTagID.couJoinPlayer, seatIndex);
+            GameNetwork.Send(GameAdlGroupID.GAGID_Room, (uint)RoomTagID.couJoinPlayer, seatIndex);
             GameTutorial.Instance.SetMessage(GameTutorial.Stage.FullPlayers, GameTutorial.SetType.HIDE);
         }
     }
@@ -868,7 +868,7 @@ public class BaccaratMain : GameMain
     {
         // The constant asks the server for any free seat.
         int seatIndex = Lordedor.Protocol.Room.Constants.SitDown_EmptyRandom;
-        bool isSuccess = GameNetwork.Send(GameAdlGroupID.GAGID_Room, (uint)RoomTagID.couJoinPlayer, seatIndex);
+        GameNetwork.Send(GameAdlGroupID.GAGID_Room, (uint)RoomTagID.couJoinPlayer, seatIndex);
     }
     //==================================================
     //Dynamic Change Function
@@ -1038,7 +1038,7 @@ public class BaccaratMain : GameMain
                             {
                                 if (!player.IsValid())
                                 {
-                                    bool result = GameNetwork.Send(GameAdlGroupID.GAGID_Room, (uint)RoomTagID.couJoinPlayer, i);
+                                    GameNetwork.Send(GameAdlGroupID.GAGID_Room, (uint)RoomTagID.couJoinPlayer, i);
                                     break;
                                 }
                             }
@@ -1086,7 +1086,7 @@ public class BaccaratMain : GameMain
                 if (!int.TryParse(command.Remove(0, @"/cut".Length + 1), out result))
                     return;
 
-                bool Success = GameNetwork.Send(GameAdlGroupID.GAGID_Test, (uint)TestTagID.couAdminSettingCutCard, result);
+                GameNetwork.Send(GameAdlGroupID.GAGID_Test, (uint)TestTagID.couAdminSettingCutCard, result);
 
                 GameChat.AddInfoMessage("[FF0000]" + "CutCard Setting..." + "[-]");
             }
@@ -1261,7 +1261,7 @@ public class BaccaratMain : GameMain
     void OnRcvSnapShot(MemoryStream stream)
     {
         Msg_BCR_GameSnapShot msg = new Msg_BCR_GameSnapShot();
-        bool ret = GameNetwork.Load(msg, stream);
+        GameNetwork.Load(msg, stream);
 
         if (msg.PlayerSnapShots == null)
             return;
@@ -1473,7 +1473,7 @@ public class BaccaratMain : GameMain
     private void OnRcvBetButton(MemoryStream stream)
     {
         Msg_BCR_BetButton msg = new Msg_BCR_BetButton();
-        bool ret = GameNetwork.Load(msg, stream);
+        GameNetwork.Load(msg, stream);
 
         NmSingletonMono<BaccaratCallback>.Instance.Callback.RaiseCallback("OnRcvBetButton", msg);
     }
@@ -1481,7 +1481,7 @@ public class BaccaratMain : GameMain
     private void OnRcvBetRound(MemoryStream stream)
     {
         Msg_BCR_BetRound msg = new Msg_BCR_BetRound();
-        bool ret = GameNetwork.Load(msg, stream);
+        GameNetwork.Load(msg, stream);
 
         NmSingletonMono<BaccaratCallback>.Instance.Callback.RaiseCallback("OnRcvBetRound", msg);
     }
@@ -1489,7 +1489,7 @@ public class BaccaratMain : GameMain
     private void OnRcvShuffle(MemoryStream stream)
     {
         Msg_BCR_Shuffle msg = new Msg_BCR_Shuffle();
-        bool ret = GameNetwork.Load(msg, stream);
+        GameNetwork.Load(msg, stream);
 
         //스코어보드 초기화
         NmSingletonMono<BaccaratDataPool>.Instance.RemoveAllScoreBoard();
@@ -1522,7 +1522,7 @@ public class BaccaratMain : GameMain
     private void OnRcvBetAmountNtf(MemoryStream stream)
     {
         Msg_BCR_BetAmountNtf msg = new Msg_BCR_BetAmountNtf();
-        bool ret = GameNetwork.Load(msg, stream);
+        GameNetwork.Load(msg, stream);
 
         // With bet control on, my own bets are already applied locally. The server's echo for my
         // USN (Remote) is dropped so it is not applied a second time; other players' amounts still
@@ -1547,7 +1547,7 @@ public class BaccaratMain : GameMain
     private void OnRcvBetAmountAdjustNtf(MemoryStream stream)
     {
         Msg_BCR_BetAmountNtf msg = new Msg_BCR_BetAmountNtf();
-        bool ret = GameNetwork.Load(msg, stream);
+        GameNetwork.Load(msg, stream);
         UpdateBetting(msg.USN, msg.BetAmount);
         NmSingletonMono<BaccaratCallback>.Instance.Callback.RaiseCallback("OnRcvBetAmountAdjustNtf", msg);
     }
@@ -1562,7 +1562,7 @@ public class BaccaratMain : GameMain
     IEnumerator OnRcvDealCard(MemoryStream stream)
     {
         Msg_BCR_DealCard msg = new Msg_BCR_DealCard();
-        bool ret = GameNetwork.Load(msg, stream);
+        GameNetwork.Load(msg, stream);
 
         int cardCount = msg.DealCard.Count;
 
@@ -1583,7 +1583,7 @@ public class BaccaratMain : GameMain
     void OnRcvDealHiddens(MemoryStream stream)
     {
         Msg_BCR_DealHiddens msg = new Msg_BCR_DealHiddens();
-        bool ret = GameNetwork.Load(msg, stream);
+        GameNetwork.Load(msg, stream);
         // Hidden deals also stamp the time, so a card message that follows them closely gets the
         // 0.1 s delay in OnRcvDealCard.
         lastRcvDealMsgTime = System.DateTime.Now.Ticks;
@@ -1718,15 +1718,15 @@ public class BaccaratMain : GameMain
         }
         else if (msg.Outcome.Winner == 3)  //뱅커승
         {
-            AudioSource AS_banker = SoundSystem.Instance.PlaySound(BaccaratSound.WinBanker);
+            SoundSystem.Instance.PlaySound(BaccaratSound.WinBanker);
         }
         else if (msg.Outcome.Winner == 2)  //무
         {
-            AudioSource AS_Tie = SoundSystem.Instance.PlaySound(BaccaratSound.WinTie);
+            SoundSystem.Instance.PlaySound(BaccaratSound.WinTie);
         }
         else if (msg.Outcome.Winner == 1)  //페어
         {
-            AudioSource AStiger = SoundSystem.Instance.PlaySound(BaccaratSound.WinPair);
+            SoundSystem.Instance.PlaySound(BaccaratSound.WinPair);
         }
 
 
@@ -1763,7 +1763,7 @@ public class BaccaratMain : GameMain
     void OnRcvBetError(MemoryStream stream)
     {
         Msg_BCR_BetErrorNtf msg = new Msg_BCR_BetErrorNtf();
-        bool ret = GameNetwork.Load(msg, stream);
+        GameNetwork.Load(msg, stream);
 
         int len = msg.BetErrors.Count;
         for (int i = 0; i < len; ++i)
@@ -1782,7 +1782,7 @@ public class BaccaratMain : GameMain
     void OnRcvDealerAction(MemoryStream stream)
     {
         Msg_BCR_DealerAction msg = new Msg_BCR_DealerAction();
-        bool ret = GameNetwork.Load(msg, stream);
+        GameNetwork.Load(msg, stream);
 
         NmSingletonMono<BaccaratCallback>.Instance.Callback.RaiseCallback("OnRcvDealerAction", msg);
     }
@@ -1790,7 +1790,7 @@ public class BaccaratMain : GameMain
     void OnRcvDealerGuide(MemoryStream stream)
     {
         Msg_BCR_DealerGuide msg = new Msg_BCR_DealerGuide();
-        bool ret = GameNetwork.Load(msg, stream);
+        GameNetwork.Load(msg, stream);
 
         NmSingletonMono<BaccaratCallback>.Instance.Callback.RaiseCallback("OnRcvDealerGuide", msg);
     }
@@ -1798,7 +1798,7 @@ public class BaccaratMain : GameMain
     void OnRcvStandUpNtf(MemoryStream stream)
     {
         Msg_BCR_StandUp msg = new Msg_BCR_StandUp();
-        bool ret = GameNetwork.Load(msg, stream);
+        GameNetwork.Load(msg, stream);
 
         NmSingletonMono<BaccaratCallback>.Instance.Callback.RaiseCallback("OnRcvStandUpNtf", msg);
     }
@@ -1806,7 +1806,7 @@ public class BaccaratMain : GameMain
     void OnRcvStates(MemoryStream stream)
     {
         Msg_BCR_States msg = new Msg_BCR_States();
-        bool ret = GameNetwork.Load(msg, stream);
+        GameNetwork.Load(msg, stream);
 
         // With bet control on, remote state notices are ignored entirely. States then come only
         // from OnBetControlNotifyStates, which sends them with Remote set to false.
@@ -1821,14 +1821,14 @@ public class BaccaratMain : GameMain
     void OnRcvBetStatesAdjustNtf(MemoryStream stream)
     {
         Msg_BCR_States msg = new Msg_BCR_States();
-        bool ret = GameNetwork.Load(msg, stream);
+        GameNetwork.Load(msg, stream);
         NmSingletonMono<BaccaratCallback>.Instance.Callback.RaiseCallback("OnRcvBetStatesAdjustNtf", msg);
     }
 
     void OnRcvTableStuff(MemoryStream stream)
     {
         Msg_BCR_TableStuff msg = new Msg_BCR_TableStuff();
-        bool ret = GameNetwork.Load(msg, stream);
+        GameNetwork.Load(msg, stream);
 
         // The stuffs offered to me after a win; an empty offer closes the choice.
         BaccaratPlayer me = FindPlayer(GameDefine.MyUSN) as BaccaratPlayer;
@@ -1843,7 +1843,7 @@ public class BaccaratMain : GameMain
     void OnRcvTableStuffNtf(MemoryStream stream)
     {
         Msg_BCR_TableStuffNtf msg = new Msg_BCR_TableStuffNtf();
-        bool ret = GameNetwork.Load(msg, stream);
+        GameNetwork.Load(msg, stream);
 
         // The stuff a player bought is thrown onto that player's place.
         BaccaratPlayer player = FindPlayer(msg.USN) as BaccaratPlayer;
@@ -2016,7 +2016,7 @@ public class BaccaratMain : GameMain
             }
         }
 
-        AudioSource aSource = SoundSystem.Instance.PlaySound(BaccaratSound.Betting0);
+        SoundSystem.Instance.PlaySound(BaccaratSound.Betting0);
 
         /// <summary>
         /// 베팅 가능한 칩 PMCR 활성화
@@ -2037,7 +2037,7 @@ public class BaccaratMain : GameMain
             }
         }
 
-        AudioSource aSource = SoundSystem.Instance.PlaySound(BaccaratSound.Betting1);
+        SoundSystem.Instance.PlaySound(BaccaratSound.Betting1);
 
 		NmSingletonMono<BaccaratCallback>.Instance.Callback.RaiseCallback("OnEnterBetting1", stateTime);
     }

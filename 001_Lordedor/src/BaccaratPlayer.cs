@@ -236,7 +236,7 @@ public class BaccaratPlayer : GamePlayer {
         if (playerUI != null) {
             // The coroutine runs on this player, so it ends if this player's object is disabled or
             // destroyed.
-            Coroutine coroutine = StartCoroutine(playerUI.ThrowTableStuff(tableStuff, receivePos));
+            StartCoroutine(playerUI.ThrowTableStuff(tableStuff, receivePos));
         }
     }
 

@@ -135,8 +135,8 @@ public partial class BaccaratPlayerHandUI : MonoBehaviour {
             if (ani != null && ani.GetClipCount() > 0) {
                 // Stop rewinds, so a repeated deal plays from the first frame.
                 ani.Stop();
-                bool played = ani.Play();
-                Coroutine coroutine = JOB.Manager.Instance.StartJob(ani);
+                ani.Play();
+                JOB.Manager.Instance.StartJob(ani);
 				SoundSystem.Instance.PlaySound( BaccaratSound.CardDeal , 0, false , false , 1f );
             }
         }
@@ -150,7 +150,7 @@ public partial class BaccaratPlayerHandUI : MonoBehaviour {
         if (movingCardFromShoe != null) {
             Animation ani = movingCardFromShoe.GetComponent<Animation>();
             if (ani != null && ani.GetClipCount() > 0) {
-                bool played = ani.Play();
+                ani.Play();
                 // Play followed by ShowAnimationLastState jumps straight to the clip's end.
                 CommonTools.ShowAnimationLastState(ani);
             }
@@ -168,7 +168,7 @@ public partial class BaccaratPlayerHandUI : MonoBehaviour {
             yield return JOB.Manager.Instance.WaitForSeconds( delayTime );
         }
         CommonTools.PlayAnimation( cutCardAni );
-		AudioSource loop = SoundSystem.Instance.PlaySound( BaccaratSound.CardDeal , 0, false , false , 1f );
+		SoundSystem.Instance.PlaySound( BaccaratSound.CardDeal , 0, false , false , 1f );
     }
 
     public void StopCutCardAnimation() {
@@ -203,10 +203,10 @@ public partial class BaccaratPlayerHandUI : MonoBehaviour {
 		int clipCount = ani.GetClipCount();
 		if ( clipCount > 0 )
 		{
-            bool played = ani.Play();
-            Coroutine coroutine = JOB.Manager.Instance.StartJob( ani );
+            ani.Play();
+            JOB.Manager.Instance.StartJob( ani );
             if ( cardFlipSound != null ) {
-                AudioSource loop = SoundSystem.Instance.PlaySound( cardFlipSound , 0f , false , false , 1f );
+                SoundSystem.Instance.PlaySound( cardFlipSound , 0f , false , false , 1f );
             }
 		}
     }

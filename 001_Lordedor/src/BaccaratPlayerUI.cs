@@ -380,7 +380,7 @@ public class BaccaratPlayerUI : GamePlayerUI
         // both calls must keep using the name.
         base.StopCoroutine("ShowChattingBubble");
 
-        Coroutine cor = base.StartCoroutine("ShowChattingBubble", msg);
+        base.StartCoroutine("ShowChattingBubble", msg);
     }
 
     /// <summary>
@@ -572,7 +572,7 @@ public class BaccaratPlayerUI : GamePlayerUI
                 "time", this.tableStuffThrowMoveTime,
                 "easeType", this.tableStuffThrowEaseType));
 
-            AudioSource audio = SoundSystem.Instance.PlaySound(GetTableStuffSound(tableStuffValue));
+            SoundSystem.Instance.PlaySound(GetTableStuffSound(tableStuffValue));
 
             // Waits for the flight plus the display time, 0.5 + 1.0 = 1.5 seconds by default.
             yield return JOB.Manager.Instance.WaitForSeconds(this.tableStuffThrowMoveTime + tableStuffThrowShowTime);

@@ -245,7 +245,7 @@ public class CasinoBuyMoney : MonoBehaviour
 			if (this.buyChipsObject.activeSelf == true)
 			{
 				this.StopCoroutine("_SetVisibleBuyChips");
-				Coroutine coroutine = this.StartCoroutine("_SetVisibleBuyChips", show);
+				this.StartCoroutine("_SetVisibleBuyChips", show);
 			}
 		}
 	}
@@ -261,7 +261,7 @@ public class CasinoBuyMoney : MonoBehaviour
 				Animation[] animation = this.buyChipsObject.GetComponentsInChildren<Animation>(true);
 				if (animation.Length > 0)
 				{
-					float time = CommonTools.PlayAnimation(animation[0], show == true ? "UI.BuyChips.Open" : "UI.BuyChips.Close");
+					CommonTools.PlayAnimation(animation[0], show == true ? "UI.BuyChips.Open" : "UI.BuyChips.Close");
 				}
 			}
 			this.buyChipsVisible = show;

@@ -26,7 +26,7 @@ public class EmoticonSprite : MonoBehaviour
         // The camera renders into a 512 by 512 texture with a 24 bit depth buffer, shown through
         // the UITexture.
         renderTexture = new RenderTexture(512, 512, 24);
-		bool b = renderTexture.Create();
+		renderTexture.Create();
 		
 		if (texture != null)
 		{

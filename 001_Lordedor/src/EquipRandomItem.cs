@@ -25,6 +25,6 @@ public class EquipRandomItem : MonoBehaviour
 		// Integer Random.Range excludes the upper bound, so quality falls in 0..11.
 		gi.quality = (InvGameItem.Quality)Random.Range(0, maxLevel);
 		gi.itemLevel = NGUITools.RandomRange(item.minItemLevel, item.maxItemLevel);
-		InvGameItem rep = equipment.Equip(gi);
+		equipment.Equip(gi);
 	}
 }

@@ -304,7 +304,7 @@ public class FlipDigit : MonoBehaviour
 		}
 
 		digit = fullDigit;
-		Coroutine c = StartCoroutine(Flip(digit));
+		StartCoroutine(Flip(digit));
 	}
 
 	void IncreaseGroup()
@@ -322,7 +322,7 @@ public class FlipDigit : MonoBehaviour
 		}
 
 		digit = fullDigit;
-		Coroutine c = StartCoroutine(Flip(fullDigit % 10));
+		StartCoroutine(Flip(fullDigit % 10));
 
 		for (int i = 0; i < group.Length; ++i)
 		{
@@ -373,7 +373,7 @@ public class FlipDigit : MonoBehaviour
 		}
 
 		digit = fullDigit;
-		Coroutine c = StartCoroutine(Flip(digit));
+		StartCoroutine(Flip(digit));
 	}
 
 	void DecreaseGroup()
@@ -412,7 +412,7 @@ public class FlipDigit : MonoBehaviour
 		}
 
 		digit = fullDigit;
-		Coroutine c = StartCoroutine(Flip(fullDigit % 10));
+		StartCoroutine(Flip(fullDigit % 10));
 
 		for (int i = 0; i < group.Length; ++i)
 		{

@@ -343,7 +343,7 @@ public class GameChat : MonoBehaviour
                 }
 
                 ChangeChatUI();
-                var sendCoroutine = StartCoroutine(SendToGRC(GameDefine.MyUSN, GameDefine.MyNickName, text));
+                StartCoroutine(SendToGRC(GameDefine.MyUSN, GameDefine.MyNickName, text));
 
                 if (inputUI != null)
                 {
@@ -416,7 +416,7 @@ public class GameChat : MonoBehaviour
         body.Message = GameChatFilter.Instance.FilterMsg(message);
         // Sent with group GAGID_Game and message id 5. This method does not add the message to the
         // list.
-        bool isSend = GameNetwork.Send(GameAdlGroupID.GAGID_Game, 5, body as TBase);
+        GameNetwork.Send(GameAdlGroupID.GAGID_Game, 5, body as TBase);
     }
 
     static public void AddChatMessage(string nickName, string message, bool isMe)

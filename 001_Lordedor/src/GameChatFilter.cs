@@ -28,7 +28,7 @@ public class GameChatFilter : NmSingletonMono<GameChatFilter>
         string keyString = timeStamp + "YOUR_FILTER_KEY_SALT";
         string md5Sum = Md5Sum(keyString);
         string filterUrl = string.Format(GalvelioConfig.Instance.GetGameConfig("url.chat_filter") + "?tStamp={0}&chk_key={1}", timeStamp, md5Sum);
-        var downCoroutine = this.StartCoroutine(ReadFilterFileFromBribevelUrl(filterUrl, 5.0f));
+        this.StartCoroutine(ReadFilterFileFromBribevelUrl(filterUrl, 5.0f));
     }
 
     private long lastTick = 0L;

@@ -314,7 +314,7 @@ public class GameModule : KLPMessageMonoSingleton<GameModule>
 	{
 		Msg_UserNetworkPauseStatus msg = new Msg_UserNetworkPauseStatus();
 		msg.IsPause = true;
-		bool bSendResult = GameNetwork.Send(GameAdlGroupID.GAGID_Room, 14u, msg);
+		GameNetwork.Send(GameAdlGroupID.GAGID_Room, 14u, msg);
 		// Messages stay disabled until the room is rejoined after resume.
 		GameNetwork.isGameMsgEnable = false;
 	}
@@ -322,7 +322,7 @@ public class GameModule : KLPMessageMonoSingleton<GameModule>
 	{
 		Msg_UserNetworkPauseStatus msg = new Msg_UserNetworkPauseStatus();
 		msg.IsPause = false;
-		bool bSendResult = GameNetwork.Send(GameAdlGroupID.GAGID_Room, 14u, msg);
+		GameNetwork.Send(GameAdlGroupID.GAGID_Room, 14u, msg);
 
 		// Resuming always asks for the room again, so the scene is rebuilt from the server's
 		// state.
@@ -443,13 +443,13 @@ public class GameModule : KLPMessageMonoSingleton<GameModule>
 	{
 		RESULT_CODE resultCode = (RESULT_CODE)GameNetwork.GetData(stream);
 
-		PopupCommonForm popup = PopupTools.CreateCommonConfirmPopup("에러", resultCode.ToString(), null, "확인", 0f, PopupLayer.Max);
+		PopupTools.CreateCommonConfirmPopup("에러", resultCode.ToString(), null, "확인", 0f, PopupLayer.Max);
 	}
 
 	void OnRcvRoomInfo(System.IO.MemoryStream stream)
 	{
 		Msg_RoomInfo msg = new Msg_RoomInfo();
-		bool bDeserialize = GameNetwork.Load(msg, stream);
+		GameNetwork.Load(msg, stream);
 
 		ServerDate.SetDate(msg.ServerDate);
 
@@ -546,7 +546,7 @@ public class GameModule : KLPMessageMonoSingleton<GameModule>
 	void OnRcvPlayerInfoOnSitDown(System.IO.MemoryStream stream)
 	{
 		Msg_PlayerInfo_OnSitDown msg = new Msg_PlayerInfo_OnSitDown();
-		bool bDeserialize = GameNetwork.Load(msg, stream);
+		GameNetwork.Load(msg, stream);
 
 		if (GameMain != null)
 		{
@@ -560,7 +560,7 @@ public class GameModule : KLPMessageMonoSingleton<GameModule>
 	void OnRcvNtfStandUp(System.IO.MemoryStream stream)
 	{
 		Msg_Ntf_StandUp msg = new Msg_Ntf_StandUp();
-		bool bDeserialize = GameNetwork.Load(msg, stream);
+		GameNetwork.Load(msg, stream);
 
 		if (GameMain != null)
 		{
@@ -574,7 +574,7 @@ public class GameModule : KLPMessageMonoSingleton<GameModule>
 	void OnRcvExit(System.IO.MemoryStream stream)
 	{
 		Msg_ExitStandUp msg = new Msg_ExitStandUp();
-		bool bDeserialize = GameNetwork.Load(msg, stream);
+		GameNetwork.Load(msg, stream);
 
 		// My own exit always uses my USN, regardless of who the message names.
 		OnExitRoom((EXIT_TYPE)msg.Reason, GameDefine.MyUSN, msg.RoomID, msg.InviterUSN, (INVITEE_SEAT)msg.InviteeSeatType);
@@ -596,7 +596,7 @@ public class GameModule : KLPMessageMonoSingleton<GameModule>
 	void OnRcvRoomJoinNtf(System.IO.MemoryStream stream)
 	{
 		Msg_RoomJoinExit_Ntf msg = new Msg_RoomJoinExit_Ntf();
-		bool bDeserialize = GameNetwork.Load(msg, stream);
+		GameNetwork.Load(msg, stream);
 
 		Observers.Add(msg.ObserverInfo);
 
@@ -669,7 +669,7 @@ public class GameModule : KLPMessageMonoSingleton<GameModule>
 	void OnRcvChangeMoneyNtfFromBilling(System.IO.MemoryStream stream)
 	{
 		Msg_ChangeMoneyNtfFromBilling msg = new Msg_ChangeMoneyNtfFromBilling();
-		bool bDeserialize = GameNetwork.Load(msg, stream);
+		GameNetwork.Load(msg, stream);
 
 		// Only my own money is applied. A seated player object takes the value; otherwise the
 		// totals outside the game are updated.
@@ -699,7 +699,7 @@ public class GameModule : KLPMessageMonoSingleton<GameModule>
 	void OnRcvChangeMoneyNtf(System.IO.MemoryStream stream)
 	{
 		Msg_ChangeMoneyNtf msg = new Msg_ChangeMoneyNtf();
-		bool bDeserialize = GameNetwork.Load(msg, stream);
+		GameNetwork.Load(msg, stream);
 
 		if (msg.USN != GameDefine.MyUSN)
 		{
@@ -728,7 +728,7 @@ public class GameModule : KLPMessageMonoSingleton<GameModule>
 	void OnRcvPlayerInfoOnStandUpDBSave(System.IO.MemoryStream stream)
 	{
 		Msg_PlayerInfoOnStandUpDBSave msg = new Msg_PlayerInfoOnStandUpDBSave();
-		bool bDeserialize = GameNetwork.Load(msg, stream);
+		GameNetwork.Load(msg, stream);
 
 		if (GameMain != null)
 		{
@@ -739,7 +739,7 @@ public class GameModule : KLPMessageMonoSingleton<GameModule>
 	void OnRcvOccurExtMoneyNtf(System.IO.MemoryStream stream)
 	{
 		Msg_OccurExtMoney msg = new Msg_OccurExtMoney();
-		bool bDeserialize = GameNetwork.Load(msg, stream);
+		GameNetwork.Load(msg, stream);
 
 		if (GameMain != null)
 		{
@@ -751,7 +751,7 @@ public class GameModule : KLPMessageMonoSingleton<GameModule>
 	{
 		RESULT_CODE errorCode = (RESULT_CODE)GameNetwork.GetData(stream);
 
-		PopupCommonForm popup = PopupTools.CreateCommonConfirmPopup(SettingSystem.Instance.Localize("Game.Accuse.Title"), SettingSystem.Instance.Localize("Game.Accuse." + errorCode.ToString()), null, "확인", 0f, PopupLayer.Max);
+		PopupTools.CreateCommonConfirmPopup(SettingSystem.Instance.Localize("Game.Accuse.Title"), SettingSystem.Instance.Localize("Game.Accuse." + errorCode.ToString()), null, "확인", 0f, PopupLayer.Max);
 	}
 
 	public void OnExitRoom(EXIT_TYPE reason, int USN, RoomID roomID = null, int inviterUSN = 0, INVITEE_SEAT inviteeSeatType = INVITEE_SEAT.INVITEE_SEAT_NONE)

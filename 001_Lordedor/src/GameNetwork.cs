@@ -197,7 +197,7 @@ public static class GameNetwork
     {
         int readSize = sizeof(int);
         var data = new byte[readSize];
-        var readLength = stream.Read(data, 0, readSize);
+        stream.Read(data, 0, readSize);
         return BytesConversion.GetHostInt32(data);
     }
 

@@ -336,7 +336,7 @@ public abstract class GamePlayer : GameWnd
 
             if (ui.ChattingBubbleAni != null)
             {
-                float aniTime = CommonTools.PlayAnimation(ui.ChattingBubbleAni);
+                CommonTools.PlayAnimation(ui.ChattingBubbleAni);
             }
 
             if (ui.ChattingBubbleLabel != null)

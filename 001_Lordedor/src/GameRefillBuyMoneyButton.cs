@@ -86,7 +86,7 @@ public class GameRefillBuyMoneyButton : GameWnd
                 {
                     CommonTools.SetActive(gameObject, true);
 
-                    bool isPlayed = GetComponent<Animation>().Play("betbtnopen");
+                    GetComponent<Animation>().Play("betbtnopen");
                 }
                 else
                 {

@@ -264,7 +264,7 @@ public class LobbyMain : MonoBehaviour
 
     private void DelayedPokerchipGuide()
     {
-        PopupPokerchipGuide guide = PopupTools.CreatePokerchipGuidePopup();
+        PopupTools.CreatePokerchipGuidePopup();
     }
 
     #region SafeBoxExpire

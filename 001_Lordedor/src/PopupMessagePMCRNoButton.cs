@@ -75,10 +75,10 @@ public class PopupMessagePMCRNoButton : PopupBase<PopupMessagePMCRNoButton>
         {
             lifeTime = 1f;
         }
-        TweenAlpha beginTween = TweenAlpha.Begin(gameObject, 0.5f, 1f);
+        TweenAlpha.Begin(gameObject, 0.5f, 1f);
 
         yield return new WaitForSeconds(lifeTime - 1f);
 
-        TweenAlpha endTween = TweenAlpha.Begin(gameObject, 0.5f, 0);
+        TweenAlpha.Begin(gameObject, 0.5f, 0);
     }
 };

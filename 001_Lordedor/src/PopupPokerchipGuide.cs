@@ -160,7 +160,7 @@ public class PopupPokerchipGuide : PopupBase<PopupPokerchipGuide>
 			// 금고 버튼 비활성화 로그
 			UserTracking.Instance.OneGroupEvent("충전가이드 팝업", "금고 출금 비활성화");
 
-			var popup = PopupTools.CreateSafeGuidePopup(false, PopupLayer.Max);
+			PopupTools.CreateSafeGuidePopup(false, PopupLayer.Max);
 		}
 	}
 	//--------------------------------------------------------------------
@@ -172,7 +172,7 @@ public class PopupPokerchipGuide : PopupBase<PopupPokerchipGuide>
 		ProductInfoData productInfo = ContentsInfo.Instance.GetChannelSlotProductInfo();
 		if(productInfo != null)
 		{
-			var popup = PopupTools.CreatePopupPurchaseConfirm(PopupLayer.Max);
+			PopupTools.CreatePopupPurchaseConfirm(PopupLayer.Max);
 		}
 	}
 	//--------------------------------------------------------------------

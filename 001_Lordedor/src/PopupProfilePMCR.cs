@@ -404,7 +404,7 @@ public class PopupProfilePMCR : PopupBase<PopupProfilePMCR>
         // The profile popup closes before the safe popup opens.
         OnClose();
 
-        PopupSafe safePopup = PopupTools.CreateSafePopup(true, PopupLayer.Max);
+        PopupTools.CreateSafePopup(true, PopupLayer.Max);
     }
     public void OnClickDisabledSafe()
     {
@@ -469,7 +469,7 @@ public class PopupProfilePMCR : PopupBase<PopupProfilePMCR>
     void OnClickProduct()
     {
 
-        PopupPokerchipGuide freeChipsPopup = PopupTools.CreatePokerchipGuidePopup(PopupLayer.Max);
+        PopupTools.CreatePokerchipGuidePopup(PopupLayer.Max);
         UserTracking.Instance.OneGroupEvent("내 프로필 팝업", "상품 보기 버튼");
 
     }

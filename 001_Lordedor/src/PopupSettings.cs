@@ -274,7 +274,7 @@ public class PopupSettings : PopupBase<PopupSettings>
 		SettingSystem.Instance.SetProfile(SettingSystem.SettingTypes.CasinoBGM, active.ToString());
 
 		string value;
-		string lobbyValue = SettingSystem.Instance.GetProfile(SettingSystem.SettingTypes.LobbyBGM, out value);
+		SettingSystem.Instance.GetProfile(SettingSystem.SettingTypes.LobbyBGM, out value);
 		SettingSystem.Instance.SetProfile(SettingSystem.SettingTypes.CasinoBGM, active.ToString());
 		SettingSystem.Instance.SetProfile(SettingSystem.SettingTypes.LobbyBGM, active.ToString());
 		SettingSystem.Instance.SetProfile(SettingSystem.SettingTypes.GostopBGM, active.ToString());
@@ -437,7 +437,7 @@ public class PopupSettings : PopupBase<PopupSettings>
 
 	private void OnClickEndingCredit()
 	{
-		PopupEndingCredit popup = PopupTools.CreateEndingCredit(PopupLayer.Max);
+		PopupTools.CreateEndingCredit(PopupLayer.Max);
 	}
 
 	/// <summary>

@@ -222,7 +222,7 @@ public static partial class PopupTools
 		gameObject.transform.parent = popupRoot.transform;
 		gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
 
-		var popupInfo = AddPopup(gameObject, popupLayer);
+		AddPopup(gameObject, popupLayer);
 		return gameObject;
 	}
 
@@ -301,7 +301,7 @@ public static partial class PopupTools
 
 		// This needs a PopupInfo component already on the object. Its stored layer is used, and
 		// without the component nothing is added.
-		var popupInfo = AddPopup(gameObject, PopupLayer.Max);
+		AddPopup(gameObject, PopupLayer.Max);
 	    return true;
 	}
 
@@ -347,7 +347,7 @@ public static partial class PopupTools
 
 		if (show)
 		{
-			PopupLoading loadingPopup = CreateLoadingPopup(timeout, onTimeout, PopupLayer.Loading);
+			CreateLoadingPopup(timeout, onTimeout, PopupLayer.Loading);
 		}
 		else
 		{
@@ -374,7 +374,7 @@ public static partial class PopupTools
 	{
 		if (show)
 		{
-			var popup = CreateBlackPopup(timeout, onTimeout);
+			CreateBlackPopup(timeout, onTimeout);
 		}
 		else
 		{
@@ -403,7 +403,7 @@ public static partial class PopupTools
 		if (!PopupBase<PopupBlack>.IsActive)
 		{
 			var prefab = "PopupBlack";
-			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Loading));
+			CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Loading));
 		}
 
 		var popup = PopupBase<PopupBlack>.Instance;
@@ -423,7 +423,7 @@ public static partial class PopupTools
 		if (!PopupBase<PopupLoading>.IsActive)
 		{
 			var prefab = "PopupLoading";
-			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Loading));
+			CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Loading));
 		}
 
 		var popup = PopupBase<PopupLoading>.Instance;
@@ -461,7 +461,7 @@ public static partial class PopupTools
 		if (!PopupBase<PopupMessage>.IsActive)
 		{
 			var prefab = "PopupMessage";
-			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Top));
+			CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Top));
 		}
 
 		var popup = PopupBase<PopupMessage>.Instance;
@@ -475,7 +475,7 @@ public static partial class PopupTools
     public static void CreateServerErrorPopup(PopupLayer popupLayer = PopupLayer.Max)
     {
         // The server error message uses a 5-second timeout and no close callback.
-        PopupMessage popup = CreateMessagePopup(SettingSystem.Instance.Localize("Popup.ServerError"), 5f, null, popupLayer);
+        CreateMessagePopup(SettingSystem.Instance.Localize("Popup.ServerError"), 5f, null, popupLayer);
     }
 
 
@@ -505,7 +505,7 @@ public static partial class PopupTools
 		if (!PopupBase<PopupConfirm>.IsActive)
 		{
 			var prefab = "PopupConfirm";
-			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.TopMost));
+			CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.TopMost));
 		}
 
 		var popup = PopupBase<PopupConfirm>.Instance;
@@ -519,7 +519,7 @@ public static partial class PopupTools
 		if (!PopupBase<PopupSettings>.IsActive)
 		{
 			var prefab = "PopupSettings";
-			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Normal));
+			CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Normal));
 		}
 
 		var popup = PopupBase<PopupSettings>.Instance;
@@ -533,7 +533,7 @@ public static partial class PopupTools
 		if (!PopupBase<PopupProfilePMCR>.IsActive)
 		{
 			var prefab = "PopupProfilePMCR";
-			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Normal));
+			CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Normal));
 		}
 
 		var popup = PopupBase<PopupProfilePMCR>.Instance;
@@ -547,7 +547,7 @@ public static partial class PopupTools
 		if (!PopupBase<PopupMessageCenterPMCR>.IsActive)
 		{
 			var prefab = "PopupMessageCenterPMCR";
-			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Normal));
+			CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Normal));
 		}
 
 		var popup = PopupBase<PopupMessageCenterPMCR>.Instance;
@@ -564,7 +564,7 @@ public static partial class PopupTools
 		if (!PopupBase<PopupDisconnected>.IsActive)
 		{
 			var prefab = "PopupDisconnected";
-			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Network));
+			CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Network));
 		}
 
 		var popup = PopupBase<PopupDisconnected>.Instance;
@@ -581,7 +581,7 @@ public static partial class PopupTools
 		if (!PopupBase<PopupDisconnected>.IsActive)
 		{
 			var prefab = "PopupDisconnected";
-			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Network));
+			CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Network));
 		}
 
 		var popup = PopupBase<PopupDisconnected>.Instance;
@@ -598,7 +598,7 @@ public static partial class PopupTools
 		if (!PopupBase<PopupReview>.IsActive)
 		{
 			var prefab = "PopupReview";
-			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Normal));
+			CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Normal));
 		}
 
 		var popup = PopupBase<PopupReview>.Instance;
@@ -611,7 +611,7 @@ public static partial class PopupTools
 		if (!PopupBase<PopupExitGame>.IsActive)
 		{
 			var prefab = "PopupExitGame";
-			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.TopMost));
+			CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.TopMost));
 		}
 
 		var popup = PopupBase<PopupExitGame>.Instance;
@@ -625,7 +625,7 @@ public static partial class PopupTools
 		if (!PopupBase<PopupEndingCredit>.IsActive)
 		{
 			var prefab = "PopupEndingCredit";
-			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Normal));
+			CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Normal));
 		}
 
 		var popup = PopupBase<PopupEndingCredit>.Instance;
@@ -638,7 +638,7 @@ public static partial class PopupTools
 		if (!PopupBase<PopupUpdateAlert>.IsActive)
 		{
 			var prefab = "PopupUpdateAlert";
-			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.TopMost));
+			CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.TopMost));
 		}
 
 		var popup = PopupBase<PopupUpdateAlert>.Instance;
@@ -652,7 +652,7 @@ public static partial class PopupTools
 		if (!PopupBase<PopupAssetBundleDownloader>.IsActive)
 		{
 			var prefab = "PopupAssetBundleDownloader";
-			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.TopMost));
+			CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.TopMost));
 		}
 
 		var popup = PopupBase<PopupAssetBundleDownloader>.Instance;
@@ -667,7 +667,7 @@ public static partial class PopupTools
 		if (!PopupBase<PopupSafe>.IsActive)
 		{
 			var prefab = "PopupSafe";
-			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Normal));
+			CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Normal));
 		}
 
 		var popup = PopupBase<PopupSafe>.Instance;
@@ -690,7 +690,7 @@ public static partial class PopupTools
 		if (!PopupBase<PopupMessagePokerShop>.IsActive)
 		{
 			var prefab = "PopupSafeGuide";
-			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Normal));
+			CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Normal));
 		}
 
 		var popup = PopupBase<PopupMessagePokerShop>.Instance;
@@ -705,7 +705,7 @@ public static partial class PopupTools
 		if (!PopupBase<PopupPMSNotice>.IsActive)
 		{
 			var prefab = "PopupPMSNotice";
-			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Notice));
+			CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Notice));
 		}
 		
 		var popup = PopupBase<PopupPMSNotice>.Instance;
@@ -720,7 +720,7 @@ public static partial class PopupTools
 		if (PopupBase<PopupQuestHandler>.IsActive == false)
 		{
 			string prefab = "PopupQuest";
-			GameObject gameObject = PopupTools.CreatePopup(prefab, ((popupLayer != PopupLayer.Max)?popupLayer : PopupLayer.Normal));
+			PopupTools.CreatePopup(prefab, ((popupLayer != PopupLayer.Max)?popupLayer : PopupLayer.Normal));
 		}
 
 		PopupQuestHandler popup = PopupBase<PopupQuestHandler>.Instance;
@@ -738,12 +738,12 @@ public static partial class PopupTools
 			if(ContentsInfo.Instance.productEndData.isProductEnd)
 			{
 				var prefab_free = "PopupPokerchipGuide_free";
-				var gameObject = CreatePopup(prefab_free, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Normal));
+				CreatePopup(prefab_free, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Normal));
 			}
 			else
 			{
 				var prefab = "PopupPokerchipGuide";
-				var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Normal));
+				CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Normal));
 			}
 		}
 
@@ -757,7 +757,7 @@ public static partial class PopupTools
 		if (!PopupBase<PopupEvents>.IsActive)
 		{
 			var prefab = "PopupEvents";
-			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Normal));
+			CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Normal));
 		}
 
 		var popup = PopupBase<PopupEvents>.Instance;
@@ -772,7 +772,7 @@ public static partial class PopupTools
 		if (!PopupBase<PopupSpotlight>.IsActive)
 		{
 			var prefab = "PopupSpotlight";
-			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Top));
+			CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Top));
 		}
 
 		var popup = PopupBase<PopupSpotlight>.Instance;
@@ -842,7 +842,7 @@ public static partial class PopupTools
 		if (!PopupBase<PopupEvents>.IsActive)
 		{
 			var prefab = "PopupEvents";
-			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Normal));
+			CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Normal));
 		}
 		
 		var popup = PopupBase<PopupEvents>.Instance;
@@ -865,7 +865,7 @@ public static partial class PopupTools
             // D2 and D1. Whichever prefab is already active is reused, even if the other overload
             // is called.
             string prefab = "PopupMessagePMCR_D2";
-            var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Top));
+            CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Top));
         }
 
         var popup = PopupBase<PopupMessagePMCR>.Instance;
@@ -883,7 +883,7 @@ public static partial class PopupTools
         if (!PopupBase<PopupMessagePMCR>.IsActive)
         {
             string prefab = "PopupMessagePMCR_D1";
-            var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Top));
+            CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Top));
         }
 
         var popup = PopupBase<PopupMessagePMCR>.Instance;
@@ -899,7 +899,7 @@ public static partial class PopupTools
         if (!PopupBase<PopupMessagePMCRNoButton>.IsActive)
         {
             string prefab = "PopupMessagePMCR_NoButton";
-            var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Top));
+            CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Top));
         }
 
         var popup = PopupBase<PopupMessagePMCRNoButton>.Instance;
@@ -917,7 +917,7 @@ public static partial class PopupTools
             // This uses the same prefab and singleton as CreateMessagePopupNoButton. The only
             // difference is the alpha tween started with lifeTime.
             string prefab = "PopupMessagePMCR_NoButton";
-            var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Top));
+            CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Top));
         }
 
         var popup = PopupBase<PopupMessagePMCRNoButton>.Instance;
@@ -938,7 +938,7 @@ public static partial class PopupTools
         if (!PopupBase<PopupMessageLimitMoneyExceeded>.IsActive)
         {
             string prefab = "PopupMessageLimitMoneyExceeded";
-            var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Normal));
+            CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Normal));
         }
 
         var popup = PopupBase<PopupMessageLimitMoneyExceeded>.Instance;
@@ -952,7 +952,7 @@ public static partial class PopupTools
         if (!PopupBase<PopupMessageYesNo>.IsActive)
         {
             string prefab = "PopupMessageYesNo";
-            var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Top));
+            CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Top));
         }
 
         var popup = PopupBase<PopupMessageYesNo>.Instance;
@@ -973,7 +973,7 @@ public static partial class PopupTools
 		if (!PopupBase<PopupFloatingBanner>.IsActive)
 		{
 			var prefab = "PopupFloatingBanner";
-			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Top));
+			CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Top));
 		}
 
 		var popup = PopupBase<PopupFloatingBanner>.Instance;
@@ -991,7 +991,7 @@ public static partial class PopupTools
 		if (!PopupBase<PopupTermination>.IsActive)
 		{
 			var prefab = "PopupTermination";
-			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.TopMost));
+			CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.TopMost));
 		}
 		
 		var popup = PopupBase<PopupTermination>.Instance;
@@ -1006,7 +1006,7 @@ public static partial class PopupTools
 		if (!PopupBase<PopupWaitingForDisconnectOtherApp>.IsActive)
 		{
 			var prefab = "PopupWaitingForDisconnectOtherApp";
-			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Network));
+			CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Network));
 		}
 		
 		var popup = PopupBase<PopupWaitingForDisconnectOtherApp>.Instance;
@@ -1020,7 +1020,7 @@ public static partial class PopupTools
 		if (!PopupBase<PopupPurchaseComplete>.IsActive)
 		{
 			var prefab = "PopupPurchaseComplete";
-			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Top));
+			CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Top));
 		}
 
 		var popup = PopupBase<PopupPurchaseComplete>.Instance;
@@ -1035,7 +1035,7 @@ public static partial class PopupTools
 		if (!PopupBase<PopupPurchaseConfirm>.IsActive)
 		{
 			var prefab = "PopupPurchaseConfirm";
-			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Top));
+			CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Top));
 		}
 
 		var popup = PopupBase<PopupPurchaseConfirm>.Instance;
@@ -1050,7 +1050,7 @@ public static partial class PopupTools
 		{
 			// Guide prefabs exist for multi-table blackjack and baccarat only.
 			var prefab = ((ssn == GALVELIOGameSSN.NGSSN_BLACKJACK_MULTI) ? ("PopupGameGuide_blackjack") : ((ssn == GALVELIOGameSSN.NGSSN_BACCARAT) ? ("PopupGameGuide_baccarat") : (string.Empty)));
-			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Normal));
+			CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.Normal));
 		}
 
 		var popup = PopupBase<PopupGameGuide>.Instance;
@@ -1068,7 +1068,7 @@ public static partial class PopupTools
         if (!PopupBase<PopupCommonForm>.IsActive)
         {
             var prefab = "PopupCommonForm";
-            var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.TopMost));
+            CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.TopMost));
         }
 
         var popup = PopupBase<PopupCommonForm>.Instance;
@@ -1121,7 +1121,7 @@ public static partial class PopupTools
 				if (!PopupBase<PopupVIPUpgrade>.IsActive)
 				{
 					var prefab = "PopupVIPUpgrade";
-					var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.TopMost));
+					CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.TopMost));
 				}
 				var popup = PopupBase<PopupVIPUpgrade>.Instance;
 				popup.Initialize(userVIPInfo, isDailyBonus, timeout, onClose);
@@ -1152,7 +1152,7 @@ public static partial class PopupTools
 			if (!PopupBase<PopupVIPCheerUp>.IsActive)
 			{
 				var prefab = "PopupVIPCheerUp";
-				var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.TopMost));
+				CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.TopMost));
 			}
 
 			var popup = PopupBase<PopupVIPCheerUp>.Instance;
@@ -1174,7 +1174,7 @@ public static partial class PopupTools
 		if (!PopupBase<PopupVIPInfo>.IsActive)
 		{
 			var prefab = "PopupVIPInfo";
-			var gameObject = CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.TopMost));
+			CreatePopup(prefab, ((popupLayer != PopupLayer.Max) ? popupLayer : PopupLayer.TopMost));
 		}
 		var popup = PopupBase<PopupVIPInfo>.Instance;
 		popup.Initialize(userVIPInfo, activateTab);

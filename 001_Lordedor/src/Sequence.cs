@@ -907,7 +907,7 @@ public sealed class Sequence : KLPMessageMonoSingleton<Sequence>, INmCallback
                 }
                 else
                 {
-                    PopupPMSNotice pmsNoticePopup = PopupTools.CreatePMSNoticePopup(pmsNoticeMessage, PopupLayer.Notice);
+                    PopupTools.CreatePMSNoticePopup(pmsNoticeMessage, PopupLayer.Notice);
                 }
             }
         }
@@ -943,7 +943,7 @@ public sealed class Sequence : KLPMessageMonoSingleton<Sequence>, INmCallback
         }
         else if (State == ClientState.LobbyIn)
         {
-            PopupExitGame popup = PopupTools.CreateExitGamePopup(PopupLayer.Max);
+            PopupTools.CreateExitGamePopup(PopupLayer.Max);
         }
         else if (State == ClientState.None)
         {
@@ -1066,7 +1066,7 @@ public sealed class Sequence : KLPMessageMonoSingleton<Sequence>, INmCallback
                     {
                         // The current thread is attached for the JNI call and detached afterwards;
                         // exceptions from the plugin are swallowed so the detach always runs.
-                        int javaEnv = AndroidJNI.AttachCurrentThread();
+                        AndroidJNI.AttachCurrentThread();
 
                         try
                         {
@@ -1085,7 +1085,7 @@ public sealed class Sequence : KLPMessageMonoSingleton<Sequence>, INmCallback
     }
     public void ForceAppFinishAffinity()
     {
-        int javaEnv = AndroidJNI.AttachCurrentThread();
+        AndroidJNI.AttachCurrentThread();
         try
         {
             GalvelioPlugin.AppFinishAffinity();
@@ -1275,7 +1275,7 @@ public sealed class Sequence : KLPMessageMonoSingleton<Sequence>, INmCallback
     {
         KLPMessageMonoSingleton<SequenceGame>.Instance.PushReqRoomID = null;
 
-        Coroutine coroutine = StartCoroutine(LoadLobby());
+        StartCoroutine(LoadLobby());
         OnRestart();
     }
 
@@ -1306,7 +1306,7 @@ public sealed class Sequence : KLPMessageMonoSingleton<Sequence>, INmCallback
         switch (memberType)
         {
             case MembershipInfo.MemberType.Guest:
-                Coroutine coroutine = StartCoroutine(KLPMessageMonoSingleton<MembershipManager>.Instance.RequestGuestRegistration());
+                StartCoroutine(KLPMessageMonoSingleton<MembershipManager>.Instance.RequestGuestRegistration());
                 break;
             case MembershipInfo.MemberType.Facebook:
                 break;
@@ -1519,7 +1519,7 @@ public sealed class Sequence : KLPMessageMonoSingleton<Sequence>, INmCallback
         State = ClientState.PPLogOut;
 
         StopCoroutine( ProcedureLogout() );
-        Coroutine coroutine = StartCoroutine( ProcedureLogout() );
+        StartCoroutine( ProcedureLogout() );
     }
 
     public void OnLogout(object message)
@@ -1536,7 +1536,7 @@ public sealed class Sequence : KLPMessageMonoSingleton<Sequence>, INmCallback
         }
 
         StopCoroutine( ProcedureLogout() );
-        Coroutine coroutine = StartCoroutine( ProcedureLogout() );
+        StartCoroutine( ProcedureLogout() );
     }
 
     private IEnumerator ProcedureLogout()

@@ -309,7 +309,7 @@ public sealed class SequenceContents : KLPMessageMonoSingleton<SequenceContents>
 							{
 								if(myMsg.ContainsKey("amtRemain"))
 								{
-									PopupMessagePMCR popup = PopupTools.CreateMessagePopupPMCR( "구매 한도초과 안내", "구매 한도가 초과 되어 구매할 수 없습니다.", string.Format("(잔여한도 : {0}남음)",CommonTools.MoneyFormatKoreanComma(myMsg["amtRemain"].ToString())), PopupLayer.Max );
+									PopupTools.CreateMessagePopupPMCR( "구매 한도초과 안내", "구매 한도가 초과 되어 구매할 수 없습니다.", string.Format("(잔여한도 : {0}남음)",CommonTools.MoneyFormatKoreanComma(myMsg["amtRemain"].ToString())), PopupLayer.Max );
 								}
 							}
 						}

@@ -134,7 +134,7 @@ public sealed class SequenceWeb : KLPMessageMonoSingleton<SequenceWeb>, INmCallb
 		if (sur.ContainsKey("config"))
 		{
 			var config = NmSingleton<GalvelioConfig>.Instance;
-			bool result = config.ParseJsonConfig(0, sur["config"]);
+			config.ParseJsonConfig(0, sur["config"]);
 		}
 
 		// The startup event is reported only while the SuccessCreateConnection preference is

@@ -186,7 +186,7 @@ public class SettingSystem : MonoBehaviour
     public int GetProfile(SettingTypes type, out int getValue)
     {
         string value;
-        string name = GetProfile(type, out value);
+        GetProfile(type, out value);
         // int.Parse throws on non-numeric text, and every default set in Initialize is
         // non-numeric. A missing key gives null, which also throws.
         return getValue = int.Parse(value);

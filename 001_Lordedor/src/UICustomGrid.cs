@@ -182,7 +182,7 @@ public class UICustomGrid : UIGrid
 			areaStartDummy.name = "GridAreaStart";
 			areaStartDummy.transform.parent = this.transform.parent;
 
-			UISprite sprite = areaStartDummy.AddComponent<UISprite>();
+			areaStartDummy.AddComponent<UISprite>();
 		}
 		
 		if (areaEndDummy == null)
@@ -191,7 +191,7 @@ public class UICustomGrid : UIGrid
 			areaEndDummy.name = "GridAreaEnd";
 			areaEndDummy.transform.parent = this.transform.parent;
 
-			UISprite sprite = areaEndDummy.AddComponent<UISprite>();
+			areaEndDummy.AddComponent<UISprite>();
 		}
 		
 		Bounds b = NGUIMath.CalculateRelativeWidgetBounds (this.transform.parent, itemList[0]);

@@ -171,7 +171,7 @@ public class UITimeSlider : MonoBehaviour
         // is needed on both calls. Calling ShowSlider again replaces a running countdown instead
         // of adding a second one.
         StopCoroutine("StartSlider");
-        Coroutine slide = StartCoroutine("StartSlider", pastTime);
+        StartCoroutine("StartSlider", pastTime);
     }
 
     // 슬라이더 활성화 여부
