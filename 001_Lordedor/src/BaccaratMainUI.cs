@@ -259,11 +259,11 @@ public class BaccaratPlayButtonsRoot : MonoBehaviour
 	/// </summary>
 	private bool IsOn(int state)
 	{
-		 return state == (int)1;
+		 return state == 1;
 	}
 	private bool IsOff(int state)
 	{
-		 return state == (int)0;
+		 return state == 0;
 	}
 
 	public void OnRcvStates(object param)

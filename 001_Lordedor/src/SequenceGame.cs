@@ -212,7 +212,7 @@ public sealed class SequenceGame : KLP.KLPMessageMonoSingleton<SequenceGame>, Dr
             case Lordedor.Protocol.RESULT_CODE.GRC_ERR_ADDUSER_MISMATCH_VSERSION:
                 {
                     PopupTools.ShowLoading(false);
-                    var popup = PopupTools.CreateCommonConfirmPopup("알림", SettingSystem.Instance.Localize("Game.Error.MismatchVersion"), null, "확인");
+                    PopupTools.CreateCommonConfirmPopup("알림", SettingSystem.Instance.Localize("Game.Error.MismatchVersion"), null, "확인");
                     return false;
                 }
             default:
@@ -274,13 +274,13 @@ public sealed class SequenceGame : KLP.KLPMessageMonoSingleton<SequenceGame>, Dr
             // The server's category and room index are written into the cloned request ID before
             // the game is loaded.
             MatchReqRoomID.Category = category;
-            MatchReqRoomID.Index = (long)ansRandomJoinRoom.RoomID;
+            MatchReqRoomID.Index = ansRandomJoinRoom.RoomID;
 
             LoadGame(MatchReqRoomID);
         }
         else
         {
-            if (ErrorProcess((int)ansRandomJoinRoom.ContentsErrorCode) == false)
+            if (ErrorProcess(ansRandomJoinRoom.ContentsErrorCode) == false)
             {
                 ReturnTo();
                 return;
@@ -329,13 +329,13 @@ public sealed class SequenceGame : KLP.KLPMessageMonoSingleton<SequenceGame>, Dr
             int category = KLP.KLPCategory.ConvertCategory(ansCreateAndJoinRoom.CategoryID);
 
             CreateReqRoomID.Category = category;
-            CreateReqRoomID.Index = (long)ansCreateAndJoinRoom.RoomID;
+            CreateReqRoomID.Index = ansCreateAndJoinRoom.RoomID;
 
             LoadGame(CreateReqRoomID);
         }
         else
         {
-            if (ErrorProcess((int)ansCreateAndJoinRoom.ContentsErrorCode) == false)
+            if (ErrorProcess(ansCreateAndJoinRoom.ContentsErrorCode) == false)
             {
                 ReturnTo();
                 return;
@@ -378,13 +378,13 @@ public sealed class SequenceGame : KLP.KLPMessageMonoSingleton<SequenceGame>, Dr
             int category = KLP.KLPCategory.ConvertCategory(ansJoinRoom.CategoryID);
 
             JoinReqRoomID.Category = category;
-            JoinReqRoomID.Index = (long)ansJoinRoom.RoomID;
+            JoinReqRoomID.Index = ansJoinRoom.RoomID;
 
             LoadGame(JoinReqRoomID);
         }
         else
         {
-            if (ErrorProcess((int)ansJoinRoom.ContentsErrorCode) == false)
+            if (ErrorProcess(ansJoinRoom.ContentsErrorCode) == false)
             {
                 ReturnTo();
                 return;
@@ -406,9 +406,9 @@ public sealed class SequenceGame : KLP.KLPMessageMonoSingleton<SequenceGame>, Dr
         Sequence.Instance.State = Sequence.ClientState.GameWait;
 
         JoinReqRoomID = new Lordedor.Protocol.RoomID();
-        JoinReqRoomID.SSN = (int)KLP.KLPCategory.ConvertSSN((int)userLocation.CategoryID);
-        JoinReqRoomID.Category = KLP.KLPCategory.ConvertCategory((int)userLocation.CategoryID);
-        JoinReqRoomID.Index = (long)userLocation.RoomID;
+        JoinReqRoomID.SSN = KLP.KLPCategory.ConvertSSN(userLocation.CategoryID);
+        JoinReqRoomID.Category = KLP.KLPCategory.ConvertCategory(userLocation.CategoryID);
+        JoinReqRoomID.Index = userLocation.RoomID;
 
         LoadGame(JoinReqRoomID, true);
     }

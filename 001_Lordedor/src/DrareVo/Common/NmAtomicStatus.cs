@@ -16,13 +16,13 @@ namespace DrareVo.Common
         /// </summary>
         public void On()
         {
-            int oldValue = Interlocked.Exchange(ref stateValue, (int)1);
+            Interlocked.Exchange(ref stateValue, 1);
         }
 
 
         public void Off()
         {
-            int oldValue = Interlocked.Exchange(ref stateValue, (int)0);
+            Interlocked.Exchange(ref stateValue, 0);
         }
 
 
