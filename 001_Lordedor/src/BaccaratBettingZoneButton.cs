@@ -397,7 +397,7 @@ public class BaccaratBettingZoneButton : MonoBehaviour
                 {
                     switch (result)
                     {
-                        case 6: // BCR_BGSTE_NOT_ENOUGH
+                        case (int)BCR_BETERROR.BETERROR_MONEY_NOTENOUGH:
                             HideBetErrorMin(false);
                             HideBetErrorMax(false);
                             // The timed hide is scheduled by method name through Invoke. Renaming
@@ -405,10 +405,10 @@ public class BaccaratBettingZoneButton : MonoBehaviour
                             ShowBetErrorNotEnough();
                             Invoke("HideBetErrorNotEnough", flottingDuration);
                             break;
-                        case 7: // BCR_BGSTE_LESS_THEN_MIN
+                        case (int)BCR_BETERROR.BETERROR_MIN_ILLEGAL:
                             ShowBetErrorMin(changeamount);
                             break;
-                        case 8: // BCR_BGSTE_OVER_MAX_BET
+                        case (int)BCR_BETERROR.BETERROR_MAX_ILLEGAL:
                             HideBetErrorNotEnough(false);
                             HideBetErrorMin(false);
                             ShowBetErrorMax(changeamount);
@@ -416,7 +416,7 @@ public class BaccaratBettingZoneButton : MonoBehaviour
                             // warning shows at a time.
                             Invoke("HideBetErrorMax", flottingDuration);
                             break;
-                        case 0: // OK  원상복구 되면 에러메세지 숨김
+                        case (int)BCR_BETERROR.BETERROR_NONE: // 원상복구 되면 에러메세지 숨김
                             HideBetErrorMin(false);
                             HideBetErrorMax(false);
                             HideBetErrorNotEnough(false);

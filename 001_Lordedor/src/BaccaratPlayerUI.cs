@@ -483,7 +483,7 @@ public class BaccaratPlayerUI : GamePlayerUI
                         Msg_BCR_TableStuffReq send = new Msg_BCR_TableStuffReq();
                         send.Stuff = (int)tableStuffValue;
 
-                        GameNetwork.Send(GameAdlGroupID.GAGID_Baccarat_Multi, 16u, send);
+                        GameNetwork.Send(GameAdlGroupID.GAGID_Baccarat_Multi, (uint)Lordedor.Protocol.Baccarat.TAGID._TableStuffReq_Tag, send);
                     }
                 }
 

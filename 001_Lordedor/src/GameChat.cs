@@ -414,9 +414,8 @@ public class GameChat : MonoBehaviour
         body.USN = USN;
         body.NickName = nickName;
         body.Message = GameChatFilter.Instance.FilterMsg(message);
-        // Sent with group GAGID_Game and message id 5. This method does not add the message to the
-        // list.
-        GameNetwork.Send(GameAdlGroupID.GAGID_Game, 5, body as TBase);
+        // This method does not add the message to the list.
+        GameNetwork.Send(GameAdlGroupID.GAGID_Game, (uint)Lordedor.Protocol.Game.TAGID._Chatting_Tag, body as TBase);
     }
 
     static public void AddChatMessage(string nickName, string message, bool isMe)

@@ -126,7 +126,7 @@ public class GameModule : KLPMessageMonoSingleton<GameModule>
 	public void LoadGame(bool isReconnect)
 	{
 		if (isReconnect)
-			GameNetwork.Send(GameAdlGroupID.GAGID_Room, 0u);
+			GameNetwork.Send(GameAdlGroupID.GAGID_Room, (uint)Lordedor.Protocol.Room.TAGID._RoomInfo_Tag);
 	}
 
 	/// <summary>
@@ -273,7 +273,7 @@ public class GameModule : KLPMessageMonoSingleton<GameModule>
 		{
 			PopupTools.ShowLoading(true);
 
-			GameNetwork.Send(GameAdlGroupID.GAGID_Room, 1u, 1801032043);
+			GameNetwork.Send(GameAdlGroupID.GAGID_Room, (uint)Lordedor.Protocol.Room.TAGID._RoomSnapshot_OnJoin_Tag, (int)GameVersionCheck.GameVersion);
 		}
 	}
 
@@ -314,7 +314,7 @@ public class GameModule : KLPMessageMonoSingleton<GameModule>
 	{
 		Msg_UserNetworkPauseStatus msg = new Msg_UserNetworkPauseStatus();
 		msg.IsPause = true;
-		GameNetwork.Send(GameAdlGroupID.GAGID_Room, 14u, msg);
+		GameNetwork.Send(GameAdlGroupID.GAGID_Room, (uint)Lordedor.Protocol.Room.TAGID._UserNetworkPauseStatus_Tag, msg);
 		// Messages stay disabled until the room is rejoined after resume.
 		GameNetwork.isGameMsgEnable = false;
 	}
@@ -322,7 +322,7 @@ public class GameModule : KLPMessageMonoSingleton<GameModule>
 	{
 		Msg_UserNetworkPauseStatus msg = new Msg_UserNetworkPauseStatus();
 		msg.IsPause = false;
-		GameNetwork.Send(GameAdlGroupID.GAGID_Room, 14u, msg);
+		GameNetwork.Send(GameAdlGroupID.GAGID_Room, (uint)Lordedor.Protocol.Room.TAGID._UserNetworkPauseStatus_Tag, msg);
 
 		// Resuming always asks for the room again, so the scene is rebuilt from the server's
 		// state.
@@ -345,7 +345,7 @@ public class GameModule : KLPMessageMonoSingleton<GameModule>
 			{
 				switch (tag)
 				{
-					case 0u:
+					case (uint)Lordedor.Protocol.Room.TAGID._RoomInfo_Tag:
 						OnRcvRoomInfo(stream); return;
 
 				}
@@ -356,13 +356,13 @@ public class GameModule : KLPMessageMonoSingleton<GameModule>
 			// dropped.
 			if (GameNetwork.isGameMsgEnable == false)
 			{
-				if (adlGroupID == GameAdlGroupID.GAGID_Room && tag == 1u)   // 내 방입장은 제외하고 처리한다.
+				if (adlGroupID == GameAdlGroupID.GAGID_Room && tag == (uint)Lordedor.Protocol.Room.TAGID._RoomSnapshot_OnJoin_Tag)   // 내 방입장은 제외하고 처리한다.
 				{
 					GameNetwork.isGameMsgEnable = true;
 				}
-				else if (adlGroupID == GameAdlGroupID.GAGID_Room && (tag == 2u ||
-																		tag == 24u ||
-																		tag == 25u))
+				else if (adlGroupID == GameAdlGroupID.GAGID_Room && (tag == (uint)Lordedor.Protocol.Room.TAGID._Ntf_Error_Tag ||
+																		tag == (uint)Lordedor.Protocol.Room.TAGID._ForceExit_Tag ||
+																		tag == (uint)Lordedor.Protocol.Room.TAGID._MismatchVersion_Tag))
 				{
 					// GameMsgEnable을 Pass처리한다.
 				}

@@ -244,7 +244,7 @@ public sealed class SequenceGame : KLP.KLPMessageMonoSingleton<SequenceGame>, Dr
 
             // With ssn 3, converted category 12 and 5 max players, this gives
             // "ver2|type=default|game_type=3|category_id=12|dll_ver=1801032043|max_users=5".
-            string parameter = string.Format("ver2|type=default|game_type={0}|category_id={1}|dll_ver={2}|max_users={3}", ssn, convertedCategory, 1801032043, GameDefine.GetMaxPlayer(ssn));
+            string parameter = string.Format("ver2|type=default|game_type={0}|category_id={1}|dll_ver={2}|max_users={3}", ssn, convertedCategory, (int)Lordedor.Protocol.Room.GameVersionCheck.GameVersion, GameDefine.GetMaxPlayer(ssn));
             DrareVo.Common.NmSingleton<KLP.RandomJoinRoom>.Instance.Request(convertedCategory, parameter, option, password);
             return;
         }
