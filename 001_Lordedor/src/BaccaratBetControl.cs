@@ -545,10 +545,7 @@ public class BaccaratBetControl
     if (!betError.IsClear())
     {
       NotifyError(betError );
-      if (betError.m_Error != BCR_BETERROR.BETERROR_NONE)
-      {
-        return;
-      }
+      return;
     }
     // Money is taken before the zone grows so that NotifyAmount reports both updated values.
     m_SetMoney(m_GetMoney() - chip);

@@ -496,8 +496,8 @@ namespace Server
         }
 
         /// <summary>
-        /// Baccarat tag 4. The control checks the zone, the round, the money and the limits; the
-        /// server refuses first what the player's money cannot pay, under the account's lock.
+        /// Baccarat tag 4. The control checks the zone, the round, the money and the limits, under
+        /// the account's lock so that the check and the charge go together.
         /// </summary>
         private void BetChip(RoomUser user, Msg_BCR_BetChip message)
         {
@@ -513,13 +513,8 @@ namespace Server
                 return;
             }
             BCR_ZONE zone = (BCR_ZONE)message.Bet.Zone;
-            long chip = message.Bet.Money;
-            BaccaratTableSeat seat = user.Bets;
-            if (betRound == BCR_BETROUND.BETROUND_SECOND)
-            {
-                chip = seat.Curr1.amount.GetZone(zone);
-            }
-            else if (chip <= 0)
+            // The second round stakes the first round's amount, whatever the chip.
+            if (betRound != BCR_BETROUND.BETROUND_SECOND && message.Bet.Money <= 0)
             {
                 SendError(user, zone, BCR_BETERROR.BETERROR_CHIP_ILLEGAL);
                 return;
@@ -527,12 +522,7 @@ namespace Server
 
             lock (user.Account.Sync)
             {
-                if (!seat.Control.IsDone(betRound) && seat.Control.GetStates().GetZone(zone) && user.Account.Money < chip)
-                {
-                    SendError(user, zone, BCR_BETERROR.BETERROR_MONEY_NOTENOUGH);
-                    return;
-                }
-                seat.Control.BetChip(zone, message.Bet.Money);
+                user.Bets.Control.BetChip(zone, message.Bet.Money);
             }
             CheckBettingDone();
         }
