@@ -9,12 +9,11 @@ public class AnimationEventHandlerLauncher : MonoBehaviour
 	/// </summary>
 	public void Event(string key)
 	{
-		AnimationEventHandler[] handlerList = this.GetComponents<AnimationEventHandler>();
-		foreach (AnimationEventHandler handler in handlerList)
+		// SendMessage already reaches every component on this GameObject, so one call is enough.
+		AnimationEventHandler handler = this.GetComponent<AnimationEventHandler>();
+		if (handler != null)
 		{
-			// SendMessage already reaches every component on this GameObject, so one call is enough.
 			handler.SendMessage("_Event", key);
-			break;
 		}
 	}
 }
