@@ -487,8 +487,8 @@ public class BaccaratHand : MonoBehaviour
 			if(handUI[i] != null)
 			{
 				handUI[i].Init();
+				CommonTools.SetActive(handUI[i].gameObject, false);
 			}
-			CommonTools.SetActive(handUI[i].gameObject, false);
 		}
 
 		CommonTools.SetActive(handNumber, false);
