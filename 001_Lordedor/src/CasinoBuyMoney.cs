@@ -386,14 +386,14 @@ public class CasinoBuyMoney : MonoBehaviour
 		// Only a positive amount starts the refill animation. Zero or a negative result ends the
 		// handler here.
 		long refillMoney = 0L;
-		// The amount comes from the "refillMoney" key, and a FormatException gives the fixed
+		// The amount comes from the "refill_money" key, and a FormatException gives the fixed
 		// 10000. Without the key it is the balance change since the click: 2500 before and 12500
 		// now gives 10000.
-		if ( param != null && param.ContainsKey("refillMoney") )
+		if ( param != null && param.ContainsKey("refill_money") )
 		{
 			try
 			{
-				refillMoney = System.Convert.ToInt64(param["refillMoney"]);
+				refillMoney = System.Convert.ToInt64(param["refill_money"]);
 			}
 			catch (FormatException)
 			{

@@ -156,7 +156,6 @@ public class CasinoMyInfo : MonoBehaviour {
 		if (refillMoneyLabel != null)
 		{
 			this.refillMoneyLabel.text = "+" + CommonTools.MoneyFormat(refillmoney, CasinoDefine.MONEY_CURRENCY, MoneyType.OneUnit, true, false, true, true);
-			this.refillMoneyLabel.text = "+10K";
 			Vector3 refillMoneyBgSize = (Vector3)this.refillMoneyLabel.relativeSize;
 			refillMoneyBgSize.x *= this.refillMoneyLabel.cachedTransform.localScale.x;
 			Vector3 moneyBgSize = (Vector3)this.gameMoney.relativeSize;

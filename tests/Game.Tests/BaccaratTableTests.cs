@@ -556,6 +556,7 @@ namespace Game.Tests
             PlayRound(2, "ZonePlayer", 5, 2, 11, 3);
             Until(() => !GameDefine.IsPlayerMe && Host.OpenPopups().Any(x => x.name.StartsWith("PopupPokerchipGuide")));
             game.Run("send PopupPokerchipGuide_free(Clone) OnClickRefill");
+            Until(() => Label("CasinoBuyMoney/myInfo/refillMoneyLabel") == "+30K");
             Until(() => Label("CasinoBuyMoney/myInfo/gameMoney") == "30,500" && !Active("CasinoBuyMoney/refillObject"));
         }
 
