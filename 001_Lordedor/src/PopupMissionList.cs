@@ -65,9 +65,9 @@ public class PopupMissionList : PopupItemListBasePMCR<PopupQuestItem>
 
         // Handlers are attached before the request so an answer delivered during the call still
         // finds a listener.
+        ShowLoading(true);
         OnRequestDisplayMissionList();
 
-        ShowLoading(true);
         base.OnEnable();
     }
 
