@@ -295,6 +295,7 @@ public sealed class SequenceContents : KLPMessageMonoSingleton<SequenceContents>
 						fcCount++;
 						this.apiRecvErrorMap[api] = fcCount;
 						APICall (api, handler);
+						return true;
 					}
 				}
 				if("bribevel_cash_purchase" == api && (errorCode == 327))

@@ -162,7 +162,7 @@ namespace Game.Tests
             Assert.Equal(3, ContentsInfo.Instance.baccaratChannelData.Count);
         }
 
-        // The lobby's check: an error answer to /channel_info is asked again (at most twice) with the same handler.
+        // The lobby's check: an error answer to /channel_info is asked again (at most twice in a row) with the same handler.
         [Fact]
         public void ChannelInfoErrorIsAskedAgainWithTheSameHandler()
         {
@@ -174,9 +174,20 @@ namespace Game.Tests
             var error = new KLP.AnsBribevelBusinessContents();
             error.URL = GalvelioConfig.Instance.GetGameConfig("url.contents_server") + "/channel_info";
             error.BusinessContentsMessage = "{\"status\":\"ERROR\",\"code\":221}";
-            typeof(SequenceContents).GetMethod("OnAPICall", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(contents, new object[] { error });
+            var onApiCall = typeof(SequenceContents).GetMethod("OnAPICall", BindingFlags.Instance | BindingFlags.NonPublic);
+            onApiCall.Invoke(contents, new object[] { error });
 
             Until(() => answered == 1);
+
+            // Errors in a row: the first two are asked again with no popup, the third shows it.
+            error.BusinessContentsMessage = "{\"status\":\"ERROR\",\"code\":202}";
+            contents.APICall("/channel_info", (message, json) => answered++);
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.Null(Popup("PopupCommonForm"));
+                onApiCall.Invoke(contents, new object[] { error });
+            }
+            Assert.NotNull(Popup("PopupCommonForm"));
         }
 
         [Fact]
