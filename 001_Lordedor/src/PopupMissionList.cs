@@ -63,9 +63,10 @@ public class PopupMissionList : PopupItemListBasePMCR<PopupQuestItem>
         NmSingleton<ContentsInfo>.Instance.OnAssignDisplayMissionList += OnAssignDisplayMissionList;
         NmSingleton<ContentsInfo>.Instance.OnAssignGetMissionReward += OnAssignGetMissionReward;
 
+        ShowLoading(true);
+
         // Handlers are attached before the request so an answer delivered during the call still
         // finds a listener.
-        ShowLoading(true);
         OnRequestDisplayMissionList();
 
         base.OnEnable();
